@@ -16,7 +16,7 @@ public class Boss : EnemyShooter {
 			StageDB.bossMap.rotSpeed = 0.1f;
 		}
 		SoundMan.Stop(SoundMan.SOUND_KIND.BGM, 0.5f);
-		Main.PlayBossBGM(GameMain.stageNumber);
+		Main.PlayBossBGM(GameMain.stageNum);
 		bossStage = 0;
 		if (StageDB.bossMap != null) {
 			StageDB.bossMap.rotSpeed = 0.1f;
@@ -29,7 +29,7 @@ public class Boss : EnemyShooter {
 			StageDB.bossMap.rotSpeed = 0.1f;
 		}
 		SoundMan.Stop(SoundMan.SOUND_KIND.BGM, 0.5f);
-		Main.PlayBossBGM(GameMain.stageNumber);
+		Main.PlayBossBGM(GameMain.stageNum);
 		bossStage = 0;
 		if (StageDB.bossMap != null) {
 			StageDB.bossMap.rotSpeed = 0.1f;

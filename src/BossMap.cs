@@ -41,7 +41,7 @@ public class BossMap : MonoBehaviour {
 			// rotSpeed is degrees per frame, not per second, so spin speed follows frame rate.
 			gameObject.transform.Rotate(rotAxis, rotSpeed);
 		} else {
-			gameObject.transform.Rotate(rotAxis, 0);
+			gameObject.transform.Rotate(rotAxis, 0.0f);
 		}
 	}
 }

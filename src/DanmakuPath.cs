@@ -20,6 +20,20 @@ public class DanmakuPath : MonoBehaviour
 	void Awake()
 	{
 		Debug.Log ("test test\n");
+		// Registers this path and its shots' bullet data by name; the stage capture (StageDB)
+		// reads bullets[shotData.bulletName]. A later object with the same name replaces it.
+		if (pathName != string.Empty)
+			paths[pathName] = pathData;
+		if (shotCount > 0)
+		{
+			foreach (ShotData shot in shotData)
+			{
+				BulletDatas datas = new BulletDatas();
+				foreach (BulletInfo info in shot.bullet)
+					datas.bulletdata.Add(info.bulletData);
+				bullets[shot.bulletName] = datas;
+			}
+		}
 	}
 	
 	public float defaultSpeed = 5;
@@ -40,8 +54,8 @@ public class DanmakuPath : MonoBehaviour
     public float waveOffset;
 
 	
-	public static Dictionary<string, PathData> paths;
-	public static Dictionary<string, BulletDatas> bullets;
+	public static Dictionary<string, PathData> paths = new Dictionary<string, PathData>();
+	public static Dictionary<string, BulletDatas> bullets = new Dictionary<string, BulletDatas>();
 	
 	public static string[] bulletNames;
 

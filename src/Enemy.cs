@@ -2,19 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-public interface IEnemy{
-	bool colliderF{ get;set; }
-	bool status{ get;set; }
-	float spCollider{ get;set; }
-	Vector2 pos{ get; set; }
-	bool ready{ get;set; }
-	float getAngle();
-	bool onDamage(float damage);
-	bool off();
-	void move(float tp);
-	void bullet(float tp);
-}
-
 /// <summary>
 /// Shared base for every enemy. Health, the damage flash and the death sequence are driven by
 /// healthMode, and heading changes come from the stacked move controllers.

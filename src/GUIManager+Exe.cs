@@ -174,7 +174,7 @@ public static partial class GUIManager {
 								// The barrel already holds this exact type and level, so only the
 								// In frame is shown and clickable; every other level shows Out.
 								if( playerPart.gunBarrels[elem].playerShots == (PlayerShots)(page) &&
-								    playerPart.gunBarrels[elem].level       == (PlayerLevel)i    ) {
+								    playerPart.gunBarrels[elem].level       == i    ) {
 									// In
 									if( in_frame != null ) { in_sprite.enabled = true; in_col.enabled = true; }
 									// Out
@@ -451,8 +451,8 @@ public static partial class GUIManager {
 			// 作成済みにしておく
 			Data.SetCannonCreated( type,level, 1 );
 			// マテリアル追加チュートリアル
-			if( !Data.GetTutorialEnd( (int)TUTORIAL.CANNON_BUY_MEMORY ) &&
-			     Data.GetTutorialEnd( (int)TUTORIAL.CANNON_LAB )       ) {
+			if( !Data.GetTutorialEnd( (int)TUT_STATE.CANNON_BYU_MEMORY ) &&
+			     Data.GetTutorialEnd( (int)TUT_STATE.CANNON_CREATE )       ) {
 				// パーツショップ(マテリアル追加)チュートリアルへ移行
 				TutorialManager.PlayTutorial( TUT_STATE.CANNON_BYU_MEMORY );
 			}
@@ -468,8 +468,8 @@ public static partial class GUIManager {
 			Data.SetCannonCount( type, level, cNum );
 			Data.AddHoneyCount( -pri );
 			// パーツ購入チュートリアル
-			if( !Data.GetTutorialEnd( (int)TUTORIAL.CANNON_BUY ) &&
-			     Data.GetTutorialEnd( (int)TUTORIAL.CANNON_BUY_MEMORY ) ) {
+			if( !Data.GetTutorialEnd( (int)TUT_STATE.CANNON_BYU ) &&
+			     Data.GetTutorialEnd( (int)TUT_STATE.CANNON_BYU_MEMORY ) ) {
 				// パーツショップ(パーツ購入)チュートリアルへ移行
 				TutorialManager.PlayTutorial( TUT_STATE.CANNON_BYU );
 			}
@@ -666,7 +666,7 @@ public static partial class GUIManager {
 				if( PlayerFighter.playerParts[(int)m_EditType].gunBarrels.Count > cannonElem ) {
 					if( PlayerFighter.playerParts[(int)m_EditType].gunBarrels[cannonElem].playerShots != PlayerShots.None ) {
 						Debug.Log( PlayerFighter.playerParts[(int)m_EditType].gunBarrels[cannonElem].level + " != " + level );
-						if( PlayerFighter.playerParts[(int)m_EditType].gunBarrels[cannonElem].level != ((PlayerLevel)(level)) ) {
+						if( PlayerFighter.playerParts[(int)m_EditType].gunBarrels[cannonElem].level != level ) {
 							is_set = true;
 						}
 					} else {

@@ -189,72 +189,13 @@ public static partial class GUIManager
 	/// </summary>
 	private static int			m_BossNowIndex		=-1;
 
-	/// <summary>
-	/// Members take values 0 to 3 in declaration order, so reordering them changes any stored or
-	/// compared value.
-	/// </summary>
-	public enum DIALOG_MODE
-	{
-		NON_CHOICE,		//問い合わせのみ
-		COIN_CHARGE,	//コインチャージ後もう一回問い合わせ
-		CHARGE_COIN,	//コインチャージ実行
-		CHARGE_COIN_RE,	//実行終わるまで再問い合わせ
-	}
-
 	//確認用ダイアログの状態
-	private static DIALOG_MODE	m_DialogMode		=DIALOG_MODE.NON_CHOICE;
-
-	public enum CSTMDIALOG_KIND
-	{
-		/// <summary>
-		/// Button kinds take their values from declaration order, from 0 here up to 24 for
-		/// BTN_BROSS_HP_UPDOWN, so inserting a member shifts every later value.
-		/// </summary>
-		SELECT_INDEX,   //PartListの何個目をさしているか
-		BTN_BALANCE,
-		BTN_BULSTR,     //弾速
-		BTN_FDELAY,     //ぼたんのディレイ
-		BTN_PDAMAGE,    //こうげきりょく
-		BTN_RUPPERCUT,  //ランダムプラスアッパーカットファイア率
-		BTN_RSPEED,     //ランダムプラススピードファイア率
-		BTN_OBRUS,      //ボスラッシュ用のフラグ
-		BTN_SRATE,
-		BTN_LDELAY,
-		BTN_LSPEED,
-		BTN_LANGLE,
-		BTN_LPATT,
-		BTN_TRATE,
-		BTN_TANGLE,
-		BTN_TPJ,
-		BTN_TSPEED,
-		BTN_BROSS,
-		BTN_CARRIERID,
-		BTN_CHECK, //アシストのチェックについてのフラグ
-		BTN_ASSIST, //アシストで使う大砲をどっちかにするか的なフラグ
-		BTN_HOMING,
-		BTN_TSPEEDSET,
-		BTN_BROSS_HP,
-		BTN_BROSS_HP_UPDOWN,
-
-		/// <summary>
-		/// Part-editing kinds start at 100 so they can never equal a button kind; each following
-		/// member counts up from 100, so PARTS_NORMAL is 101 and PARTS_TRIPLE is 108.
-		/// </summary>
-		PARTS_EDIT = 100,
-		PARTS_NORMAL, //左
-		PARTS_HELPER, //右
-		PARTS_PARTS,
-		PARTS_ACS,
-		PARTS_CORE ,
-		PARTS_UPPERCUT,
-		PARTS_SPEED ,
-		PARTS_TRIPLE,
-	}
+	private static DIALOG_MODE	m_DialogMode		=DIALOG_MODE.CHECK;
 
 	/// <summary>
-	/// Starts at SELECT_INDEX, which is value 0.
+	/// Starts at NONE, which is value 0.
 	/// </summary>
-	private static CSTMDIALOG_KIND m_CustomDialogKind = CSTMDIALOG_KIND.SELECT_INDEX;
+	private static CSTMDIALOG_KIND m_CustomDialogKind = CSTMDIALOG_KIND.NONE;
 
 	/// <summary>
 	/// The gauge flag starts false and the gauge value starts at 0.
@@ -272,7 +213,7 @@ public static partial class GUIManager
 	/// Null until a part is chosen for editing, so callers must check for null before using it.
 	/// </summary>
 	public  static PlayerPart	m_EditParts			=null;
-	public  static PlayerParts  m_EditType			=null;
+	public  static PlayerParts  m_EditType			=PlayerParts.Head;
 	/// <summary>
 	/// Type and level both start at -1 while no part is being edited.
 	/// </summary>

@@ -518,13 +518,13 @@ public class Laser {
 		if (countDown) {
 			Vector3 v = gameObjectTransform.position;
 			if (length < 0) {
-				if (bottomSprite!=null&&bottomSprite.spriteSet != SpriteManager.SpriteSet.none) {
+				if (bottomSprite!=null&&bottomSprite.spriteSet != SpriteManager.SpriteSet.empty) {
 					bottomSprite.hide();
 				}
-				if (headSprite!=null&&headSprite.spriteSet != SpriteManager.SpriteSet.none) {
+				if (headSprite!=null&&headSprite.spriteSet != SpriteManager.SpriteSet.empty) {
 					headSprite.hide();
 				}
-				if (hitSprite!=null&&hitSprite.spriteSet != SpriteManager.SpriteSet.none) {
+				if (hitSprite!=null&&hitSprite.spriteSet != SpriteManager.SpriteSet.empty) {
 					hitSprite.hide();
 				}
 			}
@@ -534,13 +534,13 @@ public class Laser {
 				v.z += 1;
 				countDown = false;
 				renderer.sharedMaterial = material;
-				if (bottomSprite!=null&&bottomSprite.spriteSet != SpriteManager.SpriteSet.none) {
+				if (bottomSprite!=null&&bottomSprite.spriteSet != SpriteManager.SpriteSet.empty) {
 					bottomSprite.show();
 				}
-				if (headSprite!=null&&headSprite.spriteSet != SpriteManager.SpriteSet.none) {
+				if (headSprite!=null&&headSprite.spriteSet != SpriteManager.SpriteSet.empty) {
 					headSprite.show();
 				}
-				if (hitSprite!=null&&hitSprite.spriteSet != SpriteManager.SpriteSet.none) {
+				if (hitSprite!=null&&hitSprite.spriteSet != SpriteManager.SpriteSet.empty) {
 					hitSprite.hide();
 				}
 			}
@@ -551,7 +551,7 @@ public class Laser {
 			Vector3 pV = gameObjectTransform.position;
 			// Each end sprite moves 0.1 nearer the camera than the beam so it draws on top.
 			pV.z = pV.z - 0.1f;
-			if (bottomSprite!=null&&bottomSprite.spriteSet != SpriteManager.SpriteSet.none) {
+			if (bottomSprite!=null&&bottomSprite.spriteSet != SpriteManager.SpriteSet.empty) {
 				bottomSprite.move(tp);
 				bottomSprite.setPosRot(pV, gameObjectTransform.rotation);
 			}
@@ -561,7 +561,7 @@ public class Laser {
 			float t = Mathf.Max (length, laserHeight * 0.5f);
 			pV.x += t * rCos;
 			pV.y += t * rSin;
-			if (headSprite!=null&&headSprite.spriteSet != SpriteManager.SpriteSet.none) {
+			if (headSprite!=null&&headSprite.spriteSet != SpriteManager.SpriteSet.empty) {
 				if (!hit) {
 					headSprite.show();
 					headSprite.move(tp);
@@ -571,7 +571,7 @@ public class Laser {
 					headSprite.hide();
 				}
 			}
-			if (hitSprite!=null&&hitSprite.spriteSet != SpriteManager.SpriteSet.none) {
+			if (hitSprite!=null&&hitSprite.spriteSet != SpriteManager.SpriteSet.empty) {
 				if (hit) {
 					hitSprite.show();
 					hitSprite.move(tp);
@@ -664,7 +664,7 @@ public class Laser {
 		countDown = false;
 		// A negative startLength together with a countdown sprite makes the laser open with a
 		// countdown lasting about -startLength time units.
-		if (startLength < 0 && countDownSprite != SpriteManager.LaserSet.none) {
+		if (startLength < 0 && countDownSprite != SpriteManager.LaserSet.empty) {
 			SpriteManager.LaserControl lc = SpriteManager.laserControl[System.Enum.GetName (typeof(SpriteManager.LaserSet), (int)countDownSprite)];
 			countDownRenderers = lc.spriteRenderers;
 			countDownMeshes = lc.spriteMeshes;
@@ -682,7 +682,7 @@ public class Laser {
 			bottomSprite.set (Sprite.Behavior.Iinitialized, 0, 0, -10);
 			bottomSprite.setPosRot (pV, gameObjectTransform.rotation);
 
-			if (laserControl.bottomSprite == SpriteManager.SpriteSet.none) {
+			if (laserControl.bottomSprite == SpriteManager.SpriteSet.empty) {
 				bottomSprite.hide ();
 			}
 		}
@@ -697,7 +697,7 @@ public class Laser {
 			pV.y += length * rSin;
 			headSprite.setPosRot (pV, gameObjectTransform.rotation);
 			
-			if (laserControl.headSprite == SpriteManager.SpriteSet.none) {
+			if (laserControl.headSprite == SpriteManager.SpriteSet.empty) {
 				headSprite.hide();
 			}
 		}
@@ -710,7 +710,7 @@ public class Laser {
 			pV.y += length * rSin;
 			hitSprite.setPosRot (pV, gameObjectTransform.rotation);
 			
-			if (laserControl.hitSprite == SpriteManager.SpriteSet.none) {
+			if (laserControl.hitSprite == SpriteManager.SpriteSet.empty) {
 				hitSprite.hide();
 			}
 		}

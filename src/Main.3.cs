@@ -510,7 +510,7 @@ public partial class Main : MonoBehaviour
 			}
 		}
         
-		for (int i = 0; i < (int)PlayerShots.Max; i++) {
+		for (int i = 0; i < (int)PlayerShots.Broken; i++) {	// the five kinds before Broken
 			if (GUIManager.IsButtonPressed("CannonKind_" + i)) {
 				// Until the equip tutorial ends, only cannon kind 0 can be opened and only level 1
 				// can be picked. Other choices show a hint instead.

@@ -67,9 +67,9 @@ public partial class Main : MonoBehaviour {
 	static Main m_This = null;
 	static STATE m_State = STATE.INIT;
 	static STATE m_NextState = STATE.NONE;
-	static DIALOG_STATE m_DialogState = DIALOG_STATE.NONE;
+	static DIALOG_STATE m_DialogState = DIALOG_STATE.READY;
 	static int m_DialogSelect = -1;
-	static GUIManager.DIALOG_MODE m_DialogMode = GUIManager.DIALOG_MODE.NONE;
+	static GUIManager.DIALOG_MODE m_DialogMode = GUIManager.DIALOG_MODE.CHECK;
 	static GUIManager.KIND m_NonActGUIKind = GUIManager.KIND.NONE;
 
 	static float m_ResultWaitTime = 0.0f;
@@ -137,7 +137,7 @@ public partial class Main : MonoBehaviour {
 	static int m_SelectPartsTypeOld = 0;
 	static int m_CurrentPartsLevel = 0;
 	static int m_CurrentPartsType = 0;
-	static PlayerParts m_SelectCannonParentType = PlayerParts.CenterCannon;
+	static PlayerParts m_SelectCannonParentType = PlayerParts.Head;
 	int dataIndex = -1 ;
 
 	UnityEngine.Texture2D[] m_UIPartsTex = null;
@@ -1069,7 +1069,7 @@ public partial class Main : MonoBehaviour {
 		}
 	}
 
-	void ReqDialogCheckStart(GUIManager.KIND dismissKind, STATE leftState, string leftString, STATE rightState, string rightString, STATE backState) {
+	void ReqDialogCheckStart(GUIManager.KIND dismissKind, STATE leftState, string leftString, STATE rightState, string rightString, STATE backState = STATE.NONE) {
 		m_DismissKind	= dismissKind;							// 消去ページを登録
 		m_SelectStateLeft	= leftState;						// 左側のボタンに設定するState
 		m_SelectStateRight	= rightState;						// 右側のボタンに設定するState

@@ -81,32 +81,32 @@ public class PlayerFighter : MonoBehaviour
 	/// </summary>
 	public static void initPartsCannon()
 	{
-		for(int i=0;i<playerParts[(int)PlayerParts.head].gunBarrels.Count;i++)
+		for(int i=0;i<playerParts[(int)PlayerParts.Head].gunBarrels.Count;i++)
 		{
-			playerParts[(int)PlayerParts.head].gunBarrels[i].playerShots = PlayerShots.None;
-			playerParts[(int)PlayerParts.head].gunBarrels[i].level = -1;
+			playerParts[(int)PlayerParts.Head].gunBarrels[i].playerShots = PlayerShots.None;
+			playerParts[(int)PlayerParts.Head].gunBarrels[i].level = -1;
 		}
-		for(int i=0;i<playerParts[(int)PlayerParts.rightWing].gunBarrels.Count;i++)
+		for(int i=0;i<playerParts[(int)PlayerParts.RWing].gunBarrels.Count;i++)
 		{
-			playerParts[(int)PlayerParts.rightWing].gunBarrels[i].playerShots = PlayerShots.None;
-			playerParts[(int)PlayerParts.rightWing].gunBarrels[i].level = -1;
+			playerParts[(int)PlayerParts.RWing].gunBarrels[i].playerShots = PlayerShots.None;
+			playerParts[(int)PlayerParts.RWing].gunBarrels[i].level = -1;
 		}
-		for(int i=0;i<playerParts[(int)PlayerParts.leftWing].gunBarrels.Count;i++)
+		for(int i=0;i<playerParts[(int)PlayerParts.LWing].gunBarrels.Count;i++)
 		{
-			playerParts[(int)PlayerParts.leftWing].gunBarrels[i].playerShots = PlayerShots.None;
-			playerParts[(int)PlayerParts.leftWing].gunBarrels[i].level = -1;
+			playerParts[(int)PlayerParts.LWing].gunBarrels[i].playerShots = PlayerShots.None;
+			playerParts[(int)PlayerParts.LWing].gunBarrels[i].level = -1;
 		}
-		for(int i=0;i<playerParts[(int)PlayerParts.tail].gunBarrels.Count;i++)
+		for(int i=0;i<playerParts[(int)PlayerParts.Tail].gunBarrels.Count;i++)
 		{
-			playerParts[(int)PlayerParts.tail].gunBarrels[i].playerShots = PlayerShots.None;
-			playerParts[(int)PlayerParts.tail].gunBarrels[i].level = -1;
+			playerParts[(int)PlayerParts.Tail].gunBarrels[i].playerShots = PlayerShots.None;
+			playerParts[(int)PlayerParts.Tail].gunBarrels[i].level = -1;
 		}
-		playerParts[(int)PlayerParts.head].gunBarrels[0].playerShots = PlayerShots.Parallel;
-		playerParts[(int)PlayerParts.head].gunBarrels[0].level = 0 ;
-		playerParts[(int)PlayerParts.leftWing].gunBarrels[0].playerShots = PlayerShots.Parallel;
-		playerParts[(int)PlayerParts.leftWing].gunBarrels[0].level = 0 ;
-		playerParts[(int)PlayerParts.rightWing].gunBarrels[0].playerShots = PlayerShots.Parallel;
-		playerParts[(int)PlayerParts.rightWing].gunBarrels[0].level = 0 ;
+		playerParts[(int)PlayerParts.Head].gunBarrels[0].playerShots = PlayerShots.Parallel;
+		playerParts[(int)PlayerParts.Head].gunBarrels[0].level = 0 ;
+		playerParts[(int)PlayerParts.LWing].gunBarrels[0].playerShots = PlayerShots.Parallel;
+		playerParts[(int)PlayerParts.LWing].gunBarrels[0].level = 0 ;
+		playerParts[(int)PlayerParts.RWing].gunBarrels[0].playerShots = PlayerShots.Parallel;
+		playerParts[(int)PlayerParts.RWing].gunBarrels[0].level = 0 ;
 	}
 	
 	/// <summary>

@@ -161,7 +161,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 	}
 
 	// BGM
-	public static bool PlayBGM(string str, float fadeTime, float volume)
+	public static bool PlayBGM(string str, float fadeTime = 0.0f, float volume = 1.0f)
 	{
 		int work = -1;
 		AudioClip clip = null;
@@ -454,7 +454,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 	}
 
 	// SE
-	public static int PlaySE(string str, float fadeTime, float volume, bool loop)
+	public static int PlaySE(string str, float fadeTime = 0.0f, float volume = 1.0f, bool loop = false)
 	{
 		int work = -1;
 		AudioClip clip = null;

@@ -134,7 +134,7 @@ public partial class Main : MonoBehaviour
 
             //TUT_STATE.PARTS_SET
             case STATE.HANGAR_LISTPARTS01:
-                if(!Data.GetTutorialEnd((int)TUT_STATE.PARTS_SET) && Data.GetTutorialEnd((int)TUT_STATE.GOTO_HANGAR_2) && GUIManager.m_EditType == GUIManager.EDIT_TYPE.PARTS)
+                if(!Data.GetTutorialEnd((int)TUT_STATE.PARTS_SET) && Data.GetTutorialEnd((int)TUT_STATE.GOTO_HANGAR_2))
                 {
                     TutorialManager.PlayTutorial(TUT_STATE.PARTS_SET);
                 }
@@ -198,7 +198,7 @@ public partial class Main : MonoBehaviour
                 {
                     TutorialManager.PlayTutorial(TUT_STATE.CHANGE_CANON);
                 }
-                else if(!Data.GetTutorialEnd((int)TUT_STATE.CANNON_EQUIP) && Data.GetTutorialEnd((int)TUT_STATE.LABCANNON01) && m_isEquipCannon)
+                else if(!Data.GetTutorialEnd((int)TUT_STATE.CANNON_EQUIP) && Data.GetTutorialEnd((int)TUT_STATE.CUSTOMIZE_0) && m_isEquipCannon)
                 {
                     TutorialManager.PlayTutorial(TUT_STATE.CANNON_EQUIP);
                 }

@@ -1,0 +1,89 @@
+// Stand-in for the engine's host side (the device's touch screen and display), written for this
+// project: used by example/ and tests/ to tap a GUI object by name, click Fire1 and read the
+// screen as text. It is not the engine.
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+public static class Host
+{
+	static int s_Finger;
+
+	// An object is shown when it and all its parents are active.
+	public static bool Shown(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+			if (!t.gameObject.active) return false;
+		return true;
+	}
+
+	static string PathOf(Transform t)
+	{
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+	}
+
+	// The shown object with an enabled collider named name (or ending in the path name).
+	public static GameObject FindButton(string name)
+	{
+		foreach (Collider c in Object.FindObjectsOfType<Collider>())
+		{
+			GameObject go = c.gameObject;
+			if (c.enabled && Shown(go) && (go.name == name || PathOf(go.transform).EndsWith("/" + name))) return go;
+		}
+		return null;
+	}
+
+	// The screen point of an object through the first enabled camera that draws its layer.
+	public static Vector3? ScreenPoint(GameObject go)
+	{
+		Vector3 world = go.transform.position;
+		BoxCollider box = go.GetComponent<BoxCollider>();
+		if (box != null) world = go.transform.TransformPoint(box.center);
+		foreach (Camera cam in Object.FindObjectsOfType<Camera>())
+		{
+			if (cam.enabled && cam.gameObject.active && (cam.cullingMask & (1 << go.layer)) != 0) return cam.WorldToScreenPoint(world);
+		}
+		return null;
+	}
+
+	// A touch that begins over the object in one frame and ends there in the next.
+	public static bool Tap(string name)
+	{
+		GameObject go = FindButton(name);
+		Vector3? point = go == null ? null : ScreenPoint(go);
+		if (point == null) return false;
+		int finger = s_Finger++;
+		Input.SetTouches(new Touch(finger, TouchPhase.Began, point.Value));
+		Engine.Step();
+		Input.SetTouches(new Touch(finger, TouchPhase.Ended, point.Value));
+		Engine.Step();
+		return true;
+	}
+
+	// A click of Fire1 (mouse button 0) in the middle of the screen, down for one frame.
+	public static void Fire()
+	{
+		Input.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2, 0), false);
+		Input.PressButton("Fire1");
+		Engine.Step();
+	}
+
+	// The screen as text: each shown object that can be tapped, and each shown text.
+	public static string Dump()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+		{
+			if (!Shown(go)) continue;
+			exSpriteFont font = go.GetComponent<exSpriteFont>();
+			Collider c = go.GetComponent<Collider>();
+			bool button = c != null && c.enabled;
+			bool text = font != null && font.enabled && !string.IsNullOrEmpty(font.text);
+			if (!button && !text) continue;
+			sb.Append(button ? "[" + PathOf(go.transform) + "]" : PathOf(go.transform));
+			if (text) sb.Append(" \"" + font.text.Replace("\n", "\\n") + "\"");
+			sb.Append('\n');
+		}
+		return sb.ToString();
+	}
+}

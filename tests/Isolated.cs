@@ -1,0 +1,48 @@
+// Runs a test body in a fresh load of the game's assembly: the game keeps its state in statics,
+// as the engine's scripts do, so each test gets its own copy of the game, the engine stand-in
+// and their statics.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+
+static class Isolated
+{
+	class Context : AssemblyLoadContext
+	{
+		public Context() : base(true) { }
+
+		protected override Assembly Load(AssemblyName name)
+		{
+			if (name.Name == "Game" || name.Name == typeof(Isolated).Assembly.GetName().Name)
+				return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+			return null;
+		}
+	}
+
+	public static void Run(Type type, string method)
+	{
+		Context context = new Context();
+		try
+		{
+			using (context.EnterContextualReflection())
+			{
+				Assembly tests = context.LoadFromAssemblyName(typeof(Isolated).Assembly.GetName());
+				MethodInfo body = tests.GetType(type.FullName).GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+				try
+				{
+					body.Invoke(null, null);
+				}
+				catch (TargetInvocationException e)
+				{
+					ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				}
+			}
+		}
+		finally
+		{
+			context.Unload();
+		}
+	}
+}
