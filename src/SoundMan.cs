@@ -661,8 +661,8 @@ public class SoundMan : EL_Singleton<SoundMan>
 	// ロード関数
 	public static bool LoadBGM(string str)
 	{
-		// The stored name is the path under the Sound folder, such as "BGM/x", and that same form
-		// is what Release looks for.
+		// The path under the Sound folder is "BGM/x"; the clip loaded from it is named "x", and
+		// that name is what Load and Release look for.
 		return Load("BGM/" + str, ref m_BGM);
 	}
 	public static bool LoadSE(string str)
@@ -688,7 +688,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 					continue;
 				}
 
-				if (buff[i].name == str)
+				if (buff[i].name == str.Substring(str.LastIndexOf('/') + 1))
 				{
 					return true;
 				}
@@ -759,7 +759,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 					continue;
 				}
 
-				if (buff[i].name == str)
+				if (buff[i].name == str.Substring(str.LastIndexOf('/') + 1))
 				{
 					buff[i] = null;
 					return true;

@@ -285,9 +285,10 @@ public class SoundObject {
 	/// <param name="volume"></param>
 	/// <returns></returns>
 	public bool Fade2BGM(AudioClip clip, float fadeTime, float volume){
-		// A zero or negative fade time replaces the sound at once with no cross-fade.
+		// A zero or negative fade time replaces the sound at once with no cross-fade, on the same
+		// source (a released object has none to play on).
 		if( fadeTime <= 0 ){
-			Release();
+			m_AudioSource.Stop();
 			Play(SoundMan.SOUND_KIND.BGM, clip, fadeTime, volume, true);
 			return true;
 		}

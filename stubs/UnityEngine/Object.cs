@@ -371,9 +371,21 @@ namespace UnityEngine
 		public int GetChildCount() { return m_Children.Count; }
 		public Transform GetChild(int index) { return m_Children[index]; }
 
-		// Finds a descendant by a '/' separated path of child names; inactive children count.
+		// Finds a descendant by a '/' separated path of child names; inactive children count. A
+		// path that starts with '/' is taken from the scene's root objects.
 		public Transform Find(string path)
 		{
+			if (path.StartsWith("/"))
+			{
+				string rest = path.TrimStart('/');
+				int cut = rest.IndexOf('/');
+				foreach (GameObject root in Engine.Roots())
+				{
+					if (root.name != (cut < 0 ? rest : rest.Substring(0, cut))) continue;
+					return cut < 0 ? root.transform : root.transform.Find(rest.Substring(cut + 1));
+				}
+				return null;
+			}
 			Transform t = this;
 			foreach (string part in path.Split('/'))
 			{

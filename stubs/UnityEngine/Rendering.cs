@@ -18,12 +18,13 @@ namespace UnityEngine
 
 		public Material sharedMaterial { get { return m_SharedMaterial; } set { m_SharedMaterial = value; } }
 
-		// The renderer's own copy of its material, made on first access.
+		// The renderer's own copy of its material, made on first access (a blank one when it has
+		// none).
 		public Material material
 		{
 			get
 			{
-				if (m_SharedMaterial == null) return null;
+				if (m_SharedMaterial == null) m_SharedMaterial = new Material(null);
 				if (!ReferenceEquals(m_SharedMaterial, m_Instance))
 				{
 					m_Instance = m_SharedMaterial.Copy();
