@@ -147,11 +147,12 @@ namespace UnityEngine
 			return t;
 		}
 
+		// "type" names the component on a component's own object; inside values it is a member.
 		static void SetMembers(object target, JsonElement o, Dictionary<string, GameObject> byPath)
 		{
 			foreach (JsonProperty p in o.EnumerateObject())
 			{
-				if (p.Name == "type") continue;
+				if (p.Name == "type" && target is Component) continue;
 				SetMember(target, p.Name, p.Value, byPath);
 			}
 		}
