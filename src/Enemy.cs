@@ -484,7 +484,7 @@ public class Enemy:Sprite, IEnemy{
 		}
 		// Controllers run only while alive. The angle is in turns, so 0.25 points along +y.
 		if(!(healthMode == Condition.Death || healthMode == Condition.None)){
-			moveControler.ForEach(
+			new List<IMoveControler>(moveControler).ForEach(
 				(e)=>{
 				e.moveOne(this,tp);
 			});
