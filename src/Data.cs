@@ -566,10 +566,8 @@ public static class Data
 		else
 		{
 			DateTime t = DateTime.Parse(@string);
-			// The fields are compared separately, so a later date with a smaller day number counts
-			// only if month or year also grew. For example, boot on Feb 1 after a saved Jan 31:
-			// Day 1 > 31 is false, but Month 2 > 1 is true.
-			if (applicationBootTime.Day > t.Day || applicationBootTime.Month > t.Month || applicationBootTime.Year > t.Year)
+			// A later calendar day than the saved one.
+			if (applicationBootTime.Date > t.Date)
 			{
 				Data.SetDailyPrenset(true);
 			}

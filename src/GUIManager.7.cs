@@ -244,15 +244,14 @@ public static partial class GUIManager {
 			}
         }
 		else if(m_CustomDialogKind == kind.PARTS_BUY) {
-			// The parts dialog always reads the data at the fixed indices 2 and 9, whatever level
-			// the caller passed.
-			pParam = partsParam.GetParamData((PlayerParts)type, 2, 9);
+			// The part offered is (type, level) of the body part being edited.
+			pParam = partsParam.GetParamData(m_EditType, type, level);
 			if(pParam == null)
 				return;
             obj = trans.FindChild("PartsBuy/DatePanel/Parts");
 			if(obj != null)
 				foreach(Transform child in obj)
-					child.gameObject.SetActiveRecursively(child.name == partsParam.typeName[type]);
+					child.gameObject.SetActiveRecursively(child.name == partsParam.typeName[(int)m_EditType]);
 			obj = trans.FindChild("PartsBuy/DatePanel/BgFont");
 			if(obj != null) {
 				font = obj.GetComponent<exSpriteFont>();
@@ -402,7 +401,7 @@ public static partial class GUIManager {
 			else {
 				StageParameter sParam = ParamManager.GetStageParam();
 				StageParam param = null;
-				param = sParam.GetParam(stage);
+				param = sParam.GetParam(stage - 1);
 				if(param != null && param.isScore == true) {
 					if(score >= param.scoreBoarder)
 						Data.SetCustomizeOpen(1);

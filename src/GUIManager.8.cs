@@ -245,14 +245,14 @@ public static partial class GUIManager
         // stall.
         if(!m_GUITitleLogo ) 
         {
-            return true;
-        }
-        // Returns true only once the logo animation has stopped.
-        if(m_GUITitleLogo.animation.isPlaying ) 
-        {
             return false;
         }
-        return true;
+        // True while the logo animation plays.
+        if(m_GUITitleLogo.animation.isPlaying ) 
+        {
+            return true;
+        }
+        return false;
     }
 
     /// <summary>

@@ -352,13 +352,15 @@ public static class GameMain {
 		PlayerFighter.guiMode = true;
 	}
 
-	// The fighter model goes back under the player's fighter on the camera path.
+	// The fighter model goes back under the player's fighter on the camera path, shown again: a
+	// menu screen hidden while it stood at the screen's locator has hidden it too.
 	private static void setPlayerModelToGame() {
 		GameObject model = Player.playerFighterModel;
 		if (model.transform.parent != Player.playerFighter.transform) {
 			model.transform.parent = Player.playerFighter.transform;
 			Util.clearTransform(model);
 		}
+		model.SetActiveRecursively(true);
 		PlayerFighter.guiMode = false;
 	}
 

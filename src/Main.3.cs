@@ -77,8 +77,11 @@ public partial class Main : MonoBehaviour
 
 		// This block runs only when no body part or cannon button returned above.
 		if (GUIManager.IsButtonPressed("LabPanel")) {//研究所。
+			// The lab opens with no barrel being edited (LAB03 opens it for one).
+			GUIManager.SetMoveUI(GUIManager.KIND.HUNGER, TweenMover.STATE.DISMISS);
+			m_SelectCannonElem = -1;
 			SoundMan.PlaySE("brg_se_ok");
-			ReqState(STATE.HANGAR_LISTPARTS00);
+			ReqState(STATE.LAB00);
 		} else if (GUIManager.IsButtonPressed("CannonPanel")) {//大砲リセット。
 			ReqDialog(GUIManager.DIALOG_KIND.CANNON_RESET, GameStrings.GetString("UI_DIALOG_CANNONRESET"));
 			ReqState(STATE.HUNGER_CANNONRESET);
@@ -108,10 +111,11 @@ public partial class Main : MonoBehaviour
 	void ExecHungerCannonReset()
 	{
 		if (IsDialogEnd() == true) {
-			// Choice 0 confirms the reset. Any other choice goes back to the hangar without
-			// clearing.
+			// Choice 0 confirms the reset, which is saved. Any other choice goes back to the hangar
+			// without clearing.
 			if (GetDialogSelect() == 0) {
 				ClearCannon();
+				PlayerCannonSave();
 				GUIManager.UpdateHunger(Data.GetHoneyCount());
 			}
 			ReqState(STATE.HUNGER02);
@@ -361,10 +365,12 @@ public partial class Main : MonoBehaviour
 		GUIManager.UpdateListPartsEquipFrame(m_CurrentPartsType, m_CurrentPartsLevel);
 		for (int i = 0; i < 10; i++) {
 			if (GUIManager.IsButtonPressed("Frame" + i)) {
-				// Picking the part that is already equipped only plays a sound and changes
-				// nothing.
+				// Picking the part that is already equipped opens its barrel edit (HUNGER_PARTS).
 				if (type == m_CurrentPartsType && i == m_CurrentPartsLevel) {
+					GUIManager.CloseListParts(GUIManager.m_EditType);
+					GUIManager.UpdateHungerPartsName(-1, -1, -1);
 					SoundMan.PlaySE("brg_se_ok");
+					ReqState(STATE.HUNGER_PARTS00);
 				} else {
 					if (Data.GetPlayerPartPossess((int)GUIManager.m_EditType, type, i) == false) {
 						// If the custom dialog cannot open, the input is dropped and the state
@@ -372,7 +378,7 @@ public partial class Main : MonoBehaviour
 						if (GUIManager.OpenDialogCustom(GUIManager.CSTMDIALOG_KIND.PARTS_BUY) == false) return;
 						m_SelectPartsType = type;
 						m_SelectPartLevel = i;
-						GUIManager.UpdateCstmDialog((int)GUIManager.m_EditType, 0);
+						GUIManager.UpdateCstmDialog(type, i);
 						m_PrevStartState = m_State;
 						ReqState(STATE.DIALOG_SELECT_HANGAR);
 						SoundMan.PlaySE("brg_se_ok");

@@ -419,6 +419,7 @@ public partial class Main : MonoBehaviour
 				{
 					GUIManager.UpdateHunger( Data.GetHoneyCount() );
 					GUIManager.UpdateCstmDialog( m_SelectCannonType, m_SelectCannonLevel);
+					GUIManager.UpdateLab( m_SelectCannonType, Data.GetHoneyCount(), m_SelectCannonElem );
 					ReqDialog( GUIManager.DIALOG_KIND.COMMON_MSG, GameStrings.GetString("UI_DIALOG_MSG_BOUGHT") );
 				}
 				else

@@ -277,7 +277,6 @@ public partial class Main : MonoBehaviour
 		}
 		Data.UpdateContinueCount(ContinueMinutes, ContinueMax);
 		GUIManager.UpdateStageList(Data.GetContinueCount(), Data.GetHoneyCount());
-		GUIManager.UpdateListItem();
 		ReqState(STATE.STAGE_SELECT_01);
 	}
 
@@ -285,6 +284,8 @@ public partial class Main : MonoBehaviour
 	private void ExecStageSelect01()
 	{
 		if(GUIManager.IsMoveUI(GUIManager.KIND.STAGESELECT_LIST)) {return;}
+		// The rows are made in the list's first Start, a frame after it is first brought in.
+		GUIManager.UpdateListItem();
 		ReqState(STATE.STAGE_SELECT_02);
 	}
 
@@ -416,7 +417,6 @@ public partial class Main : MonoBehaviour
 		{
 			GUIManager.SetMoveUI(GUIManager.KIND.STAGESELECT_COVER, TweenMover.STATE.DISMISS);
 			GUIManager.SetMoveUI(GUIManager.KIND.STAGESELECT_LIST, TweenMover.STATE.BRINGIN);
-			GUIManager.UpdateListItem();
 			SoundMan.PlaySE("brg_se_cancel");
 			ReqState(STATE.STAGE_SELECT_01);
 		}

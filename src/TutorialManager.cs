@@ -60,11 +60,12 @@ public class TutorialManager : MonoBehaviour
 		if( !Property.release )	
 			Debug.Log( "aaaa" );
 		
-		s_PlayState = 1;
-		s_PlayId = id;
-		
+		// An id without a table entry plays nothing and leaves the state idle.
 		TutorialParam	param = s_TutParameter.GetParamID( id );
 		if( param == null )	return false;
+		
+		s_PlayState = 1;
+		s_PlayId = id;
 		
 		// Activated at zero scale; state 1 in Update then plays DialogOpen.
 		s_this.SetActiveRecursively( true );

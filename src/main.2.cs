@@ -478,9 +478,9 @@ public partial class Main : MonoBehaviour
 			return;
         }
 		else if(GUIManager.IsButtonPressed("LevelUp")) {
-			// The cost uses the saved selected type, while the confirm step prices m_PlayerType;
-			// the two are expected to match.
-			int cost = GetLevelUpCost( Data.GetSelectType() );
+			// The saved selected type is powered up; the confirm step prices m_PlayerType.
+			m_PlayerType = Data.GetSelectType();
+			int cost = GetLevelUpCost( m_PlayerType );
 			if( cost == -1 )
 			{
 				SoundMan.PlaySE( "brg_se_cancel" );
@@ -1011,15 +1011,17 @@ public partial class Main : MonoBehaviour
             Data.AddTotalDead(m_DeadCount);
             Data.AddHoneyCount(honey_);
 
-            // The score is stored at index stage number minus one, while the shoot-down percentage
-            // below is keyed by the stage number itself. This must run before AddStageNumber
-            // advances the number.
-            Data.SetStageScore(Data.GetStageNumber() - 1, score_);
+            // The best score is stored at index stage number minus one, while the shoot-down
+            // percentage below is keyed by the stage number itself. This must run before
+            // AddStageNumber advances the number.
+            if (score_ > Data.GetStageScore(Data.GetStageNumber() - 1))
+            {
+                Data.SetStageScore(Data.GetStageNumber() - 1, score_);
+            }
             if (!Property.release) Debug.Log("Shotdown : " + killEnemys_ + " / " + m_StageEnemyCount);
-            // Integer division of (kills - 1) * 100 by the stage enemy count, e.g. 11 kills of 20
-            // gives 50. A zero enemy count throws here, and zero kills gives a negative value that
-            // never beats a stored best.
-            int percentage = ((killEnemys_ - 1) * 100) / (m_StageEnemyCount);
+            // Integer division of kills * 100 by the stage enemy count, e.g. 11 kills of 20 gives
+            // 55. A zero enemy count throws here.
+            int percentage = (killEnemys_ * 100) / (m_StageEnemyCount);
             // Only a higher shoot-down percentage replaces the stored one, so the best result per
             // stage is kept.
             if (percentage > Data.GetStageShotDown(Data.GetStageNumber()))

@@ -22,13 +22,21 @@ public static class Host
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
-	// The shown object with an enabled collider named name (or ending in the path name).
+	// Whether the object lies on the screen: a panel slid out (TweenMover) is active but off
+	// screen. An object that no camera draws counts as on screen.
+	public static bool OnScreen(GameObject go)
+	{
+		Vector3? p = ScreenPoint(go);
+		return p == null || (p.Value.x >= 0 && p.Value.x <= Screen.width && p.Value.y >= 0 && p.Value.y <= Screen.height);
+	}
+
+	// The shown object on screen with an enabled collider named name (or ending in the path name).
 	public static GameObject FindButton(string name)
 	{
 		foreach (Collider c in Object.FindObjectsOfType<Collider>())
 		{
 			GameObject go = c.gameObject;
-			if (c.enabled && Shown(go) && (go.name == name || PathOf(go.transform).EndsWith("/" + name))) return go;
+			if (c.enabled && Shown(go) && OnScreen(go) && (go.name == name || PathOf(go.transform).EndsWith("/" + name))) return go;
 		}
 		return null;
 	}
@@ -68,13 +76,15 @@ public static class Host
 		Engine.Step();
 	}
 
-	// The screen as text: each shown object that can be tapped, and each shown text.
+	// The screen as text: each shown object on screen that can be tapped, and each shown text
+	// (with its colour when not white: the game greys or half-fades a text that is off or not
+	// available).
 	public static string Dump()
 	{
 		StringBuilder sb = new StringBuilder();
 		foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
 		{
-			if (!Shown(go)) continue;
+			if (!Shown(go) || !OnScreen(go)) continue;
 			exSpriteFont font = go.GetComponent<exSpriteFont>();
 			Collider c = go.GetComponent<Collider>();
 			bool button = c != null && c.enabled;
@@ -82,6 +92,11 @@ public static class Host
 			if (!button && !text) continue;
 			sb.Append(button ? "[" + PathOf(go.transform) + "]" : PathOf(go.transform));
 			if (text) sb.Append(" \"" + font.text.Replace("\n", "\\n") + "\"");
+			if (text && font.topColor != Color.white)
+			{
+				Color k = font.topColor;
+				sb.Append(string.Format(System.Globalization.CultureInfo.InvariantCulture, " color({0:0.##},{1:0.##},{2:0.##},{3:0.##})", k.r, k.g, k.b, k.a));
+			}
 			sb.Append('\n');
 		}
 		return sb.ToString();

@@ -1,24 +1,70 @@
 // Starts the game the way the host does (level "danmaku" from the scene stand-in) with its own
 // save file, and drives it by frames, taps and clicks.
+using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 static class Game
 {
-	// A fresh save in its own file, then the level; the engine's script errors are kept in
-	// Engine.Errors.
-	public static string Start()
+	public static string NewSave()
 	{
-		string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N") + ".txt");
+		return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".txt");
+	}
+
+	// The level with the save in prefs (a new one when null); the engine's script errors are
+	// kept in Engine.Errors.
+	public static string Start(string prefs = null, Action seed = null)
+	{
+		prefs = prefs ?? NewSave();
 		PlayerPrefs.Reset(prefs);
+		seed?.Invoke();
 		Engine.LoadLevel("danmaku");
 		return prefs;
 	}
 
+	public static Main.STATE State
+	{
+		get { return (Main.STATE)typeof(Main).GetField("m_State", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
+	}
+
 	public static void Step(int frames = 1) { Engine.Step(frames); }
 
-	public static void Tap(string name) { Assert.True(Host.Tap(name), "no button " + name); }
+	// Steps until the condition holds, at most max frames.
+	public static void Until(Func<bool> done, int max, string what)
+	{
+		for (int i = 0; i < max && !done(); i++) Engine.Step();
+		Assert.True(done(), what + " not reached; state " + State + (Engine.Errors.Count > 0 ? "; " + Engine.Errors[0] : ""));
+	}
+
+	public static void UntilState(Main.STATE state, int max = 600) { Until(() => State == state, max, state.ToString()); }
+
+	// Taps the button once it is shown (screens slide in), waiting at most 3 s.
+	public static void Tap(string name)
+	{
+		for (int i = 0; i < 180 && Host.FindButton(name) == null; i++) Engine.Step();
+		Assert.True(Host.Tap(name), "no button " + name + " in state " + State + "\n" + Host.Dump());
+	}
+
+	// A save that has seen the first demo (Fire1 skips it) to the main menu, its welcome hint
+	// closed.
+	// seed changes the save after the first launch has written it.
+	public static string ToMenu(string prefs = null, Action seed = null)
+	{
+		prefs = Start(prefs, Data.SetFirstDemo);
+		Step();
+		seed?.Invoke();
+		UntilState(Main.STATE.GAME);
+		Host.Fire();
+		UntilState(Main.STATE.TITLE02);
+		Host.Fire();
+		UntilState(Main.STATE.SETUP01);
+		Step(120);
+		if (Host.FindButton("TutGrayPlane") != null) Tap("TutGrayPlane");
+		Step(30);
+		return prefs;
+	}
 
 	public static void NoErrors() { Assert.Empty(Engine.Errors); }
 }

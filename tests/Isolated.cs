@@ -15,13 +15,15 @@ static class Isolated
 
 		protected override Assembly Load(AssemblyName name)
 		{
-			if (name.Name == "Game" || name.Name == typeof(Isolated).Assembly.GetName().Name)
+			// The stage files' formatter keeps a cache of the types it has read, so it is loaded
+			// afresh too.
+			if (name.Name == "Game" || name.Name == typeof(Isolated).Assembly.GetName().Name || name.Name == "System.Runtime.Serialization.Formatters")
 				return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
 			return null;
 		}
 	}
 
-	public static void Run(Type type, string method)
+	public static void Run(Type type, string method, params string[] args)
 	{
 		Context context = new Context();
 		try
@@ -32,7 +34,7 @@ static class Isolated
 				MethodInfo body = tests.GetType(type.FullName).GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 				try
 				{
-					body.Invoke(null, null);
+					body.Invoke(null, args.Length == 0 ? null : new object[] { args });
 				}
 				catch (TargetInvocationException e)
 				{

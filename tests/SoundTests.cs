@@ -6,7 +6,7 @@ using Xunit;
 // SoundMan object sets it up.
 public class SoundTests
 {
-	static AudioSource Playing(string clip)
+	public static AudioSource Playing(string clip)
 	{
 		return Object.FindObjectsOfType<AudioSource>().FirstOrDefault(s => s.clip != null && s.clip.name == clip && s.isPlaying);
 	}

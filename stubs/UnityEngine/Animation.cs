@@ -3,9 +3,11 @@
 // clips, one state each. A playing state advances by dt * speed in the frame loop's animation pass
 // and stops (rewound to 0) once its time passes the clip's length, unless the clip loops. Clips
 // made in code carry curves (AnimationClip.SetCurve) that are sampled onto Transforms while their
-// state plays; clips from the scene files have a name and a length only:
+// state plays; clips from the scene files have a name and a length, and may carry curves too:
 //   {"type":"Animation", "clips":[{"name":"in","length":0.5},{"name":"out","length":0.5}],
 //    "clip":{"name":"in"}, "playAutomatically":false}
+//   {"name":"open","length":0.3,"m_Bindings":[{"path":"","property":"localScale.x",
+//    "curve":{"m_Times":[0,0.3],"m_Values":[0,1]}}, ...]}
 // The default clip (Play(), autoplay) is `clip` - matched by name with `clips` - or else the first
 // of `clips`, as the editor sets it. With playAutomatically (true unless set, as in the engine) the
 // default clip plays from 0 whenever the object becomes active: the game's fade and logo panels
@@ -28,6 +30,9 @@ namespace UnityEngine
 			m_Times = times;
 			m_Values = values;
 		}
+
+		// For the scene files, which set m_Times and m_Values.
+		AnimationCurve() : this(new float[0], new float[0]) { }
 
 		// A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
@@ -80,7 +85,8 @@ namespace UnityEngine
 
 		public WrapMode wrapMode { get; set; }
 
-		// Only Transform "localPosition.x/y/z" curves are sampled by the stand-in.
+		// Only Transform "localPosition.x/y/z" and "localScale.x/y/z" curves are sampled by the
+		// stand-in.
 		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
 		{
 			if (type != typeof(Transform) || Axis(propertyName) < 0)
@@ -89,12 +95,17 @@ namespace UnityEngine
 			if (curve != null) m_Bindings.Add(new Binding { path = relativePath ?? string.Empty, property = propertyName, curve = curve });
 		}
 
-		// 0, 1, 2 for "localPosition.x/y/z", else -1.
+		// 0, 1, 2 for "localPosition.x/y/z" or "localScale.x/y/z", else -1.
 		static int Axis(string propertyName)
 		{
-			const string prefix = "localPosition.";
+			string prefix = IsScale(propertyName) ? "localScale." : "localPosition.";
 			if (propertyName.Length != prefix.Length + 1 || !propertyName.StartsWith(prefix, StringComparison.Ordinal)) return -1;
 			return "xyz".IndexOf(propertyName[prefix.Length]);
+		}
+
+		static bool IsScale(string propertyName)
+		{
+			return propertyName.StartsWith("localScale.", StringComparison.Ordinal);
 		}
 
 		// Writes the curves' values at time onto the Transforms under root.
@@ -104,9 +115,11 @@ namespace UnityEngine
 			{
 				Transform t = b.path.Length == 0 ? root : root.Find(b.path);
 				if (t == null) continue;
-				Vector3 p = t.localPosition;
+				bool scale = IsScale(b.property);
+				Vector3 p = scale ? t.localScale : t.localPosition;
 				p[Axis(b.property)] = b.curve.Evaluate(time);
-				t.localPosition = p;
+				if (scale) t.localScale = p;
+				else t.localPosition = p;
 			}
 		}
 
