@@ -40,10 +40,30 @@ static class Game
 
 	public static void UntilState(Main.STATE state, int max = 600) { Until(() => State == state, max, state.ToString()); }
 
-	// Taps the button once it is shown (screens slide in), waiting at most 3 s.
+	// The GUI takes no touches while a screen slides (GUIController.SetActive(false)).
+	static bool Locked()
+	{
+		GUIController gui = GameObject.Find("GUIGroup").GetComponent<GUIController>();
+		return (bool)typeof(GUIController).GetField("m_Lock", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gui);
+	}
+
+	static Vector3? At(string name)
+	{
+		GameObject button = Host.FindButton(name);
+		return button == null ? null : Host.ScreenPoint(button);
+	}
+
+	// Taps the button once it is shown, still, and the GUI takes touches, waiting at most 3 s.
 	public static void Tap(string name)
 	{
-		for (int i = 0; i < 180 && Host.FindButton(name) == null; i++) Engine.Step();
+		Vector3? last = null;
+		for (int i = 0; i < 180; i++)
+		{
+			Vector3? now = At(name);
+			if (now != null && now == last && !Locked()) break;
+			last = now;
+			Engine.Step();
+		}
 		Assert.True(Host.Tap(name), "no button " + name + " in state " + State + "\n" + Host.Dump());
 	}
 
