@@ -53,6 +53,19 @@ static class Game
 		return button == null ? null : Host.ScreenPoint(button);
 	}
 
+	// A clip that plays once (a panel opening) is still running on the button or above it.
+	static bool Opening(string name)
+	{
+		for (Transform t = Host.FindButton(name).transform; t != null; t = t.parent)
+		{
+			Animation anim = t.GetComponent<Animation>();
+			if (anim == null) continue;
+			foreach (AnimationState state in anim)
+				if (anim.IsPlaying(state.name) && state.wrapMode != WrapMode.Loop) return true;
+		}
+		return false;
+	}
+
 	// Taps the button once it is shown, still, and the GUI takes touches, waiting at most 3 s.
 	public static void Tap(string name)
 	{
@@ -60,7 +73,7 @@ static class Game
 		for (int i = 0; i < 180; i++)
 		{
 			Vector3? now = At(name);
-			if (now != null && now == last && !Locked()) break;
+			if (now != null && now == last && !Locked() && !Opening(name)) break;
 			last = now;
 			Engine.Step();
 		}
@@ -83,6 +96,22 @@ static class Game
 		Step(120);
 		if (Host.FindButton("TutGrayPlane") != null) Tap("TutGrayPlane");
 		Step(30);
+		return prefs;
+	}
+
+	// Every hint already seen.
+	public static void AllHintsSeen()
+	{
+		foreach (TUT_STATE t in Enum.GetValues(typeof(TUT_STATE))) Data.SetTutorialEnd((int)t);
+	}
+
+	// The hangar from the menu, customizing open, with honey.
+	public static string ToHangar(int honey)
+	{
+		string prefs = ToMenu(null, () => { Data.SetCustomizeOpen(1); AllHintsSeen(); Data.SetHoneyCount(honey); });
+		Tap("HungerPanel");
+		Tap("Btn1");
+		UntilState(Main.STATE.HUNGER02);
 		return prefs;
 	}
 
