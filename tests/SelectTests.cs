@@ -1,0 +1,99 @@
+using UnityEngine;
+using Xunit;
+
+// Jobs 6, 7 and 22: stage select by layers of ten, the first game's help and hints.
+public class SelectTests
+{
+	// A drag from one screen point to another over some frames.
+	static void Swipe(Vector2 from, Vector2 to, int frames)
+	{
+		Input.SetTouches(new Touch(9, TouchPhase.Began, from));
+		Game.Step();
+		for (int i = 1; i <= frames; i++)
+		{
+			Input.SetTouches(new Touch(9, TouchPhase.Moved, Vector2.Lerp(from, to, i / (float)frames)));
+			Game.Step();
+		}
+		Input.SetTouches(new Touch(9, TouchPhase.Ended, to));
+		Game.Step();
+	}
+
+	[Fact]
+	public void OnlyOpenStagesStart() { Isolated.Run(typeof(SelectTests), nameof(SelectBody)); }
+
+	static void SelectBody()
+	{
+		Game.ToMenu(null, () => { Game.AllHintsSeen(); Data.SetTutorial(); Data.SetTutorialGame(); });
+		Game.Tap("Setup/StartPanel");
+		Game.UntilState(Main.STATE.STAGE_SELECT_02);
+		// The second layer (stages 11-20) is locked.
+		Game.Tap("obj01");
+		Game.Step(30);
+		Assert.Equal(Main.STATE.STAGE_SELECT_02, Game.State);
+		Game.Tap("obj00");
+		Game.UntilState(Main.STATE.STAGE_SELECT_04);
+		// Stage 2 is still locked: its cover does not start.
+		Swipe(new Vector2(240f, 400f), new Vector2(-60f, 400f), 10);
+		Game.Step(60);
+		Game.Tap("StageSelectCover/StartPanel");
+		Game.Step(30);
+		Assert.Equal(Main.STATE.STAGE_SELECT_04, Game.State);
+		Game.Tap("StageSelectCover/BackPanel");
+		Game.UntilState(Main.STATE.STAGE_SELECT_02);
+		Game.Tap("StageSelectList/BackPanel");
+		Game.UntilState(Main.STATE.SETUP01);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void FirstGameShowsItsHelpAndHintsOnce() { Isolated.Run(typeof(SelectTests), nameof(FirstGameBody)); }
+
+	static void FirstGameBody()
+	{
+		Game.ToMenu();
+		// The welcome hint was shown and recorded on the way.
+		Assert.True(Data.GetTutorialEnd((int)TUT_STATE.WELCOME));
+		Game.Tap("Setup/StartPanel");
+		Game.UntilState(Main.STATE.STAGE_SELECT_02);
+		Game.Until(() => Host.FindButton("TutGrayPlane") != null, 120, "the layer hint");
+		Game.Tap("TutGrayPlane");
+		Game.Step(30);
+		Assert.True(Data.GetTutorialEnd((int)TUT_STATE.STAGE_LAYER_INFO));
+		Game.Tap("obj00");
+		Game.UntilState(Main.STATE.STAGE_SELECT_04);
+		Game.Until(() => Host.FindButton("TutGrayPlane") != null, 120, "the cover hint");
+		Game.Tap("TutGrayPlane");
+		Game.Step(30);
+		Game.Tap("StageSelectCover/StartPanel");
+		// The first game opens with the help pages.
+		Game.UntilState(Main.STATE.TUT_HELP01, 600);
+		for (int page = 0; page < GUIManager.HelpMax; page++)
+		{
+			Game.Tap("ArrRight");
+			Game.Step(30);
+		}
+		Game.UntilState(Main.STATE.GAME_TUTORIAL03, 600);
+		Host.Fire();
+		Game.UntilState(Main.STATE.GAME, 300);
+		// The help is marked seen (GetTutorial is true until then).
+		Assert.False(Data.GetTutorial());
+		Assert.Contains("Stage 1 poem.", Host.Dump());
+		Game.NoErrors();
+	}
+
+	// A hint with no table entry does not hold the input.
+	[Fact]
+	public void AHintWithoutTextLeavesInputFree() { Isolated.Run(typeof(SelectTests), nameof(MissingHintBody)); }
+
+	static void MissingHintBody()
+	{
+		Game.ToMenu();
+		Assert.Null(ParamManager.GetTutorialParam().GetParamID((int)TUT_STATE.DAILY_PRESENT));
+		TutorialManager.PlayTutorial(TUT_STATE.DAILY_PRESENT);
+		Game.Step(5);
+		Assert.False(TutorialManager.isPlay());
+		Game.Tap("RankingPanel");
+		Game.UntilState(Main.STATE.SCORE01);
+		Game.NoErrors();
+	}
+}
