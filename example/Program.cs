@@ -3,6 +3,7 @@
 //   step [N]     run N frames (1 if no N)
 //   tap NAME     a touch that begins and ends over the GUI object NAME (2 frames)
 //   fire         a click of Fire1 (1 frame)
+//   hold X Y N   a finger held at screen point X,Y for N frames (drags the fighter, fires)
 //   key NAME     a key pressed for the next frame (Escape, F5, Q...)
 //   screen       print the shown GUI objects ([tappable]) and their texts
 //   pause        the application goes to the background and comes back
@@ -38,6 +39,10 @@ static class Program
 				break;
 			case "fire":
 				Host.Fire();
+				break;
+			case "hold":
+				string[] xyn = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				Host.Hold(new Vector2(float.Parse(xyn[0]), float.Parse(xyn[1])), int.Parse(xyn[2]));
 				break;
 			case "key":
 				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));

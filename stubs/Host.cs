@@ -68,6 +68,23 @@ public static class Host
 		return true;
 	}
 
+	// A finger held at a screen point for some frames, sliding a pixel to and fro (the player's
+	// drag); it lifts at the end or once stop says so.
+	public static void Hold(Vector2 at, int frames, System.Func<bool> stop = null)
+	{
+		int finger = s_Finger++;
+		Input.SetTouches(new Touch(finger, TouchPhase.Began, at));
+		Engine.Step();
+		for (int i = 1; i < frames && (stop == null || !stop()); i++)
+		{
+			at.x += i % 120 < 60 ? -1f : 1f;
+			Input.SetTouches(new Touch(finger, TouchPhase.Moved, at));
+			Engine.Step();
+		}
+		Input.SetTouches(new Touch(finger, TouchPhase.Ended, at));
+		Engine.Step();
+	}
+
 	// A click of Fire1 (mouse button 0) in the middle of the screen, down for one frame.
 	public static void Fire()
 	{

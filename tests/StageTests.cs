@@ -25,23 +25,10 @@ public class StageTests
 		Game.UntilState(Main.STATE.GAME);
 	}
 
-	// A finger held on the play area, moved each frame: the fighter follows and fires.
-	static void Hold(int finger, ref Vector2 at, Vector2 move, bool begin)
-	{
-		at += move;
-		Input.SetTouches(new Touch(finger, begin ? TouchPhase.Began : TouchPhase.Moved, at));
-		Engine.Step();
-	}
-
 	// Plays the started stage with a finger on the play area until it ends.
 	static void PlayOut()
 	{
-		Vector2 at = new Vector2(240f, 150f);
-		Hold(3, ref at, Vector2.zero, true);
-		int frames = 0;
-		while (Game.State == Main.STATE.GAME && frames++ < 3000)
-			Hold(3, ref at, new Vector2(frames % 120 < 60 ? -1f : 1f, 0f), false);
-		Input.SetTouches();
+		Host.Hold(new Vector2(240f, 150f), 3000, () => Game.State != Main.STATE.GAME);
 	}
 
 	[Fact]
@@ -52,16 +39,20 @@ public class StageTests
 		ToStageOne();
 		Assert.Equal(1, GameMain.stageNum);
 		int continues = Data.GetContinueCount();
-		Vector2 at = new Vector2(240f, 150f);
-		Hold(3, ref at, Vector2.zero, true);
 		float startX = Player.player.transform.position.x;
-		for (int i = 0; i < 30; i++) Hold(3, ref at, new Vector2(2f, 0f), false);
+		// A drag to the right: the fighter follows and fires.
+		Input.SetTouches(new Touch(50, TouchPhase.Began, new Vector2(240f, 150f)));
+		Game.Step();
+		for (int i = 1; i <= 30; i++)
+		{
+			Input.SetTouches(new Touch(50, TouchPhase.Moved, new Vector2(240f + 2f * i, 150f)));
+			Game.Step();
+		}
 		Assert.True(Player.player.transform.position.x > startX, "the fighter follows the finger");
 		Assert.True(GameMain.shotCount > 0, "the fighter fires");
-		int frames = 0;
-		while (Game.State == Main.STATE.GAME && frames++ < 3000)
-			Hold(3, ref at, new Vector2(frames % 120 < 60 ? -1f : 1f, 0f), false);
-		Input.SetTouches();
+		Input.SetTouches(new Touch(50, TouchPhase.Ended, new Vector2(300f, 150f)));
+		Game.Step();
+		PlayOut();
 		Game.UntilState(Main.STATE.RESULT01, 600);
 		// A clear opens the next stage.
 		Assert.True(Data.IsStageOpen(2));
