@@ -19,6 +19,8 @@ static class Game
 	{
 		prefs = prefs ?? NewSave();
 		PlayerPrefs.Reset(prefs);
+		// The same random draws on every run.
+		UnityEngine.Random.seed = 1;
 		seed?.Invoke();
 		Engine.LoadLevel("danmaku");
 		return prefs;
