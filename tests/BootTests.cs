@@ -62,10 +62,19 @@ public class BootTests
 
 	static void MenuBody()
 	{
-		Game.ToMenu(null, () => { Data.SetRetryTicketCount(2); Data.SetHoneyCount(120); });
+		Game.ToMenu(null, () => { Data.SetRetryTicketCount(2); Data.SetHoneyCount(120); Data.SetContinueCount(3); });
 		string screen = Host.Dump();
 		Assert.Contains("HoneyFont \"120\"", screen);
 		Assert.Contains("MsgPanel/Font \"2\"", screen);
+		Assert.Contains("StockFont \"3\"", screen);
+		// A retry ticket refills the continues.
+		Game.Tap("MsgPanel");
+		Game.UntilState(Main.STATE.MEDAL00);
+		Game.Tap("Dialog/LeftSwitch");
+		Game.UntilState(Main.STATE.SETUP01);
+		Assert.Equal(Main.ContinueMax, Data.GetContinueCount());
+		Assert.Equal(1, Data.GetRetryTicketCount());
+		Game.Step(60);
 		Game.Tap("RankingPanel");
 		Game.UntilState(Main.STATE.SCORE01);
 		Game.Tap("BackPanel");
