@@ -96,4 +96,26 @@ public class SelectTests
 		Game.UntilState(Main.STATE.SCORE01);
 		Game.NoErrors();
 	}
+
+	// Job 7: an open stage other than the first, chosen on its cover, is the one loaded (stage 2
+	// plays the generic stage file stageX02).
+	[Fact]
+	public void TheChosenStageIsLoaded() { Isolated.Run(typeof(SelectTests), nameof(ChosenBody)); }
+
+	static void ChosenBody()
+	{
+		Game.ToMenu(null, () => { Game.AllHintsSeen(); Data.SetTutorial(); Data.SetTutorialGame(); Data.SetStageOpen(2, 1); });
+		Game.Tap("Setup/StartPanel");
+		Game.UntilState(Main.STATE.STAGE_SELECT_02);
+		Game.Tap("obj00");
+		Game.UntilState(Main.STATE.STAGE_SELECT_04);
+		Swipe(new Vector2(240f, 400f), new Vector2(-60f, 400f), 10);
+		Game.Step(60);
+		Game.Tap("StageSelectCover/StartPanel");
+		Game.UntilState(Main.STATE.GAME, 600);
+		Assert.Equal(2, GameMain.stageNum);
+		Assert.Equal(5, GameMain.stageDB.enemyNum);
+		Game.Until(() => GameMain.enemyCount > 0, 600, "an enemy");
+		Game.NoErrors();
+	}
 }
