@@ -66,7 +66,13 @@ public class iTween : MonoBehaviour
 
 	public static void MoveFrom(GameObject target, Hashtable args)
 	{
-		iTween tween = Launch(target, args, Kind.Move);
+		From(target, args, Kind.Move);
+	}
+
+	// The "From" forms: the aimed value at once, then back to what the object had.
+	static void From(GameObject target, Hashtable args, Kind kind)
+	{
+		iTween tween = Launch(target, args, kind);
 		Vector3 was = tween.GetVector();
 		tween.SetVector(tween.Aimed(was));
 		tween.SetEnd(was);
@@ -79,10 +85,7 @@ public class iTween : MonoBehaviour
 
 	public static void ScaleFrom(GameObject target, Hashtable args)
 	{
-		iTween tween = Launch(target, args, Kind.Scale);
-		Vector3 was = tween.GetVector();
-		tween.SetVector(tween.Aimed(was));
-		tween.SetEnd(was);
+		From(target, args, Kind.Scale);
 	}
 
 	// Sets the colour at once and tweens back to the colours the object had; with
