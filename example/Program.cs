@@ -6,6 +6,8 @@
 //   hold X Y N   a finger held at screen point X,Y for N frames (drags the fighter, fires)
 //   key NAME     a key pressed for the next frame (Escape, F5, Q...)
 //   screen       print the shown GUI objects ([tappable]) and their texts
+//   capture      the editor's stage capture, new StageDB(): the loaded stage level is written to
+//                Assets/Resources/Stage/<level>.bytes
 //   pause        the application goes to the background and comes back
 //   quit         the application quits
 // Arguments: --prefs FILE (the save file, prefs.txt by default), --level NAME.
@@ -51,6 +53,9 @@ static class Program
 			case "screen":
 				Console.Write(Host.Dump());
 				Console.WriteLine("--");
+				break;
+			case "capture":
+				new StageDB();
 				break;
 			case "pause":
 				Engine.SendToAll("OnApplicationPause", true);
