@@ -1,9 +1,8 @@
 // Stand-in for the iTween plug-in, written for this project from the game's calls, not the
 // plug-in's code. Each call adds an iTween component to the object that, frame by frame, moves it
-// (world position unless "islocal"), scales it (local scale) or colours it (an exSprite's colour,
-// an exSpriteFont's top and bottom colours, or else its renderer's material colour), then removes
-// itself. Hash keys read (any case): "position", "scale", "color", "x", "y", "z", "time"
-// (default 1 s), "delay", "easetype" ("linear" or "easeOutExpo", the default), "islocal",
+// (world position), scales it (local scale) or colours it (an exSprite's colour, an exSpriteFont's
+// top and bottom colours, or else its renderer's material colour), easing out, then removes
+// itself. Hash keys read (any case): "position", "scale", "color", "x", "y", "time" (default 1 s),
 // "includechildren" (colour; default true). Other keys are ignored. A tween of one kind (move,
 // scale, colour) that starts replaces the one of that kind already running on the object, so a
 // From call followed by a To call jumps to the From point and tweens from there to the To point.
@@ -17,9 +16,6 @@ public class iTween : MonoBehaviour
 
 	[SerializeField] Kind m_Kind;
 	[SerializeField] float m_Time = 1f;
-	[SerializeField] float m_Delay;
-	[SerializeField] bool m_Linear;
-	[SerializeField] bool m_IsLocal;
 	[SerializeField] bool m_Running;
 	[SerializeField] float m_Elapsed;
 	// Move and scale: the given axes of m_Target (the whole vector once m_HasEnd).
@@ -122,9 +118,6 @@ public class iTween : MonoBehaviour
 		iTween tween = target.AddComponent<iTween>();
 		tween.m_Kind = kind;
 		if (a.ContainsKey("time")) tween.m_Time = Convert.ToSingle(a["time"]);
-		if (a.ContainsKey("delay")) tween.m_Delay = Convert.ToSingle(a["delay"]);
-		if (a.ContainsKey("easetype")) tween.m_Linear = string.Equals(a["easetype"].ToString(), "linear", StringComparison.OrdinalIgnoreCase);
-		if (a.ContainsKey("islocal")) tween.m_IsLocal = (bool)a["islocal"];
 		string whole = kind == Kind.Move ? "position" : "scale";
 		if (a.ContainsKey(whole))
 		{
@@ -133,24 +126,16 @@ public class iTween : MonoBehaviour
 		}
 		if (a.ContainsKey("x")) { tween.m_Target.x = Convert.ToSingle(a["x"]); tween.m_HasX = true; }
 		if (a.ContainsKey("y")) { tween.m_Target.y = Convert.ToSingle(a["y"]); tween.m_HasY = true; }
-		if (a.ContainsKey("z")) { tween.m_Target.z = Convert.ToSingle(a["z"]); tween.m_HasZ = true; }
 		return tween;
 	}
 
 	void Start()
 	{
-		if (m_Delay <= 0f) Begin();
+		Begin();
 	}
 
 	void Update()
 	{
-		if (!m_Running)
-		{
-			m_Elapsed += Time.deltaTime;
-			if (m_Elapsed < m_Delay) return;
-			m_Elapsed = 0f;
-			Begin();
-		}
 		m_Elapsed += Time.deltaTime;
 		float t = m_Time <= 0f ? 1f : Mathf.Clamp01(m_Elapsed / m_Time);
 		if (t >= 1f)
@@ -159,7 +144,7 @@ public class iTween : MonoBehaviour
 			Dispose();
 			return;
 		}
-		Apply(m_Linear ? t : 1f - Mathf.Pow(2f, -10f * t));
+		Apply(1f - Mathf.Pow(2f, -10f * t));
 	}
 
 	// Takes over from a running tween of the same kind and reads the values to start from.
@@ -212,14 +197,12 @@ public class iTween : MonoBehaviour
 
 	Vector3 GetVector()
 	{
-		if (m_Kind == Kind.Scale) return transform.localScale;
-		return m_IsLocal ? transform.localPosition : transform.position;
+		return m_Kind == Kind.Scale ? transform.localScale : transform.position;
 	}
 
 	void SetVector(Vector3 v)
 	{
 		if (m_Kind == Kind.Scale) transform.localScale = v;
-		else if (m_IsLocal) transform.localPosition = v;
 		else transform.position = v;
 	}
 

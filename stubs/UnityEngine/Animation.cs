@@ -18,7 +18,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2 }
 
 	public sealed class AnimationCurve
 	{
@@ -145,19 +145,10 @@ namespace UnityEngine
 		}
 
 		public string name { get; set; }
-		public AnimationClip clip { get { return m_Clip; } }
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
 		public float length { get { return m_Clip.length; } }
 		public WrapMode wrapMode { get; set; }
-		// A state plays while it is enabled.
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 
 		internal void Rewind()
 		{
@@ -307,10 +298,6 @@ namespace UnityEngine
 				if (mode == WrapMode.Loop)
 				{
 					s.m_Clip.SampleOnto(transform, len > 0f ? Mathf.Repeat(s.time, len) : 0f);
-				}
-				else if (mode == WrapMode.ClampForever)
-				{
-					s.m_Clip.SampleOnto(transform, Mathf.Clamp(s.time, 0f, len));
 				}
 				else if (s.time >= len || s.time < 0f)
 				{

@@ -17,7 +17,6 @@ namespace UnityEngine
 		float m_Far = 1000f;
 		float m_Aspect;
 		int m_CullingMask = -1;
-		float m_Depth;
 
 		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
 		// Half the view height in world units, for an orthographic camera.
@@ -29,7 +28,6 @@ namespace UnityEngine
 		// Width over height: the screen's unless set.
 		public float aspect { get { return m_Aspect > 0f ? m_Aspect : (float)Screen.width / Screen.height; } set { m_Aspect = value; } }
 		public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
-		public float depth { get { return m_Depth; } set { m_Depth = value; } }
 
 		// The camera covers the whole screen.
 		public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
@@ -158,13 +156,8 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		internal Vector3 m_Point;
-		internal float m_Distance;
 		internal Collider m_Collider;
 
-		public Vector3 point { get { return m_Point; } }
-		public float distance { get { return m_Distance; } }
-		public Collider collider { get { return m_Collider; } }
 		public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
 	}
 
@@ -183,7 +176,7 @@ namespace UnityEngine
 					if (!box.enabled) continue;
 					float t = box.Intersect(ray, distance);
 					if (t < 0f) continue;
-					hits.Add(new RaycastHit { m_Point = ray.GetPoint(t), m_Distance = t, m_Collider = box });
+					hits.Add(new RaycastHit { m_Collider = box });
 				}
 			}
 			return hits.ToArray();

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum KeyCode { None, Escape, F5, Q, Space, Return }
+	public enum KeyCode { Escape, F5, Q }
 
 	public struct Touch
 	{

@@ -99,10 +99,6 @@ namespace UnityEngine
 		string m_Tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
-		public GameObject(string name) : this(name, true) { }
-
 		internal GameObject(string name, bool inScene)
 		{
 			this.name = name;
@@ -114,11 +110,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_Transform; } }
 
-		public GameObject gameObject { get { return this; } }
-
 		public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
-
-		public bool CompareTag(string t) { return m_Tag == t; }
 
 		public bool active
 		{
@@ -177,12 +169,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
 		// Used by the stand-ins and the scene loader; a component added to an active object in the
 		// scene wakes at once.
 		public Component AddComponent(Type type)
@@ -200,7 +186,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		// Finds an active object by name, or by path when the name holds a '/'.
 		public static GameObject Find(string name)
@@ -250,17 +235,14 @@ namespace UnityEngine
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 
 		public Animation animation { get { return m_GameObject.animation; } }
 		public Renderer renderer { get { return m_GameObject.renderer; } }
 		public Collider collider { get { return m_GameObject.collider; } }
 		public Camera camera { get { return m_GameObject.camera; } }
-		public AudioSource audio { get { return m_GameObject.audio; } }
 
 		// Called by the cloner after the fields were copied, to rebuild state kept outside them.
 		internal virtual void OnCloned(Component source) { }
@@ -280,10 +262,7 @@ namespace UnityEngine
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 	}
 
-	public class MonoBehaviour : Behaviour
-	{
-		public static void print(object message) { Debug.Log(message); }
-	}
+	public class MonoBehaviour : Behaviour { }
 
 	public enum Space { World, Self }
 
@@ -298,7 +277,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -325,8 +303,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Matrix4x4 localToWorldMatrix
 		{
@@ -340,8 +316,6 @@ namespace UnityEngine
 		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
-		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		// Setting the parent keeps the world position, rotation and scale, as in the engine.
 		public Transform parent
@@ -367,7 +341,6 @@ namespace UnityEngine
 
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 
-		public int childCount { get { return m_Children.Count; } }
 		public int GetChildCount() { return m_Children.Count; }
 		public Transform GetChild(int index) { return m_Children[index]; }
 
@@ -420,22 +393,10 @@ namespace UnityEngine
 			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
 
-		public void Rotate(Vector3 eulerAngles) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
 		// The old forms take the angle in radians: RotateAround turns about a world axis,
 		// RotateAroundLocal about a local one, both through the object's own position.
 		public void RotateAround(Vector3 axis, float angle) { Rotate(axis, angle * Mathf.Rad2Deg, Space.World); }
 		public void RotateAroundLocal(Vector3 axis, float angle) { Rotate(axis, angle * Mathf.Rad2Deg, Space.Self); }
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
-		public void Translate(Vector3 v) { m_LocalPosition = m_LocalPosition + m_LocalRotation * v; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -466,7 +427,6 @@ namespace UnityEngine
 
 		public int value { get { return m_Mask; } set { m_Mask = value; } }
 
-		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 	}
 }

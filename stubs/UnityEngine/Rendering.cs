@@ -97,12 +97,7 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
-		// Stand-in only: how many times Emit was called on this emitter.
-		[NonSerialized] int m_EmitCount;
-
-		public int EmitCount { get { return m_EmitCount; } }
-
-		public void Emit() { m_EmitCount++; }
+		public void Emit() { }
 	}
 
 	public static class Gizmos
@@ -112,12 +107,9 @@ namespace UnityEngine
 		public static void DrawWireSphere(Vector3 center, float radius) { }
 	}
 
-	// The device: a vibration is only counted.
+	// The device: a vibration does nothing.
 	public static class Handheld
 	{
-		// Stand-in only: how many times Vibrate was called.
-		public static int VibrateCount { get; private set; }
-
-		public static void Vibrate() { VibrateCount++; }
+		public static void Vibrate() { }
 	}
 }

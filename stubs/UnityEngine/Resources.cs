@@ -69,10 +69,7 @@ namespace UnityEngine
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
 
-	public class AsyncOperation
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation { }
 
 	public class TextAsset : Object
 	{
@@ -81,7 +78,6 @@ namespace UnityEngine
 		public TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
 		public byte[] bytes { get { return m_Bytes; } }
-		public string text { get { return System.Text.Encoding.UTF8.GetString(m_Bytes); } }
 	}
 
 	public class Texture : Object
@@ -101,7 +97,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
 		Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
 		public Material(Texture mainTexture) { this.mainTexture = mainTexture; }
@@ -109,10 +104,9 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 
-		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { return m_Offsets.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.zero; }
+		// Nothing is drawn, so the offset is not kept.
+		public void SetTextureOffset(string propertyName, Vector2 offset) { }
 		public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
 		public Vector2 GetTextureScale(string propertyName) { return m_Scales.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.one; }
 
@@ -120,7 +114,6 @@ namespace UnityEngine
 		internal Material Copy()
 		{
 			Material m = (Material)CloneAsset();
-			m.m_Offsets = new Dictionary<string, Vector2>(m_Offsets);
 			m.m_Scales = new Dictionary<string, Vector2>(m_Scales);
 			return m;
 		}
@@ -149,14 +142,6 @@ namespace UnityEngine
 			uv = new Vector2[0];
 			colors = new Color[0];
 			triangles = new int[0];
-		}
-
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(Vector3.zero, Vector3.zero); return; }
-			Bounds b = new Bounds(vertices[0], Vector3.zero);
-			foreach (Vector3 v in vertices) b.Encapsulate(v);
-			bounds = b;
 		}
 	}
 }

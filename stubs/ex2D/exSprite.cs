@@ -69,13 +69,6 @@ public class exSprite : exSpriteBase
 
 public class exSpriteAnimation : MonoBehaviour
 {
-	[NonSerialized] string m_Playing;
-
-	// Stand-in only: the clip last played (the frames themselves are not drawn).
-	public string playing { get { return m_Playing; } }
-
-	public void Play(string name)
-	{
-		m_Playing = name;
-	}
+	// The frames are not drawn.
+	public void Play(string name) { }
 }
