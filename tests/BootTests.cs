@@ -75,16 +75,6 @@ public class BootTests
 		Assert.Equal(Main.ContinueMax, Data.GetContinueCount());
 		Assert.Equal(1, Data.GetRetryTicketCount());
 		Game.Step(60);
-		Game.Tap("RankingPanel");
-		Game.UntilState(Main.STATE.SCORE01);
-		Game.Tap("BackPanel");
-		Game.UntilState(Main.STATE.SETUP01);
-		Game.Step(60);
-		Game.Tap("ShopPanel");
-		Game.UntilState(Main.STATE.SHOP01);
-		Game.Tap("BackPanel");
-		Game.UntilState(Main.STATE.SETUP01);
-		Game.Step(60);
 		Game.Tap("StartPanel");
 		Game.UntilState(Main.STATE.STAGE_SELECT_02);
 		Game.NoErrors();

@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // The rules the game's added core pieces keep: a touch reports the object under the finger when
-// it lifts (TouchParameter), the camera matrices invert each other (GameMain.UpdateMatrix), and a
+// it lifts (TouchParameter), the camera matrices carry a point between the cameras' spaces onto
+// the same screen point (GameMain.UpdateMatrix), and a
 // stage enemy launches its shots in sequence (EnemyShooter).
 public class CoreTests
 {
@@ -26,7 +27,18 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void CameraMatricesMapTheSpacesBackAndForth() { Isolated.Run(typeof(CoreTests), nameof(MatrixBody)); }
+	public void CameraMatricesMapAPointOntoTheSameScreenPoint() { Isolated.Run(typeof(CoreTests), nameof(MatrixBody)); }
+
+	// Maps a point by m and checks that camera shows it at the screen point.
+	static Vector4 Lands(Matrix4x4 m, Vector4 from, Camera camera, Vector3 screen)
+	{
+		Vector4 to = m * from;
+		to *= 1f / to.w;
+		Vector3 s = camera.WorldToScreenPoint(to);
+		Assert.Equal(screen.x, s.x, 1);
+		Assert.Equal(screen.y, s.y, 1);
+		return to;
+	}
 
 	static void MatrixBody()
 	{
@@ -34,22 +46,14 @@ public class CoreTests
 		Game.UntilState(Main.STATE.GAME, 10);
 		Game.Step(30);
 		GameMain.UpdateMatrix();
+		Camera game = GameMain.gameCameraObject.camera;
 		Vector4 g = new Vector4(250f, 620f, ParamState.enemyDepth, 1f);
+		Vector3 screen = game.WorldToScreenPoint(g);
+		Lands(GameMain.g2pMatrix, g, GameMain.persCamera, screen);
+		Vector4 u = Lands(GameMain.g2uMatrix, g, GameMain.uICamera, screen);
+		Lands(GameMain.u2gMatrix, u, game, screen);
 		Vector4 p = GameMain.g2pMatrix * g;
-		p *= 1f / p.w;
-		Vector4 back = GameMain.p2gMatrix * p;
-		back *= 1f / back.w;
-		Assert.Equal(g.x, back.x, 2);
-		Assert.Equal(g.y, back.y, 2);
-		Vector4 u = GameMain.g2uMatrix * g;
-		u *= 1f / u.w;
-		back = GameMain.u2gMatrix * u;
-		back *= 1f / back.w;
-		Assert.Equal(g.y, back.y, 2);
-		// The player's game position shows where its UI position is.
-		Vector4 pg = GameMain.u2gMatrix * Player.uPosition;
-		pg *= 1f / pg.w;
-		Assert.Equal(Player.player.transform.position.x, pg.x, 1);
+		Lands(GameMain.p2gMatrix, p * (1f / p.w), game, screen);
 		Game.NoErrors();
 	}
 

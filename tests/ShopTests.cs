@@ -1,7 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Job 21, the store's side: a purchase reaches the scene's ItemShop object by message.
+// Job 21, the store's side: the test calls buyItem on the scene's ItemShop object, as the store
+// does when a purchase completes.
 public class ShopTests
 {
 	[Fact]

@@ -117,9 +117,9 @@ public class StageTests
 		// The first clear gives a retry ticket.
 		Assert.Equal(tickets + 1, Data.GetRetryTicketCount());
 		Game.Tap("ToStagePanel");
-		// The first result ends with its poem.
+		// The first result ends with the tutorial's end poem.
 		Game.UntilState(Main.STATE.RESULT_POEMWAIT00, 600);
-		Assert.Contains("poem", Host.Dump().ToLowerInvariant());
+		Assert.Contains("PoemFont \"Tutorial end poem.\"", Host.Dump());
 		Game.UntilState(Main.STATE.STAGE_SELECT_02, 900);
 		Game.NoErrors();
 	}
