@@ -58,7 +58,7 @@ public class BootTests
 	}
 
 	[Fact]
-	public void MenuShowsTheStockAndLeadsToEachScreen() { Isolated.Run(typeof(BootTests), nameof(MenuBody)); }
+	public void MenuShowsTheStockAndLeadsToStageSelect() { Isolated.Run(typeof(BootTests), nameof(MenuBody)); }
 
 	static void MenuBody()
 	{
