@@ -148,7 +148,7 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
 		public float length { get { return m_Clip.length; } }
-		public WrapMode wrapMode { get; set; }
+		public WrapMode wrapMode { get { return m_Clip.wrapMode; } }
 
 		internal void Rewind()
 		{
@@ -160,7 +160,6 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		AnimationClip[] m_Clips = new AnimationClip[0];
-		AnimationClip m_Clip;
 		bool m_PlayAutomatically = true;
 		// One state per clip, in clip order; built from the clips when first needed, so a copy
 		// made by Instantiate builds its own.
@@ -173,16 +172,8 @@ namespace UnityEngine
 			set { m_Clips = value ?? new AnimationClip[0]; m_States = null; }
 		}
 
-		// The default clip: `clip` as set, or the first clip.
-		public AnimationClip clip
-		{
-			get
-			{
-				if (m_Clip != null) return State(m_Clip.name)?.m_Clip ?? m_Clip;
-				return m_Clips.Length > 0 ? m_Clips[0] : null;
-			}
-			set { m_Clip = value; m_States = null; }
-		}
+		// The default clip: the first clip.
+		public AnimationClip clip { get { return m_Clips.Length > 0 ? m_Clips[0] : null; } }
 
 		public bool playAutomatically { get { return m_PlayAutomatically; } set { m_PlayAutomatically = value; } }
 
@@ -194,7 +185,6 @@ namespace UnityEngine
 				{
 					m_States = new List<AnimationState>();
 					foreach (AnimationClip c in m_Clips) if (c != null && State(c.name) == null) m_States.Add(new AnimationState(c, c.name));
-					if (m_Clip != null && State(m_Clip.name) == null) m_States.Add(new AnimationState(m_Clip, m_Clip.name));
 				}
 				return m_States;
 			}
@@ -294,8 +284,7 @@ namespace UnityEngine
 				if (!s.m_Enabled) continue;
 				s.time += dt * s.speed;
 				float len = s.length;
-				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : s.m_Clip.wrapMode;
-				if (mode == WrapMode.Loop)
+				if (s.wrapMode == WrapMode.Loop)
 				{
 					s.m_Clip.SampleOnto(transform, len > 0f ? Mathf.Repeat(s.time, len) : 0f);
 				}

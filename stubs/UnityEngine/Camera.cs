@@ -15,7 +15,6 @@ namespace UnityEngine
 		float m_FieldOfView = 60f;
 		float m_Near = 0.3f;
 		float m_Far = 1000f;
-		float m_Aspect;
 		int m_CullingMask = -1;
 
 		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
@@ -25,8 +24,8 @@ namespace UnityEngine
 		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
 		public float nearClipPlane { get { return m_Near; } set { m_Near = value; } }
 		public float farClipPlane { get { return m_Far; } set { m_Far = value; } }
-		// Width over height: the screen's unless set.
-		public float aspect { get { return m_Aspect > 0f ? m_Aspect : (float)Screen.width / Screen.height; } set { m_Aspect = value; } }
+		// Width over height: the screen's.
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
 
 		// The camera covers the whole screen.

@@ -672,30 +672,10 @@ namespace UnityEngine
 		public float width { get { return m_Width; } set { m_Width = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
 
-		// Setting an edge keeps the opposite edge where it is.
-		public float xMin
-		{
-			get { return m_XMin; }
-			set { float oldMax = xMax; m_XMin = value; m_Width = oldMax - m_XMin; }
-		}
-
-		public float yMin
-		{
-			get { return m_YMin; }
-			set { float oldMax = yMax; m_YMin = value; m_Height = oldMax - m_YMin; }
-		}
-
-		public float xMax
-		{
-			get { return m_Width + m_XMin; }
-			set { m_Width = value - m_XMin; }
-		}
-
-		public float yMax
-		{
-			get { return m_Height + m_YMin; }
-			set { m_Height = value - m_YMin; }
-		}
+		public float xMin { get { return m_XMin; } }
+		public float yMin { get { return m_YMin; } }
+		public float xMax { get { return m_Width + m_XMin; } }
+		public float yMax { get { return m_Height + m_YMin; } }
 
 		public void Set(float x, float y, float width, float height)
 		{
@@ -803,8 +783,8 @@ namespace UnityEngine
 			m_Direction = direction.normalized;
 		}
 
-		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
+		public Vector3 origin { get { return m_Origin; } }
+		public Vector3 direction { get { return m_Direction; } }
 
 		public override string ToString()
 		{
@@ -821,15 +801,6 @@ namespace UnityEngine
 		{
 			m_Center = center;
 			m_Extents = size * 0.5f;
-		}
-
-		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
-		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
-
-		public void SetMinMax(Vector3 min, Vector3 max)
-		{
-			m_Extents = (max - min) * 0.5f;
-			m_Center = min + m_Extents;
 		}
 
 		public override string ToString()

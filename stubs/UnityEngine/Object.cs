@@ -233,7 +233,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+		public string tag { get { return m_GameObject.tag; } }
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
@@ -290,7 +290,7 @@ namespace UnityEngine
 			set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 lossyScale
 		{
@@ -425,7 +425,7 @@ namespace UnityEngine
 	{
 		int m_Mask;
 
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
+		public int value { get { return m_Mask; } }
 
 		public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 	}

@@ -75,21 +75,16 @@ namespace UnityEngine
 		}
 	}
 
-	// Plays once for `duration` seconds from when its object becomes active (playOnAwake).
+	// Plays once for five seconds from when its object becomes active.
 	public class ParticleSystem : Component
 	{
 		[NonSerialized] bool m_Playing;
 		[NonSerialized] float m_StartTime;
 
-		// Stand-in: settable from the scene files.
-		public float duration { get; set; } = 5f;
-		public bool playOnAwake { get; set; } = true;
-
-		public bool isPlaying { get { return m_Playing && Time.time - m_StartTime < duration; } }
+		public bool isPlaying { get { return m_Playing && Time.time - m_StartTime < 5f; } }
 
 		internal override void OnEngineEnable()
 		{
-			if (!playOnAwake) return;
 			m_Playing = true;
 			m_StartTime = Time.time;
 		}

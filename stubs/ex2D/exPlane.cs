@@ -60,11 +60,7 @@ public class exPlane : MonoBehaviour
 		set { if (height_ != value) { height_ = value; updateFlags |= UpdateFlags.Vertex; } }
 	}
 
-	public Vector2 offset
-	{
-		get { return offset_; }
-		set { if (offset_ != value) { offset_ = value; updateFlags |= UpdateFlags.Vertex; } }
-	}
+	public Vector2 offset { get { return offset_; } }
 
 	// The camera that draws the plane: unless set, the first enabled camera that draws its layer.
 	public Camera renderCamera
