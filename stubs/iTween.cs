@@ -129,26 +129,8 @@ public class iTween : MonoBehaviour
 		return tween;
 	}
 
-	void Start()
-	{
-		Begin();
-	}
-
-	void Update()
-	{
-		m_Elapsed += Time.deltaTime;
-		float t = m_Time <= 0f ? 1f : Mathf.Clamp01(m_Elapsed / m_Time);
-		if (t >= 1f)
-		{
-			Apply(1f);
-			Dispose();
-			return;
-		}
-		Apply(1f - Mathf.Pow(2f, -10f * t));
-	}
-
 	// Takes over from a running tween of the same kind and reads the values to start from.
-	void Begin()
+	void Start()
 	{
 		m_Running = true;
 		if (m_Kind != Kind.None)
@@ -165,6 +147,19 @@ public class iTween : MonoBehaviour
 			m_Start = GetVector();
 			if (!m_HasEnd) SetEnd(Aimed(m_Start));
 		}
+	}
+
+	void Update()
+	{
+		m_Elapsed += Time.deltaTime;
+		float t = m_Time <= 0f ? 1f : Mathf.Clamp01(m_Elapsed / m_Time);
+		if (t >= 1f)
+		{
+			Apply(1f);
+			Dispose();
+			return;
+		}
+		Apply(1f - Mathf.Pow(2f, -10f * t));
 	}
 
 	void Apply(float t)

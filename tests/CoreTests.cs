@@ -3,8 +3,8 @@ using Xunit;
 
 // The rules the game's added core pieces keep: a touch reports the object under the finger when
 // it lifts (TouchParameter), the camera matrices carry a point between the cameras' spaces onto
-// the same screen point (GameMain.UpdateMatrix), and a
-// stage enemy launches its shots in sequence (EnemyShooter).
+// the same screen point (GameMain.UpdateMatrix), and a stage enemy launches its shots in sequence
+// (EnemyShooter).
 public class CoreTests
 {
 	[Fact]
@@ -49,11 +49,10 @@ public class CoreTests
 		Camera game = GameMain.gameCameraObject.camera;
 		Vector4 g = new Vector4(250f, 620f, ParamState.enemyDepth, 1f);
 		Vector3 screen = game.WorldToScreenPoint(g);
-		Lands(GameMain.g2pMatrix, g, GameMain.persCamera, screen);
+		Vector4 p = Lands(GameMain.g2pMatrix, g, GameMain.persCamera, screen);
+		Lands(GameMain.p2gMatrix, p, game, screen);
 		Vector4 u = Lands(GameMain.g2uMatrix, g, GameMain.uICamera, screen);
 		Lands(GameMain.u2gMatrix, u, game, screen);
-		Vector4 p = GameMain.g2pMatrix * g;
-		Lands(GameMain.p2gMatrix, p * (1f / p.w), game, screen);
 		Game.NoErrors();
 	}
 
