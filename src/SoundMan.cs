@@ -41,8 +41,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 		m_VolumeBGM = g_VolumeBGM;
 		m_VolumeENV = g_VolumeENV;
 
-		// A table stays null when its inspector array is empty, and a later lookup or Load on it
-		// would then fail.
+		// A table stays null when its inspector array is empty, until a Load makes it.
 		if (g_BGM.Length > 0)
 		{
 			m_BGM = new AudioClip[BufferSize];
@@ -278,6 +277,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 	}
 	public static bool StopBGM(string str, float fadeTime)
 	{
+		float time = 0.0f;
 		bool flg = false;
 		int work = -1;
 		AudioClip clip = null;
@@ -306,7 +306,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 		for (int i = 0; i < m_Object.Length; i++)
 		{
 			// BGMかをチェック
-			if (m_Object[i].IsSounKind(SOUND_KIND.BGM) == true)
+			if (m_Object[i].IsSounKind(SOUND_KIND.BGM) == true && m_Object[i].IsPlayCheck(str, ref time) == true)
 			{
 				flg = true;
 				work = i;
@@ -703,6 +703,10 @@ public class SoundMan : EL_Singleton<SoundMan>
 		}
 
 		// 空きを見つける
+		if (buff == null)
+		{
+			buff = new AudioClip[BufferSize];
+		}
 		for (int i = 0; i < buff.Length; i++)
 		{
 			if (buff[i] == null)

@@ -118,7 +118,7 @@ public class SoundObject {
 					// The state is saved only when the source was actually playing, so unpausing
 					// restores the fade or play state that was interrupted.
 					m_PrevState		= m_State;
-					m_AudioSource.Stop();
+					m_AudioSource.Pause();
 				}
 				SetState(STATE.PAUSE);
 			}
@@ -231,6 +231,7 @@ public class SoundObject {
 		// ExecFadeIn raises it.
 		m_Volume						= m_VolumeMax;
 		m_AudioSource.clip				= clip;
+		m_Fade2Clip						= null;
 		m_AudioSource.volume			= m_Volume;
 		m_AudioSource.loop				= loop;
 		SetState(STATE.PLAY);
@@ -247,6 +248,7 @@ public class SoundObject {
 			m_AudioSource.PlayOneShot( clip, m_Volume );
 		}
 		else{
+			m_OneShotFlag				= false;
 			m_AudioSource.Play();
 		}
 		return true;
@@ -286,16 +288,16 @@ public class SoundObject {
 	/// <returns></returns>
 	public bool Fade2BGM(AudioClip clip, float fadeTime, float volume){
 		// A zero or negative fade time replaces the sound at once with no cross-fade, on the same
-		// source (a released object has none to play on).
+		// source (a released object has none to play on); any queued clip is dropped.
 		if( fadeTime <= 0 ){
 			m_AudioSource.Stop();
 			Play(SoundMan.SOUND_KIND.BGM, clip, fadeTime, volume, true);
 			return true;
 		}
-		// If another kind is playing here it is released and replaced, because a cross-fade is
+		// If another kind is playing here it is stopped and replaced, because a cross-fade is
 		// only between sounds of the same kind.
 		if( IsReady() == false && IsSounKind(SoundMan.SOUND_KIND.BGM) == false){
-			Release();
+			m_AudioSource.Stop();
 			Play(SoundMan.SOUND_KIND.BGM, clip, fadeTime, volume, true);
 			return true;
 		}
@@ -315,12 +317,12 @@ public class SoundObject {
 	/// <returns></returns>
 	public bool Fade2ENV(AudioClip clip, float fadeTime, float volume){
 		if( fadeTime <= 0 ){
-			Release();
+			m_AudioSource.Stop();
 			Play(SoundMan.SOUND_KIND.ENV, clip, fadeTime, volume, true);
 			return true;
 		}
 		if( IsReady() == false && IsSounKind(SoundMan.SOUND_KIND.ENV) == false){
-			Release();
+			m_AudioSource.Stop();
 			Play(SoundMan.SOUND_KIND.ENV, clip, fadeTime, volume, true);
 			return true;
 		}

@@ -64,6 +64,36 @@ public class SoundTests
 	}
 
 	[Fact]
+	public void ASlotHoldingAnotherKindTakesTheNewSound() { Isolated.Run(typeof(SoundTests), nameof(SlotBody)); }
+
+	static AudioClip Clip(string path) { return (AudioClip)Resources.Load("Sound/" + path, typeof(AudioClip)); }
+
+	// A slot as SoundMan sets one up, asked to cross-fade from an effect, then to switch at once.
+	static void SlotBody()
+	{
+		Game.Start();
+		SoundMan man = Object.FindObjectsOfType<SoundMan>()[0];
+		SoundObject slot = new SoundObject();
+		Assert.True(slot.Init(man.g_SESource));
+		slot.Play(SoundMan.SOUND_KIND.SE, Clip("SE/brg_se_ok"), 0.0f, 1.0f, false);
+		Assert.True(slot.Fade2BGM(Clip("BGM/brg_bgm_ttl"), 0.5f, 1.0f));
+		for (int i = 0; i < 120; i++)
+		{
+			Game.Step();
+			slot.Update();
+		}
+		// The music plays on past the effect's length.
+		Assert.True(slot.IsSounKind(SoundMan.SOUND_KIND.BGM));
+		Assert.NotNull(Playing("brg_bgm_ttl"));
+
+		Assert.True(slot.Fade2ENV(Clip("BGM/brg_bgm_mnu"), 0.0f, 1.0f));
+		Game.Step();
+		Assert.True(slot.IsSounKind(SoundMan.SOUND_KIND.ENV));
+		Assert.NotNull(Playing("brg_bgm_mnu"));
+		Assert.Null(Playing("brg_bgm_ttl"));
+	}
+
+	[Fact]
 	public void EffectsAreThrottledAndFollowTheOption() { Isolated.Run(typeof(SoundTests), nameof(EffectBody)); }
 
 	static int OneShots(string clip)

@@ -28,6 +28,8 @@ namespace UnityEngine
 		float m_Volume = 1f;
 		[NonSerialized] bool m_Playing;
 		[NonSerialized] float m_StartTime;
+		// How far a paused clip had played; -1 when not paused.
+		[NonSerialized] float m_PausedAt = -1f;
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
@@ -43,16 +45,24 @@ namespace UnityEngine
 			}
 		}
 
-		// Starts the clip from its beginning.
+		// Starts the clip from its beginning, or a paused one from where it was paused.
 		public void Play()
 		{
 			if (m_Clip == null) return;
 			m_Playing = true;
-			m_StartTime = Time.time;
+			m_StartTime = Time.time - Mathf.Max(m_PausedAt, 0f);
+			m_PausedAt = -1f;
 			Played.Add(new PlayRecord { source = this, clip = m_Clip, volume = m_Volume, oneShot = false, time = Time.time });
 		}
 
-		public void Stop() { m_Playing = false; }
+		public void Stop() { m_Playing = false; m_PausedAt = -1f; }
+
+		public void Pause()
+		{
+			if (!isPlaying) return;
+			m_PausedAt = Time.time - m_StartTime;
+			m_Playing = false;
+		}
 
 		// Plays a clip over whatever plays; clip and isPlaying are untouched, as in the engine.
 		public void PlayOneShot(AudioClip clip, float volumeScale)
