@@ -512,7 +512,7 @@ public static partial class GUIManager {
 		// アニメーション
 		kind.localPosition = new Vector3(0f, -100f, -2f);
 		kind.localScale    = new Vector3(1f, 1f, 1f);
-		iTween.MoveFrom(kind.gameObject, iTween.Hash("x", -120.4f, " time", 0.6f));
+		iTween.MoveFrom(kind.gameObject, iTween.Hash("x", -120.4f, "time", 0.6f));
 		iTween.ScaleFrom(kind.gameObject, iTween.Hash("y", 3, "time", 0.4f));
 		iTween.ColorFrom(kind.gameObject, iTween.Hash("includechildren", false, "color", Color.blue, "time", 5f));
 		iTween.MoveTo( kind.gameObject, iTween.Hash("x", 120.5f, "time", 0.6f));

@@ -709,20 +709,19 @@ public static partial class GUIManager
 			
 			target = dialog.FindChild("CannonRemove");
 			if( target != null ) {
-				// The remove panel is switched on, and its own object is then switched off again
-				// whenever a LeftSwitch/BgFont or RightSwitch/BgFont child exists. Both calls act
-				// on target, not grandChild, so after this block CannonRemove is hidden if either
-				// child exists. Its Yes/No labels are never set in this branch.
+				// The remove panel shows the equipped cannon (UpdateCstmDialog). The cannon is
+				// already on, so this is a notice that Fire1 closes, and its two switches are
+				// switched off.
 				target.gameObject.SetActiveRecursively(true);
 
-				grandChild = target.FindChild( "LeftSwitch/BgFont");
+				grandChild = target.FindChild( "LeftSwitch");
 				if( grandChild != null ) {
-					target.gameObject.SetActiveRecursively(false);
+					grandChild.gameObject.SetActiveRecursively(false);
 				}
 				
-				grandChild = target.FindChild( "RightSwitch/BgFont");
+				grandChild = target.FindChild( "RightSwitch");
 				if( grandChild != null ) {
-					target.gameObject.SetActiveRecursively(false);
+					grandChild.gameObject.SetActiveRecursively(false);
 				}
 			}
 		}

@@ -1145,9 +1145,8 @@ public static partial class GUIManager
             return;
         }
         Transform oX = null;
-        // Here the shot child is named by the raw level value, with no +1 offset, capped at L5.
-        // This differs from the Open/Close mapping, so the shot opened there may not be the one
-        // closed here.
+        // The caller passes the levels already one up (level+1, level+2), so with the cap at L5
+        // these name the same shot children as the Open/Close mapping.
         if( (int) now >= 5 ) 
         {
             now = Main.LEVEL.L5;

@@ -653,9 +653,9 @@ public static partial class GUIManager
 			int lWingType	= PlayerFighter.playerParts[2].type;
 			int tailType	= PlayerFighter.playerParts[3].type;
 			foreach(Transform n in parent){
-				// Apart from the -1 case, objects that are already active stay active, so an
-				// earlier model for the same part is not hidden here.
-				if(type==-1){
+				// The models of the parts being updated (all for -1) are hidden first, so a model
+				// of an earlier type of the same part does not stay shown.
+				if(type==-1 || n.name.StartsWith(((PlayerParts)type).ToString())){
 					n.gameObject.SetActiveRecursively(false);
 				}
 				if(type==0 || type==-1){

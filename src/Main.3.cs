@@ -316,7 +316,7 @@ public partial class Main : MonoBehaviour
 		int type = m_SelectPartsTypeOld;
 		m_CurrentPartsType = m_SelectPartsType;
 		// The level is read at m_SelectPartsTypeOld, which was set when the change was confirmed
-		// in SELECT_PARTS01.
+		// in SELECT_PARTS01 or SELECT_PARTS03.
 		m_CurrentPartsLevel = m_SelectPartsLevel[type];
 		GUIManager.ApplyEditParts(m_SelectPartsType, m_SelectPartsLevel[type]);
 		GUIManager.UpdatePartsDialogBarrels();
@@ -331,6 +331,7 @@ public partial class Main : MonoBehaviour
 				// is applied. Cancelling keeps the old part.
 				ClearCannon();
 				PlayerFighter.initPartsCannon();
+				m_SelectPartsTypeOld = m_SelectPartsType;
 				ReqState(STATE.SELECT_PARTS02);
 			} else {
 				ReqState(STATE.SELECT_PARTS01);

@@ -121,11 +121,11 @@ public partial class Main : MonoBehaviour
 				}
 
 				int emptyCost = GetEmptyCannonCost( i );
-				// A negative empty-slot cost ends check-out before anything is mounted. This path
-				// plays the ok sound, not the cancel sound.
+				// A negative empty-slot cost ends check-out before anything is mounted, with the
+				// cancel sound.
 				if( emptyCost < 0 )
 				{
-					SoundMan.PlaySE( "brg_se_ok", 0f, 1f, false );
+					SoundMan.PlaySE( "brg_se_cancel", 0f, 1f, false );
 					return;
 				}
 

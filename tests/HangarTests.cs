@@ -93,6 +93,52 @@ public class HangarTests
 		Game.NoErrors();
 	}
 
+	// Job 14: a new type whose cost is below the mounted cannons asks to reset them first; the
+	// part then put on is the chosen type at the level chosen for it.
+	[Fact]
+	public void ATypeChangeThatResetsCannonsAppliesTheChosenPart() { Isolated.Run(typeof(HangarTests), nameof(ResetTypeBody)); }
+
+	static void ResetTypeBody()
+	{
+		// Right wing type 0 at Lv10 (cost 120) with three Parallel Lv3 (cost 30 each), the head
+		// with a Parallel Lv1; right wing type 1 Lv1 (cost 40) is owned.
+		Game.ToMenu(null, () =>
+		{
+			Data.SetCustomizeOpen(1);
+			Game.AllHintsSeen();
+			Data.SetPlayerPartPossess(RWing, 0, 9, 1);
+			Data.SetPlayerPartPossess(RWing, 1, 0, 1);
+			Data.SetPlayerPartRWingLevel(9);
+			Data.SetCannonCreated(0, 0, 1);
+			Data.SetCannonCreated(0, 2, 1);
+			Data.SetCannonCount(0, 2, 3);
+			for (int i = 0; i < 3; i++)
+			{
+				Data.SetPartCannonType(RWing, i, (int)PlayerShots.Parallel);
+				Data.SetPartCannonLevel(RWing, i, 2);
+			}
+			Data.SetPartCannonType(Head, 0, (int)PlayerShots.Parallel);
+			Data.SetPartCannonLevel(Head, 0, 0);
+		});
+		Game.Tap("HungerPanel");
+		Game.Tap("Btn1");
+		Game.UntilState(Main.STATE.HUNGER02);
+		Game.Tap("RWingPanel");
+		Game.Tap("Frame9");
+		Game.UntilState(Main.STATE.HUNGER_PARTS02);
+		Game.Tap("UISelectParts");
+		Game.UntilState(Main.STATE.SELECT_PARTS01);
+		Game.Tap("Type1Panel");
+		Game.Step(5);
+		Game.Tap("CheckPanel");
+		Game.UntilState(Main.STATE.SELECT_PARTS03);
+		Game.Tap("Dialog/LeftSwitch");
+		Game.UntilState(Main.STATE.SELECT_PARTS01);
+		Assert.Equal(1, Data.GetPlayerPartRWingType());
+		Assert.Equal(0, Data.GetPlayerPartRWingLevel());
+		Game.NoErrors();
+	}
+
 	[Fact]
 	public void CannonIsBoughtAndMounted() { Isolated.Run(typeof(HangarTests), nameof(CannonBody)); }
 
@@ -108,6 +154,10 @@ public class HangarTests
 		Assert.Equal(900, Data.GetHoneyCount());
 		Game.Tap("EquipPanel");
 		Game.Step(40);
+		// The notice shows the cannon put on, with no choices.
+		string screen = Host.Dump();
+		Assert.Contains("CannonRemove/DatePanel/BgFont \"Parallel  Lv.1\\nATK 10  Cost 10\"", screen);
+		Assert.DoesNotContain("CannonRemove/LeftSwitch", screen);
 		Assert.Equal((int)PlayerShots.Parallel, Data.GetPartCannonType(RWing, 1));
 		Assert.Equal(0, Data.GetPartCannonLevel(RWing, 1));
 		Game.NoErrors();
