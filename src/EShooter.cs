@@ -183,7 +183,7 @@ public class EShooter {
 				// Linear sweep wraps the angle into one turn.
 				sAngle = (sAngle + angleVariate) % 1.0f;//発射する方向を変移させます(angleVariate)
 			} else {
-				sSinCount += angleVariate * 360;
+				sSinCount += angleVariate * Mathf.PI * 2;
 				// Sine sweep swings around the wave's starting angle by up to periodicAngle.
 				float sSin = Mathf.Sin(sSinCount) * periodicAngle;
 				sAngle = sAngleFirst + sSin;

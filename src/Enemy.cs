@@ -350,8 +350,10 @@ public class Enemy:Sprite, IEnemy{
 			dTimer = 0;
 			healthMode = Condition.Healthy;
 			// The second argument is the fraction of health lost. 1 remaining out of 2 gives 0.5.
-			enemyFighterScript.onDamage(false,(1.0f - healthCount_/healthMax));
-		}else{
+			if(enemyFighterScript != null){
+				enemyFighterScript.onDamage(false,(1.0f - healthCount_/healthMax));
+			}
+		}else if(enemyFighterScript != null){
 			// Toggles the flash every 3 time units. dTimer 14 gives (int)4.67 = 4, which is even,
 			// so the flash is on. dTimer 11 gives 3, so it is off.
 			if(((int)(dTimer/3f))%2==0){
@@ -596,7 +598,7 @@ public class Enemy:Sprite, IEnemy{
 		/// </summary>
 		public void moveOne(Enemy self,float tp){
 			now += tp;
-			if(now < startTime && now > endTime){
+			if(now < startTime || now > endTime){
 				return;
 			}
 			// The heading follows the direction of a Lissajous-style curve. The result is divided
@@ -676,7 +678,7 @@ public class Enemy:Sprite, IEnemy{
 		/// </summary>
 		public void moveOne(Enemy self,float tp){
 			now += tp;
-			if(now < startTime && now > endTime){
+			if(now < startTime || now > endTime){
 				return;
 			}
 			float tmp = Mathf.Atan(
@@ -746,7 +748,7 @@ public class Enemy:Sprite, IEnemy{
 		
 		public void moveOne(Enemy self,float tp){
 			now += tp;
-			if(now < startTime && now > endTime){
+			if(now < startTime || now > endTime){
 				return;
 			}
 			// The heading follows the tangent of a trochoid-like curve, converted to turns.
@@ -812,7 +814,7 @@ public class Enemy:Sprite, IEnemy{
 		/// </summary>
 		public void moveOne(Enemy self,float tp){
 			now += tp;
-			if(now < startTime && now > endTime){
+			if(now < startTime || now > endTime){
 				return;
 			}
 			self.angle += angleRate_*tp;
@@ -880,6 +882,7 @@ public class Enemy:Sprite, IEnemy{
 				self.removeMove(this);
 				self.nextSprite();
 				self.speed = self.defaultSpeed;
+				return;
 			}
 			// A clock running backwards means the path restarted. This is flagged through the
 			// enemy's timeReset field.

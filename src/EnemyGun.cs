@@ -203,8 +203,6 @@ MonoBehaviour, IShooter, IEnemy {
 	}
 
 	protected void damageState(float tp = 1f) {
-		// move calls this with the default tp of 1, so the flash always lasts 15 calls whatever
-		// the frame step.
 		if ((dTimer -= tp) <= 0) {
 			dTimer = 0;
 			healthMode = Condition.Healthy;
@@ -239,7 +237,7 @@ MonoBehaviour, IShooter, IEnemy {
 			Vector4 chengeMarix1 = GameMain.g2pMatrix * p1;
 			chengeMarix1 *= 1.0f / chengeMarix1.w;
 			chengeMarix1 = chengeMarix1 - chengeMarix;
-			float i = chengeMarix1.SqrMagnitude();
+			float i = chengeMarix1.magnitude;
 
 			Gizmos.color = Color.red;
 			Gizmos.DrawWireSphere(gameObject.transform.position, i);
@@ -295,7 +293,7 @@ MonoBehaviour, IShooter, IEnemy {
 	// 移動
 	public virtual void move(float tp) {
 		if (healthMode == Condition.Damage) {
-			damageState();
+			damageState(tp);
 		}
 		else if (healthMode == Condition.Death) {
 			Vector3 curPos = gameObjectTransform.position;

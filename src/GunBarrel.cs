@@ -83,9 +83,9 @@ public class GunBarrel : MonoBehaviour {
 		// Runs setDeltaFrame only on the frame shooting starts, so the first shot fires at once
 		// instead of waiting a full interval.
 		if (!shooting && GameMain.shooting) {
-			shooting = GameMain.shooting;
 			setDeltaFrame();
 		}
+		shooting = GameMain.shooting;
 
 		if (GameMain.shooting || GameMain.demoMode) {
 			deltaFrame += GameMain.deltaFrameCount;

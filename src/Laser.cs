@@ -706,8 +706,6 @@ public class Laser {
 			hitSprite.spriteInfo = laserControl.hitSprite;
 			hitSprite.setAttribute (0, 0);
 			hitSprite.set (Sprite.Behavior.Iinitialized, 0, 0, -10);
-			pV.x += length * rCos;
-			pV.y += length * rSin;
 			hitSprite.setPosRot (pV, gameObjectTransform.rotation);
 			
 			if (laserControl.hitSprite == SpriteManager.SpriteSet.empty) {
@@ -771,7 +769,7 @@ public class Laser {
 			behavior = bh;
 		}
 		
-		collider = true;
+		collider = spCollider > 0;
 		
 		// Backdates the position by the elapsed start time, so a laser that spawns late appears
 		// where it would already be.

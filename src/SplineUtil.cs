@@ -175,7 +175,7 @@ public class SplineUtil
 	{
 		// Returns the movement from the current position to the one t later, updating now,
 		// currTime and currPt for the next call.
-		float				u				= (now-currTime)/pts[currPt+2].z;
+		float				u				= Mathf.Min( (now-currTime)/pts[currPt+2].z, 1.0f );
 		Vector2				a				= pts[currPt];
 		Vector2				b				= pts[currPt+1];
 		Vector2				c				= pts[currPt+2];
@@ -193,7 +193,7 @@ public class SplineUtil
 			// On an ending path the position is clamped within the current section instead of
 			// wrapping.
 			if( pts[pts.Length-1].z < 0.0f ){		// 終端
-				u								= (now-currTime)/pts[currPt+2].z;
+				u								= Mathf.Min( (now-currTime)/pts[currPt+2].z, 1.0f );
 				Vector2		end					= 0.5f *
 												(
 													(- a + 3f*b - 3f*c + d) * (u*u*u)
@@ -237,7 +237,7 @@ public class SplineUtil
 			}
 			currPt++;
 		}
-		return pts[numSections+1];
+		return (Vector2)pts[numSections+1] - curr;
 	}
 
 }

@@ -306,6 +306,7 @@ public class Sprite
 		case Behavior.SlowLookEnemy:
 			tcos = Mathf.Cos(localAngle * Mathf.PI * 2);
 			tsin = Mathf.Sin(localAngle * Mathf.PI * 2);
+			lookEnemy(rs, tcos, tsin, ref localAngle);
 			tcos = Mathf.Cos(localAngle * Mathf.PI * 2);
 			tsin = Mathf.Sin(localAngle * Mathf.PI * 2);
 			gameObjectTransform.LookAt(new Vector3(pos_.x + tcos, pos_.y + tsin, - 10000), Vector3.forward);
@@ -322,7 +323,7 @@ public class Sprite
 			// None so it runs once.
 			float aa = rotationSpeed * Mathf.Cos(angle * Mathf.PI * 2);
 			float bb = rotationSpeed * Mathf.Sin(angle * Mathf.PI * 2);
-			gameObjectTransform.LookAt(new Vector3(aa, bb, - 10000), Vector3.forward);
+			gameObjectTransform.LookAt(new Vector3(pos_.x + aa, pos_.y + bb, - 10000), Vector3.forward);
 			behavior = Behavior.None;
 			break;
 		case Behavior.AroundPlayerAndGo:

@@ -356,9 +356,8 @@ public class SpriteManager : MonoBehaviour {
 					sps[i].ForceUpdateMesh( spriteMeshes[cou][i] );
 				}
 
-				// Add throws if a name is already present, so Awake must run only once per session
-				// while the dictionaries are static.
-				animaControl.Add( fn, ac );
+				// The dictionaries are static, so a second load of the scene replaces the entries.
+				animaControl[ fn ]= ac;
 				
 				++	cou;
 				go	= null;
@@ -454,7 +453,7 @@ public class SpriteManager : MonoBehaviour {
 					sps[i].scale= sc;
 				}
 
-				laserControl.Add( fn, lc );
+				laserControl[ fn ]= lc;
 				
 				++	cou01;
 				go	= null;
