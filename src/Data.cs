@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Static store over PlayerPrefs. Every key is prefixed with Property.SaveVersion(), so a different
@@ -149,16 +150,29 @@ public static class Data
 		{
 			return;
 		}
-		UnityEngine.PlayerPrefs.SetString(Property.SaveVersion() + "LAST_TIME", time.ToString());
+		UnityEngine.PlayerPrefs.SetString(Property.SaveVersion() + "LAST_TIME", time.ToString("o", CultureInfo.InvariantCulture));
 	}
 
 	public static DateTime GetLastTime()
 	{
 		// With no saved value the default is the current time, so the first elapsed-time check
-		// sees about zero minutes. The string is written and parsed with the current culture, so a
-		// culture change between sessions can make DateTime.Parse throw.
+		// sees about zero minutes.
 		string @string = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "LAST_TIME", DateTime.Now.ToString());
-		return DateTime.Parse(@string);
+		return Data.ParseTime(@string);
+	}
+
+	/// <summary>
+	/// Times are stored in the round-trip format, which reads the same in every culture; a save
+	/// written before that holds the culture's own format and is read as before.
+	/// </summary>
+	private static DateTime ParseTime(string time)
+	{
+		DateTime result;
+		if (DateTime.TryParseExact(time, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out result))
+		{
+			return result;
+		}
+		return DateTime.Parse(time);
 	}
 
 	/// <summary>
@@ -565,7 +579,7 @@ public static class Data
 		}
 		else
 		{
-			DateTime t = DateTime.Parse(@string);
+			DateTime t = Data.ParseTime(@string);
 			// A later calendar day than the saved one.
 			if (applicationBootTime.Date > t.Date)
 			{
@@ -577,9 +591,8 @@ public static class Data
 	public static void SetDailyPresentStatus()
 	{
 		DateTime applicationBootTime = Native.GetApplicationBootTime();
-		// The boot time is stored with the current culture and saved at once, unlike the other
-		// setters.
-		UnityEngine.PlayerPrefs.SetString(Property.SaveVersion() + "BootServerTime", applicationBootTime.ToString());
+		// The boot time is saved at once, unlike the other setters.
+		UnityEngine.PlayerPrefs.SetString(Property.SaveVersion() + "BootServerTime", applicationBootTime.ToString("o", CultureInfo.InvariantCulture));
 		UnityEngine.PlayerPrefs.Save();
 	}
 

@@ -369,7 +369,11 @@ public class ListViewBase<Type> : MonoBehaviour
   private bool CullingPosition()
   {
     bool flag = false;
-    Vector3 pos = Vector3.zero;
+    // Each edge below clamps only its own axis of this one copy.
+    Vector3 pos = m_ListObject.localPosition;
+    // An axis that does not scroll is not clamped, so unset bounds on it cannot move the list.
+    bool moveX = p_ScrollDir != (int)SCROLL_DIR.VERTICAL;
+    bool moveY = p_ScrollDir != (int)SCROLL_DIR.HORIZON;
 
     float pullLeft = 0.0f + p_ScrollPullLength;                       //左寄せのスクロール
     float pullRight = -( p_ScrollWidth - m_ClipWidth + p_ScrollPullLength );    //右寄せのスクロール
@@ -387,30 +391,26 @@ public class ListViewBase<Type> : MonoBehaviour
     }
 
     //左
-    if ( m_ListObject.localPosition.x > pullLeft )
+    if ( moveX && m_ListObject.localPosition.x > pullLeft )
     {
-      pos = m_ListObject.localPosition;
       pos.x = pullLeft;
       flag = true;
     }
     //上
-    if( m_ListObject.localPosition.y < pullTop )
+    if( moveY && m_ListObject.localPosition.y < pullTop )
     {
-      pos = m_ListObject.localPosition;
       pos.y = pullTop;
       flag = true;
     }
     //右
-    if( m_ListObject.localPosition.x < pullRight )
+    if( moveX && m_ListObject.localPosition.x < pullRight )
     {
-      pos = m_ListObject.localPosition;
       pos.x = pullRight;
       flag = true;
     }
     //下
-    if( m_ListObject.localPosition.y > pullBottom )
+    if( moveY && m_ListObject.localPosition.y > pullBottom )
     {
-      pos = m_ListObject.localPosition;
       pos.y = pullBottom;
       flag = true;
     }

@@ -43,8 +43,7 @@ public class PoemManager : MonoBehaviour {
     //データの取得
     if( m_PoemParameter != null )
     {
-      // If no param is found, m_PoemParam keeps its old value, which may be null, and Update then
-      // hides the object and leaves the state stuck at nonzero.
+      // If no param is found, m_PoemParam is null and Update hides the object and ends the play.
       m_PoemParam = m_PoemParameter.GetParam( (int)m_PlayType );
       if( m_PoemParam != null )
       {
@@ -101,6 +100,7 @@ public class PoemManager : MonoBehaviour {
     if( m_PoemParam == null )
     {
       gameObject.SetActiveRecursively( false );
+      m_PlayState = 0;
       return;
     }
 

@@ -356,7 +356,8 @@ using UnityEngine;
 						alignedIndex = 0;
 					}
 
-					for (int i = 0; i < stringLength; ++i) {
+					// Digits past the last column are not drawn.
+					for (int i = 0; i < stringLength && alignedIndex < column_; ++i) {
 						// Each character must be '0' to '9', since it indexes meshes directly.
 						int sprIdx = digitString[i] - '0';
 						uvWork[alignedIndex * 4] = meshes[sprIdx].uv[0];
@@ -419,7 +420,8 @@ using UnityEngine;
 		}
 		
 		public void Start() {
-			if ((int)spriteInfo > 1) spriteInfo = SpriteManager.NumberSet.number1;
+			// The setter loads the digit table; a set past the last one falls back to number1.
+			spriteInfo = (int)spriteInfo > 1 ? SpriteManager.NumberSet.number1 : spriteInfo;
 
 			if (meshFilter) {
 				// Each instance gets its own Mesh, so updates leave other objects' meshes

@@ -163,8 +163,8 @@ public class StageListView : ListViewBase<StageListObj>
       ///タップ取得
       if ( obj != null && ( obj.renderer.enabled ) && phase == TouchPhase.Ended )
       {
-        // Compares the squared distance, so the default 30 allows a drift of about 5.5 pixels.
-        if ( ( m_EdPos - m_StPos ).sqrMagnitude < p_TapMagnitude )
+        // A drift under p_TapMagnitude pixels between press and release still counts as a tap.
+        if ( ( m_EdPos - m_StPos ).magnitude < p_TapMagnitude )
         {
           m_PushIndex = obj.Index;
         }

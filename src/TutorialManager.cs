@@ -79,11 +79,16 @@ public class TutorialManager : MonoBehaviour
 	// 箱枠閉じる前に、チュートリアルを再起動させたいとき
 	static bool	PlayTutorialNext( int id )
 	{
+		// A chained id without a table entry ends the chain: the dialog hides and the state stays
+		// idle.
+		TutorialParam	param = s_TutParameter.GetParamID( id );
+		if( param == null ) {
+			s_this.SetActiveRecursively( false );
+			return false;
+		}
+		
 		s_PlayState = 3;
 		s_PlayId = id;
-		
-		TutorialParam	param = s_TutParameter.GetParamID( id );
-		if( param == null )	return false;
 		
 		ActivationParam( param );
 				
@@ -226,8 +231,8 @@ public class TutorialManager : MonoBehaviour
 				}
 			}
 		
-			// NextIDを再生
-			if( s_CurrentParam.nextMessageId > 0 ) { 
+			// NextIDを再生 (0 is a valid id)
+			if( s_CurrentParam.nextMessageId >= 0 ) { 
 				PlayTutorialNext( s_CurrentParam.nextMessageId );
 			}
 			break;

@@ -194,10 +194,14 @@ public static class Util
 				markerEnd = index;
 				while(true)
 				{
-					// IndexOf returns -1 when a closing quote is missing. Then markerEnd + 1 is 0,
-					// the loop does not stop on the first check, and the Substring below gets a
-					// negative length.
 					markerEnd = csv.IndexOf('"', markerEnd + 1);
+					// A missing closing quote is taken to be at the end of the text.
+					if (markerEnd < 0)
+					{
+						csv += '"';
+						length++;
+						markerEnd = length - 1;
+					}
 					// A quote as the last character of the text always closes the field.
 					if (markerEnd + 1 >= length) break; // end of text!!
 					if (csv[markerEnd + 1] != '"') break; // Not double quote charactor

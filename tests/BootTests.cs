@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +37,46 @@ public class BootTests
 		Game.Step();
 		Assert.Equal(50, Data.GetHoneyCount());
 		Assert.Equal(4, Data.GetContinueCount());
+		Game.NoErrors();
+	}
+
+	// The device's region changes between two launches, to one with a Buddhist-era calendar: the
+	// time the first launch saved still reads as now, so nothing is refilled yet.
+	[Fact]
+	public void ARegionChangeKeepsTheRefillTimer()
+	{
+		string prefs = Game.NewSave();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Isolated.Run(typeof(BootTests), nameof(RegionFirstLaunch), prefs);
+			CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+			Isolated.Run(typeof(BootTests), nameof(RegionLaterLaunch), prefs);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	static void RegionFirstLaunch(string[] args)
+	{
+		Game.Start(args[0]);
+		Game.Step();
+		// The first launch saved its time.
+		Assert.NotEqual(string.Empty, PlayerPrefs.GetString(Property.SaveVersion() + "LAST_TIME"));
+		Data.SetContinueCount(2);
+		Engine.SendToAll("OnApplicationQuit");
+		Game.NoErrors();
+	}
+
+	static void RegionLaterLaunch(string[] args)
+	{
+		Game.Start(args[0]);
+		Game.Step();
+		Assert.Equal(2, Data.GetContinueCount());
+		Assert.True(Math.Abs((DateTime.Now - Data.GetLastTime()).TotalMinutes) < 5);
 		Game.NoErrors();
 	}
 

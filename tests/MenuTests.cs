@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -83,8 +84,19 @@ public class MenuTests
 	public void ShopGivesTheDailyPresentOnceADay()
 	{
 		string prefs = Game.NewSave();
-		Isolated.Run(typeof(MenuTests), nameof(ShopBody), prefs);
-		Isolated.Run(typeof(MenuTests), nameof(NextBootBody), prefs);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Isolated.Run(typeof(MenuTests), nameof(ShopBody), prefs);
+			// The device's region changes before the next boot, to one with a Buddhist-era calendar.
+			CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+			Isolated.Run(typeof(MenuTests), nameof(NextBootBody), prefs);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	static void ShopBody(string[] args)
@@ -125,6 +137,7 @@ public class MenuTests
 		PlayerPrefs.SetString(Property.SaveVersion() + "BootServerTime", new DateTime(Native.GetApplicationBootTime().Year + 1, 1, 1).ToString());
 		Data.UpdateDailyPresentStatus();
 		Assert.False(Data.IsDailyPresent());
+		Game.NoErrors();
 	}
 
 	[Fact]

@@ -124,6 +124,24 @@ public class StageTests
 		Game.NoErrors();
 	}
 
+	// Job 11: a poem without a table entry (the second part of the all-parts poem, cut from the
+	// table) ends at once, and a later poem still plays.
+	[Fact]
+	public void APoemWithoutAnEntryLetsTheNextPlay() { Isolated.Run(typeof(StageTests), nameof(MissingPoemBody)); }
+
+	static void MissingPoemBody()
+	{
+		Game.ToMenu();
+		PoemParameter poems = ParamManager.GetPoemParam();
+		poems.list = System.Array.FindAll(poems.list, p => p.name != "PARTS_COMP_1");
+		Assert.True(PoemManager.SetPlayPoem(POEM_TYPE.PARTS_COMP_0));
+		Game.Until(() => !PoemManager.IsPlay(), 600, "the poem's end");
+		Assert.True(PoemManager.SetPlayPoem(POEM_TYPE.STAGE_02));
+		Game.Step(30);
+		Assert.Contains("PoemFont \"Stage 2 poem.\"", Host.Dump());
+		Game.NoErrors();
+	}
+
 	// Job 9: the last continue lost, a retry ticket refills the continues; without one, the
 	// refusal ends the game and its totals are saved.
 	[Fact]
