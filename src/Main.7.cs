@@ -309,7 +309,7 @@ public partial class Main : MonoBehaviour
 		ReqState(STATE.CLEAR);
 	}
 
-	// Starts a poem only when its entry exists: without one PoemManager would stay playing.
+	// Starts a poem only when its entry exists, so one without text is not recorded as shown.
 	private bool ReqResultPoem(POEM_TYPE type)
 	{
 		PoemParameter param = ParamManager.GetPoemParam();
