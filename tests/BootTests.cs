@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -40,25 +39,10 @@ public class BootTests
 		Game.NoErrors();
 	}
 
-	// The device's region changes between two launches, to one with a Buddhist-era calendar: the
-	// time the first launch saved still reads as now, so nothing is refilled yet.
+	// The device's region changes between two launches: the time the first launch saved still
+	// reads as now, so nothing is refilled yet.
 	[Fact]
-	public void ARegionChangeKeepsTheRefillTimer()
-	{
-		string prefs = Game.NewSave();
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		try
-		{
-			CultureInfo.CurrentCulture = new CultureInfo("en-US");
-			Isolated.Run(typeof(BootTests), nameof(RegionFirstLaunch), prefs);
-			CultureInfo.CurrentCulture = new CultureInfo("th-TH");
-			Isolated.Run(typeof(BootTests), nameof(RegionLaterLaunch), prefs);
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = culture;
-		}
-	}
+	public void ARegionChangeKeepsTheRefillTimer() { Game.AcrossRegionChange(typeof(BootTests), nameof(RegionFirstLaunch), nameof(RegionLaterLaunch)); }
 
 	static void RegionFirstLaunch(string[] args)
 	{

@@ -1,6 +1,7 @@
 // Starts the game the way the host does (level "danmaku" from the scene stand-in) with its own
 // save file, and drives it by frames, taps and clicks.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -107,14 +108,33 @@ static class Game
 		foreach (TUT_STATE t in Enum.GetValues(typeof(TUT_STATE))) Data.SetTutorialEnd((int)t);
 	}
 
-	// The hangar from the menu, customizing open, with honey.
-	public static string ToHangar(int honey)
+	// The hangar from the menu, customizing open, with honey; seed changes the save further.
+	public static string ToHangar(int honey, Action seed = null)
 	{
-		string prefs = ToMenu(null, () => { Data.SetCustomizeOpen(1); AllHintsSeen(); Data.SetHoneyCount(honey); });
+		string prefs = ToMenu(null, () => { Data.SetCustomizeOpen(1); AllHintsSeen(); Data.SetHoneyCount(honey); seed?.Invoke(); });
 		Tap("HungerPanel");
 		Tap("Btn1");
 		UntilState(Main.STATE.HUNGER02);
 		return prefs;
+	}
+
+	// Runs first, then later on the same save after the device's region changed from en-US to
+	// th-TH, one with a Buddhist-era calendar; each gets the save's path.
+	public static void AcrossRegionChange(Type type, string first, string later)
+	{
+		string prefs = NewSave();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Isolated.Run(type, first, prefs);
+			CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+			Isolated.Run(type, later, prefs);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	public static void NoErrors() { Assert.Empty(Engine.Errors); }

@@ -69,18 +69,24 @@ public class HangarTests
 		Game.NoErrors();
 	}
 
+	// The equipped right wing (its frame in the parts list) opens its barrel edit, then the part
+	// selector.
+	static void ToPartSelector(string frame)
+	{
+		Game.Tap("RWingPanel");
+		Game.Tap(frame);
+		Game.UntilState(Main.STATE.HUNGER_PARTS02);
+		Game.Tap("UISelectParts");
+		Game.UntilState(Main.STATE.SELECT_PARTS01);
+	}
+
 	[Fact]
 	public void BarrelEditBuysAndAppliesAPart() { Isolated.Run(typeof(HangarTests), nameof(EditBody)); }
 
 	static void EditBody()
 	{
 		Game.ToHangar(5000);
-		Game.Tap("RWingPanel");
-		// The equipped part opens its barrel edit.
-		Game.Tap("Frame0");
-		Game.UntilState(Main.STATE.HUNGER_PARTS02);
-		Game.Tap("UISelectParts");
-		Game.UntilState(Main.STATE.SELECT_PARTS01);
+		ToPartSelector("Frame0");
 		Game.Tap("ArrRight");
 		Game.Step(30);
 		Game.Tap("SelectParts/BuyPanel");
@@ -102,10 +108,8 @@ public class HangarTests
 	{
 		// Right wing type 0 at Lv10 (cost 120) with three Parallel Lv3 (cost 30 each), the head
 		// with a Parallel Lv1; right wing type 1 Lv1 (cost 40) is owned.
-		Game.ToMenu(null, () =>
+		Game.ToHangar(0, () =>
 		{
-			Data.SetCustomizeOpen(1);
-			Game.AllHintsSeen();
 			Data.SetPlayerPartPossess(RWing, 0, 9, 1);
 			Data.SetPlayerPartPossess(RWing, 1, 0, 1);
 			Data.SetPlayerPartRWingLevel(9);
@@ -120,14 +124,7 @@ public class HangarTests
 			Data.SetPartCannonType(Head, 0, (int)PlayerShots.Parallel);
 			Data.SetPartCannonLevel(Head, 0, 0);
 		});
-		Game.Tap("HungerPanel");
-		Game.Tap("Btn1");
-		Game.UntilState(Main.STATE.HUNGER02);
-		Game.Tap("RWingPanel");
-		Game.Tap("Frame9");
-		Game.UntilState(Main.STATE.HUNGER_PARTS02);
-		Game.Tap("UISelectParts");
-		Game.UntilState(Main.STATE.SELECT_PARTS01);
+		ToPartSelector("Frame9");
 		Game.Tap("Type1Panel");
 		Game.Step(5);
 		Game.Tap("CheckPanel");

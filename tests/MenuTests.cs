@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -80,24 +79,9 @@ public class MenuTests
 		Game.NoErrors();
 	}
 
+	// The device's region changes before the next boot.
 	[Fact]
-	public void ShopGivesTheDailyPresentOnceADay()
-	{
-		string prefs = Game.NewSave();
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		try
-		{
-			CultureInfo.CurrentCulture = new CultureInfo("en-US");
-			Isolated.Run(typeof(MenuTests), nameof(ShopBody), prefs);
-			// The device's region changes before the next boot, to one with a Buddhist-era calendar.
-			CultureInfo.CurrentCulture = new CultureInfo("th-TH");
-			Isolated.Run(typeof(MenuTests), nameof(NextBootBody), prefs);
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = culture;
-		}
-	}
+	public void ShopGivesTheDailyPresentOnceADay() { Game.AcrossRegionChange(typeof(MenuTests), nameof(ShopBody), nameof(NextBootBody)); }
 
 	static void ShopBody(string[] args)
 	{

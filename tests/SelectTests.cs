@@ -18,14 +18,20 @@ public class SelectTests
 		Game.Step();
 	}
 
+	// Stage select from the menu, every hint and the first game's help already seen.
+	static void ToStageSelect()
+	{
+		Game.ToMenu(null, () => { Game.AllHintsSeen(); Data.SetTutorial(); Data.SetTutorialGame(); });
+		Game.Tap("Setup/StartPanel");
+		Game.UntilState(Main.STATE.STAGE_SELECT_02);
+	}
+
 	[Fact]
 	public void OnlyOpenStagesStart() { Isolated.Run(typeof(SelectTests), nameof(SelectBody)); }
 
 	static void SelectBody()
 	{
-		Game.ToMenu(null, () => { Game.AllHintsSeen(); Data.SetTutorial(); Data.SetTutorialGame(); });
-		Game.Tap("Setup/StartPanel");
-		Game.UntilState(Main.STATE.STAGE_SELECT_02);
+		ToStageSelect();
 		// The second layer (stages 11-20) is locked.
 		Game.Tap("obj01");
 		Game.Step(30);
@@ -112,9 +118,7 @@ public class SelectTests
 
 	static void FlingBody()
 	{
-		Game.ToMenu(null, () => { Game.AllHintsSeen(); Data.SetTutorial(); Data.SetTutorialGame(); });
-		Game.Tap("Setup/StartPanel");
-		Game.UntilState(Main.STATE.STAGE_SELECT_02);
+		ToStageSelect();
 		Game.Step(60);
 		StageListView view = GameObject.Find("StageListViewScroll").GetComponent<StageListView>();
 		view.p_ScrollWidth = 0f;
