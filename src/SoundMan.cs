@@ -166,7 +166,8 @@ public class SoundMan : EL_Singleton<SoundMan>
 		AudioClip clip = null;
 		SoundObject sObj = null;
 
-		// When music is disabled, the name is kept so PauseAll(false) can start it later.
+		// When music is disabled, the name is kept so PauseAll(false) can start it later; a
+		// request while enabled supersedes it.
 		bool bFlag = Data.GetBgmEnable();
 
 		if (!bFlag)
@@ -174,6 +175,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 			m_LastBGMName = str;
 			return false;
 		}
+		m_LastBGMName = string.Empty;
 
 		// 再生中チェック
 		if (CheckPlay(str) == true)
@@ -229,6 +231,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 			m_LastBGMName = str;
 			return false;
 		}
+		m_LastBGMName = string.Empty;
 
 		// 再生中チェック
 		if (CheckPlay(str) == true)
@@ -337,6 +340,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 			m_LastENVName = str;
 			return false;
 		}
+		m_LastENVName = string.Empty;
 
 		// 再生中チェック
 		if (CheckPlay(str) == true)
@@ -392,6 +396,7 @@ public class SoundMan : EL_Singleton<SoundMan>
 			m_LastENVName = str;
 			return false;
 		}
+		m_LastENVName = string.Empty;
 
 		// 再生中チェック
 		if (CheckPlay(str) == true)
@@ -585,19 +590,21 @@ public class SoundMan : EL_Singleton<SoundMan>
 
 		if (flg == false)
 		{
-			// On resume, any music or ambient sound that was asked for while disabled is started,
-			// and then the names are cleared.
-			if (m_LastBGMName != string.Empty)
-			{
-				FadeBGM(m_LastBGMName, 0, m_VolumeBGM);
-			}
+			// On resume, any music or ambient sound that was asked for while disabled is started;
+			// each name is cleared first, so one that is still disabled keeps its name.
+			string name = m_LastBGMName;
 			m_LastBGMName = string.Empty;
-
-			if (m_LastENVName != string.Empty)
+			if (name != string.Empty)
 			{
-				PlayENV(m_LastENVName, 0, m_VolumeENV);
+				FadeBGM(name, 0, m_VolumeBGM);
 			}
+
+			name = m_LastENVName;
 			m_LastENVName = string.Empty;
+			if (name != string.Empty)
+			{
+				PlayENV(name, 0, m_VolumeENV);
+			}
 		}
 	}
 

@@ -114,9 +114,9 @@ public class SoundObject {
 			}
 			if( m_SoundKind == SoundMan.SOUND_KIND.BGM || m_SoundKind == SoundMan.SOUND_KIND.ENV ){		// BGM、ENVのみポーズ対応とする
 				// サウンドの停止
-				if( m_AudioSource.isPlaying ){
-					// The state is saved only when the source was actually playing, so unpausing
-					// restores the fade or play state that was interrupted.
+				if( m_State != STATE.PAUSE ){
+					// The state is saved once per pause (a second pause keeps the first), so
+					// unpausing restores the fade or play state that was interrupted.
 					m_PrevState		= m_State;
 					m_AudioSource.Pause();
 				}

@@ -118,5 +118,14 @@ public class SoundTests
 		Assert.Equal(0, OneShots("brg_se_cancel"));
 		Data.SetBgmEnable(0);
 		Assert.False(SoundMan.PlayBGM("brg_bgm_mnu"));
+		// Music asked for while off is superseded by a track played once it is on: a resume
+		// keeps that track.
+		Data.SetBgmEnable(1);
+		Assert.True(SoundMan.PlayBGM("brg_bgm_ttl"));
+		SoundMan.PauseAll(true);
+		SoundMan.PauseAll(false);
+		Game.Step();
+		Assert.NotNull(Playing("brg_bgm_ttl"));
+		Assert.Null(Playing("brg_bgm_mnu"));
 	}
 }
