@@ -99,7 +99,7 @@ public class HangarTests
 		Game.NoErrors();
 	}
 
-	// Job 14: a new type whose cost is below the mounted cannons asks to reset them first; the
+	// A new type whose cost is below the mounted cannons asks to reset them first; the
 	// part then put on is the chosen type at the level chosen for it.
 	[Fact]
 	public void ATypeChangeThatResetsCannonsAppliesTheChosenPart() { Isolated.Run(typeof(HangarTests), nameof(ResetTypeBody)); }

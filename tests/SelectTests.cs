@@ -179,7 +179,7 @@ public class SelectTests
 		Game.NoErrors();
 	}
 
-	// Job 7: an open stage other than the first, chosen on its cover, is the one loaded (stage 2
+	// An open stage other than the first, chosen on its cover, is the one loaded (stage 2
 	// plays the generic stage file stageX02).
 	[Fact]
 	public void TheChosenStageIsLoaded() { Isolated.Run(typeof(SelectTests), nameof(ChosenBody)); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 21, the store's side: the test calls buyItem on the scene's ItemShop object, as the store
+// The store's side: the test calls buyItem on the scene's ItemShop object, as the store
 // does when a purchase completes.
 public class ShopTests
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 23: SoundMan plays, fades, cross-fades and pauses music and plays effects, as the scene's
+// SoundMan plays, fades, cross-fades and pauses music and plays effects, as the scene's
 // SoundMan object sets it up.
 public class SoundTests
 {

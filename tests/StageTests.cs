@@ -94,7 +94,7 @@ public class StageTests
 		Game.NoErrors();
 	}
 
-	// Job 10 and 11: the result after a first clear, its bonuses, the poem, and on to stage select.
+	// The result after a first clear, its bonuses, the poem, and on to stage select.
 	[Fact]
 	public void ResultSavesTotalsGivesBonusesAndLeadsOn() { Isolated.Run(typeof(StageTests), nameof(ResultBody)); }
 
@@ -124,7 +124,7 @@ public class StageTests
 		Game.NoErrors();
 	}
 
-	// Job 11: a poem without a table entry (the second part of the all-parts poem, cut from the
+	// A poem without a table entry (the second part of the all-parts poem, cut from the
 	// table) ends at once, and a later poem still plays.
 	[Fact]
 	public void APoemWithoutAnEntryLetsTheNextPlay() { Isolated.Run(typeof(StageTests), nameof(MissingPoemBody)); }
@@ -142,7 +142,7 @@ public class StageTests
 		Game.NoErrors();
 	}
 
-	// Job 9: the last continue lost, a retry ticket refills the continues; without one, the
+	// The last continue lost, a retry ticket refills the continues; without one, the
 	// refusal ends the game and its totals are saved.
 	[Fact]
 	public void ARetryTicketRevivesAndNoTicketEndsTheGame() { Isolated.Run(typeof(StageTests), nameof(RevivalBody)); }
