@@ -108,7 +108,7 @@ public class GunBarrel : MonoBehaviour {
 			gunVector = PlayerFighter.ShotTarnsformMatrix * gunVector;
 			
 			gunVectorN = gunVector.normalized;
-			// Radians; the calls below use gunRot * 57.29578 / 360, which turns radians into
+			// Radians; the calls below use gunRot * Mathf.Rad2Deg / 360, which turns radians into
 			// turns, e.g. pi/2 becomes 0.25.
 			gunRot = Mathf.Atan2 (gunVectorN.y, gunVectorN.x);	// rB
 
@@ -121,14 +121,14 @@ public class GunBarrel : MonoBehaviour {
 					// level is clamped to 0..4 so the offset stays inside that run.
 					SpriteManager.SpriteSet sp = (SpriteManager.SpriteSet)((int)SpriteManager.SpriteSet.shotC00 + level);
 
-					ShotManager.homing(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * 57.29578f / 360f, 24);
+					ShotManager.homing(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * Mathf.Rad2Deg / 360f, 24);
 				}
 			} else if ((gunType == PlayerShots.Special)) {
 				if (level <3) {
 					if (deltaFrame >= HomingShotFrame) {
 						deltaFrame -= HomingShotFrame;
 						SpriteManager.SpriteSet sp = (SpriteManager.SpriteSet)((int)SpriteManager.SpriteSet.shotS00 + level);
-						ShotManager.shotSpin(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * 57.29578f / 360f, 8);
+						ShotManager.shotSpin(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * Mathf.Rad2Deg / 360f, 8);
 					}
 				}
 				else {
@@ -136,10 +136,10 @@ public class GunBarrel : MonoBehaviour {
 					// moved to the barrel each frame instead of being fired again.
 					if (drill == null || !drill.status) {
 						SpriteManager.SpriteSet sp = (SpriteManager.SpriteSet)((int)SpriteManager.SpriteSet.shotS00 + level);
-						drill = ShotManager.shot (sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * 57.29578f / 360f, 0);
+						drill = ShotManager.shot (sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * Mathf.Rad2Deg / 360f, 0);
 					}
 					else {
-						drill.setPosAngDrill(new Vector2(oGunPosition.x, oGunPosition.y), 40.0f, gunRot * 57.29578f / 360f);
+						drill.setPosAngDrill(new Vector2(oGunPosition.x, oGunPosition.y), 40.0f, gunRot * Mathf.Rad2Deg / 360f);
 					}
 				}
 			} else if (gunType == PlayerShots.Parallel) {
@@ -147,28 +147,28 @@ public class GunBarrel : MonoBehaviour {
 					deltaFrame -= NormalShotFrame;
 					SpriteManager.SpriteSet sp = (SpriteManager.SpriteSet)((int)SpriteManager.SpriteSet.shotP00 + level);
 
-					ShotManager.shot(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * 57.29578f / 360f, 24);
+					ShotManager.shot(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * Mathf.Rad2Deg / 360f, 24);
 				}
 			} else if (gunType == PlayerShots.Wide) {
 				if (deltaFrame >= NormalShotFrame) {
 					deltaFrame -= NormalShotFrame;
 					SpriteManager.SpriteSet sp = (SpriteManager.SpriteSet)((int)SpriteManager.SpriteSet.shotW00 + level);
-					ShotManager.shot(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * 57.29578f / 360f, 24);
+					ShotManager.shot(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * Mathf.Rad2Deg / 360f, 24);
 				}
 			} else if (gunType == PlayerShots.Laser) {
 				// While a laser is attached it is only moved to follow the barrel; a new laser
 				// starts only when none is attached.
 				if (laserSlot != null) {
-					laserSlot(false, oGunPosition, gunRot * 57.29578f / 360f);
+					laserSlot(false, oGunPosition, gunRot * Mathf.Rad2Deg / 360f);
 				}
 				else if (deltaFrame >= LaserShotFrame) {
 					deltaFrame -= LaserShotFrame;
 
-					SpriteManager.LaserSet sp = (SpriteManager.LaserSet)1 + level;
+					SpriteManager.LaserSet sp = SpriteManager.LaserSet.lazer00Mid + level;
 
 					ShotManager.laser(this, sp, 
 					                               oGunPosition.x, oGunPosition.y, oGunPosition.z,
-					                               gunRot * 57.29578f / 360f, 48);
+					                               gunRot * Mathf.Rad2Deg / 360f, 48);
 				}
 			}
 		}
@@ -176,7 +176,7 @@ public class GunBarrel : MonoBehaviour {
 			if (laserSlot != null) {
 				// Passing true detaches the laser from the barrel, and the slot is then cleared so
 				// it is not signalled again.
-				laserSlot(true, oGunPosition, gunRot * 57.29578f / 360f);
+				laserSlot(true, oGunPosition, gunRot * Mathf.Rad2Deg / 360f);
 				laserSlot = null;
 			}
 			if (drill != null) {
