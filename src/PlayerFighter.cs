@@ -53,8 +53,7 @@ public class PlayerFighter : MonoBehaviour
 	static GameObject thisObj;
 	
 	/// <summary>
-	/// Parts are indexed by the PlayerParts enum values; the explicit indices below assume head 0,
-	/// right wing 1, left wing 2, tail 3.
+	/// Parts are indexed by the PlayerParts enum values: head, right wing, left wing, tail.
 	/// </summary>
 	void Start ()
 	{
@@ -68,10 +67,10 @@ public class PlayerFighter : MonoBehaviour
 			playerParts[i].level = 0;
 			playerParts[i].type = 0;
 		}
-		playerParts[0].location = transform.FindChild("h_l000").gameObject;
-		playerParts[2].location = transform.FindChild("l_l000").gameObject;
-		playerParts[1].location = transform.FindChild("r_l000").gameObject;
-		playerParts[3].location = transform.FindChild("t_l000").gameObject;
+		playerParts[(int)PlayerParts.Head].location = transform.FindChild("h_l000").gameObject;
+		playerParts[(int)PlayerParts.LWing].location = transform.FindChild("l_l000").gameObject;
+		playerParts[(int)PlayerParts.RWing].location = transform.FindChild("r_l000").gameObject;
+		playerParts[(int)PlayerParts.Tail].location = transform.FindChild("t_l000").gameObject;
 		loadPlayerParts();
 	}
 	
@@ -114,14 +113,14 @@ public class PlayerFighter : MonoBehaviour
 	/// </summary>
 	public static void loadPlayerParts()
 	{
-		playerParts[0].type = Data.GetPlayerPartHeadType();
-		playerParts[0].level = Data.GetPlayerPartHeadLevel();
-		playerParts[2].type = Data.GetPlayerPartLWingType();
-		playerParts[2].level = Data.GetPlayerPartLWingLevel();
-		playerParts[1].type = Data.GetPlayerPartRWingType();
-		playerParts[1].level = Data.GetPlayerPartRWingLevel();
-		playerParts[3].type = Data.GetPlayerPartTailType();
-		playerParts[3].level = Data.GetPlayerPartTailLevel();
+		playerParts[(int)PlayerParts.Head].type = Data.GetPlayerPartHeadType();
+		playerParts[(int)PlayerParts.Head].level = Data.GetPlayerPartHeadLevel();
+		playerParts[(int)PlayerParts.LWing].type = Data.GetPlayerPartLWingType();
+		playerParts[(int)PlayerParts.LWing].level = Data.GetPlayerPartLWingLevel();
+		playerParts[(int)PlayerParts.RWing].type = Data.GetPlayerPartRWingType();
+		playerParts[(int)PlayerParts.RWing].level = Data.GetPlayerPartRWingLevel();
+		playerParts[(int)PlayerParts.Tail].type = Data.GetPlayerPartTailType();
+		playerParts[(int)PlayerParts.Tail].level = Data.GetPlayerPartTailLevel();
 	}
 	
 	
