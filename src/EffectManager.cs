@@ -54,7 +54,7 @@ public static class EffectManager {
 		}
 		Vector3 v = new Vector3(Player.gPosition.x, Player.gPosition.y, ParamState.bulletDepth);
 		var go = UnityEngine.Object.Instantiate(EffectManager.effectControl["Honey"], v, Quaternion.identity) as GameObject;
-		honeyEffect = go as GameObject;
+		honeyEffect = go;
 	}
 	public static void playBomb() {
 		if (!EffectManager.effectControl.ContainsKey("Bomb")) {
@@ -62,7 +62,7 @@ public static class EffectManager {
 		}
 		Vector3 v = new Vector3(ParamState.vWidth / 2.0f, ParamState.vHeight / 2.0f, ParamState.bulletDepth);
 		var go = UnityEngine.Object.Instantiate(EffectManager.effectControl["Bomb"], v, Quaternion.identity) as GameObject;
-		bombEffect = go as GameObject;
+		bombEffect = go;
 	}
 	public static bool isPlayBomb() {
 		// True while the last bomb object still exists, so it depends on the effect destroying

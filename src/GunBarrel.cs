@@ -119,7 +119,7 @@ public class GunBarrel : MonoBehaviour {
 					deltaFrame -= HomingShotFrame;
 					// Sprite sets for each level sit consecutively after the level-0 entry, and
 					// level is clamped to 0..4 so the offset stays inside that run.
-					SpriteManager.SpriteSet sp = (SpriteManager.SpriteSet)((int)SpriteManager.SpriteSet.shotC00 + level);
+					SpriteManager.SpriteSet sp = SpriteManager.SpriteSet.shotC00 + level;
 
 					ShotManager.homing(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * Mathf.Rad2Deg / 360f, 24);
 				}
@@ -127,7 +127,7 @@ public class GunBarrel : MonoBehaviour {
 				if (level <3) {
 					if (deltaFrame >= HomingShotFrame) {
 						deltaFrame -= HomingShotFrame;
-						SpriteManager.SpriteSet sp = (SpriteManager.SpriteSet)((int)SpriteManager.SpriteSet.shotS00 + level);
+						SpriteManager.SpriteSet sp = SpriteManager.SpriteSet.shotS00 + level;
 						ShotManager.shotSpin(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * Mathf.Rad2Deg / 360f, 8);
 					}
 				}
@@ -135,7 +135,7 @@ public class GunBarrel : MonoBehaviour {
 					// From level 3 up, only one drill lives at a time; while it is active it is
 					// moved to the barrel each frame instead of being fired again.
 					if (drill == null || !drill.status) {
-						SpriteManager.SpriteSet sp = (SpriteManager.SpriteSet)((int)SpriteManager.SpriteSet.shotS00 + level);
+						SpriteManager.SpriteSet sp = SpriteManager.SpriteSet.shotS00 + level;
 						drill = ShotManager.shot (sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * Mathf.Rad2Deg / 360f, 0);
 					}
 					else {
@@ -145,14 +145,14 @@ public class GunBarrel : MonoBehaviour {
 			} else if (gunType == PlayerShots.Parallel) {
 				if (deltaFrame >= NormalShotFrame) {
 					deltaFrame -= NormalShotFrame;
-					SpriteManager.SpriteSet sp = (SpriteManager.SpriteSet)((int)SpriteManager.SpriteSet.shotP00 + level);
+					SpriteManager.SpriteSet sp = SpriteManager.SpriteSet.shotP00 + level;
 
 					ShotManager.shot(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * Mathf.Rad2Deg / 360f, 24);
 				}
 			} else if (gunType == PlayerShots.Wide) {
 				if (deltaFrame >= NormalShotFrame) {
 					deltaFrame -= NormalShotFrame;
-					SpriteManager.SpriteSet sp = (SpriteManager.SpriteSet)((int)SpriteManager.SpriteSet.shotW00 + level);
+					SpriteManager.SpriteSet sp = SpriteManager.SpriteSet.shotW00 + level;
 					ShotManager.shot(sp, oGunPosition.x, oGunPosition.y, oGunPosition.z, gunRot * Mathf.Rad2Deg / 360f, 24);
 				}
 			} else if (gunType == PlayerShots.Laser) {

@@ -43,16 +43,16 @@ public class SplineUtil
 		results[1]							= new Vector3( 0, 0, 0.0f );
 		for( int i = 2;i < cnt-1;i++ ){
 			if( enemyParts.tilt ){	// 90度湾曲のき場合対応
-				results[i].x				= (float)pathParts.pathNode[i-2].posY * enemyParts.scaleX	* GameMain.mirror;
-				results[i].y				= (float)pathParts.pathNode[i-2].posX * enemyParts.scaleY	* GameMain.flip;
+				results[i].x				= pathParts.pathNode[i-2].posY * enemyParts.scaleX	* GameMain.mirror;
+				results[i].y				= pathParts.pathNode[i-2].posX * enemyParts.scaleY	* GameMain.flip;
 			}
 			else{
-				results[i].x				= (float)pathParts.pathNode[i-2].posX * enemyParts.scaleX	* GameMain.mirror;
-				results[i].y				= (float)pathParts.pathNode[i-2].posY * enemyParts.scaleY	* GameMain.flip;
+				results[i].x				= pathParts.pathNode[i-2].posX * enemyParts.scaleX	* GameMain.mirror;
+				results[i].y				= pathParts.pathNode[i-2].posY * enemyParts.scaleY	* GameMain.flip;
 			}
 			// Each z is the segment duration, node time divided by speed; e.g. 60 at speed 2 gives
 			// 30.
-			results[i].z					= (float)pathParts.pathNode[i-2].elapsedTime/enemyParts.speed;
+			results[i].z					= pathParts.pathNode[i-2].elapsedTime/enemyParts.speed;
 			totalTime						+= results[i].z;
 		}
 		// A last z of -1 marks a path that ends; a loop overwrites this with the loop node index.
@@ -61,7 +61,7 @@ public class SplineUtil
 			// The closing point repeats the loop target so the curve returns to it.
 			results[cnt-1].x				= results[pathParts.loopNode+1].x;
 			results[cnt-1].y				= results[pathParts.loopNode+1].y;
-			results[cnt-1].z				= (float)pathParts.loopElapsedTime/enemyParts.speed;
+			results[cnt-1].z				= pathParts.loopElapsedTime/enemyParts.speed;
 			totalTime						+= results[cnt-1].z;
 			results[cnt].z					= (float)pathParts.loopNode;
 			// Looping back to the start wraps the outer control points around the loop so the
