@@ -53,16 +53,14 @@ public static class EffectManager {
 			}
 		}
 		Vector3 v = new Vector3(Player.gPosition.x, Player.gPosition.y, ParamState.bulletDepth);
-		var go = UnityEngine.Object.Instantiate(EffectManager.effectControl["Honey"], v, Quaternion.identity) as GameObject;
-		honeyEffect = go;
+		honeyEffect = UnityEngine.Object.Instantiate(EffectManager.effectControl["Honey"], v, Quaternion.identity) as GameObject;
 	}
 	public static void playBomb() {
 		if (!EffectManager.effectControl.ContainsKey("Bomb")) {
 			return;
 		}
 		Vector3 v = new Vector3(ParamState.vWidth / 2.0f, ParamState.vHeight / 2.0f, ParamState.bulletDepth);
-		var go = UnityEngine.Object.Instantiate(EffectManager.effectControl["Bomb"], v, Quaternion.identity) as GameObject;
-		bombEffect = go;
+		bombEffect = UnityEngine.Object.Instantiate(EffectManager.effectControl["Bomb"], v, Quaternion.identity) as GameObject;
 	}
 	public static bool isPlayBomb() {
 		// True while the last bomb object still exists, so it depends on the effect destroying

@@ -107,12 +107,11 @@ public static class ShotManager {
 
 				// Returns null when every slot is busy, and the caller must handle that; the count
 				// only rises on success.
-				Sprite tmp = shots[j];
 
 				// 検索開始位置を進める
 				lookShotNum = (j + 1) % ParamState.shotMaxNum;
 				GameMain.shotCount++;
-				return tmp;
+				return shots[j];
 			}
 
 		}
@@ -140,12 +139,10 @@ public static class ShotManager {
 				// Identical to shot() except that the behavior is IinitializedSpin.
 				shots[j].set(Sprite.Behavior.IinitializedSpin, x, y, z, 0.0f, 0.0f);
 
-				Sprite tmp = shots[j];
-
 				// 検索開始位置を進める
 				lookShotNum = (j + 1) % ParamState.shotMaxNum;
 				GameMain.shotCount++;
-				return tmp;
+				return shots[j];
 			}
 		}
 
