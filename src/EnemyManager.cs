@@ -48,11 +48,11 @@ public static class EnemyManager{
 	/// again.
 	/// </summary>
 	public static void loadModel(string name){
-		GameObject tmp;
-		if(!enemyModel.TryGetValue(name,out tmp)){
-			tmp = Resources.Load("Enemys/"+name) as GameObject;
-			if(tmp != null){
-				enemyModel.Add(name,tmp);
+		GameObject prefab;
+		if(!enemyModel.TryGetValue(name,out prefab)){
+			prefab = Resources.Load("Enemys/"+name) as GameObject;
+			if(prefab != null){
+				enemyModel.Add(name,prefab);
 			}
 		}
 	}
@@ -73,10 +73,10 @@ public static class EnemyManager{
 	/// Each loop captures Next before acting, so an enemy can remove its own node during the call.
 	/// </summary>
 	public static void damageALL(float damage){
-		LinkedListNode<IEnemy> tmp = enemys.First;
-		while(tmp != null){
-			IEnemy e = tmp.Value;
-			tmp = tmp.Next;
+		LinkedListNode<IEnemy> node = enemys.First;
+		while(node != null){
+			IEnemy e = node.Value;
+			node = node.Next;
 			e.onDamage(damage);
 		}
 	}
@@ -85,10 +85,10 @@ public static class EnemyManager{
 	/// ready is cleared first because off() refuses while an enemy is still ready.
 	/// </summary>
 	public static void clear(){
-		LinkedListNode<IEnemy> tmp = enemys.First;
-		while(tmp != null){
-			IEnemy e = tmp.Value;
-			tmp = tmp.Next;
+		LinkedListNode<IEnemy> node = enemys.First;
+		while(node != null){
+			IEnemy e = node.Value;
+			node = node.Next;
 			e.ready = false;
 			e.off();
 		}
@@ -102,29 +102,29 @@ public static class EnemyManager{
 	public static void update(float tp){
 		GameMain.stageDB.UpdateStageDB();
 		
-		LinkedListNode<IEnemy> tmp = enemys.First;
-		while(tmp != null){
-			IEnemy e = tmp.Value;
-			tmp = tmp.Next;
+		LinkedListNode<IEnemy> moveNode = enemys.First;
+		while(moveNode != null){
+			IEnemy e = moveNode.Value;
+			moveNode = moveNode.Next;
 			e.move(tp);
 		}
 		
-		LinkedListNode<IEnemy> tmp2 = enemys.First;
-		while(tmp2 != null){
-			IEnemy e = tmp2.Value;
-			tmp2 = tmp2.Next;
+		LinkedListNode<IEnemy> bulletNode = enemys.First;
+		while(bulletNode != null){
+			IEnemy e = bulletNode.Value;
+			bulletNode = bulletNode.Next;
 			e.bullet(tp);
 		}
 		
-		LinkedListNode<IEnemy> tmp3 = enemys.First;
-		while(tmp3 != null){
-			IEnemy e = tmp3.Value;
-			LinkedListNode<IEnemy> tmpy = tmp3;
-			tmp3 = tmp3.Next;
+		LinkedListNode<IEnemy> removeNode = enemys.First;
+		while(removeNode != null){
+			IEnemy e = removeNode.Value;
+			LinkedListNode<IEnemy> visited = removeNode;
+			removeNode = removeNode.Next;
 			// Only enemies that are both inactive and no longer ready are dropped. Enemies still
 			// waiting to spawn stay in the list.
 			if(!e.status && !e.ready){
-				enemys.Remove(tmpy);
+				enemys.Remove(visited);
 			}
 		}
 	}
@@ -141,9 +141,9 @@ public static class EnemyManager{
 	}
 	
 	public static bool remove(Enemy en){
-		for(LinkedListNode<IEnemy> tmp = enemys.First;tmp!=null;tmp=tmp.Next){
-			if(tmp.Value == en){
-				enemys.Remove(tmp);
+		for(LinkedListNode<IEnemy> node = enemys.First;node!=null;node=node.Next){
+			if(node.Value == en){
+				enemys.Remove(node);
 				return true;
 			}
 		}
