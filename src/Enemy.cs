@@ -255,11 +255,11 @@ public class Enemy:Sprite, IEnemy{
 		   enemyName.CompareTo("e010") == 0 ||
 		   enemyName.CompareTo("e020") == 0
 		   ){
-			int num = UnityEngine.Random.Range(0,3);
-			if(num == 0){
+			int variant = UnityEngine.Random.Range(0,3);
+			if(variant == 0){
 				EffectManager.play("FireSAa",new Vector3(
 					pos.x,pos.y,depth));
-			}else if(num == 1){
+			}else if(variant == 1){
 				EffectManager.play("FireSAb",new Vector3(
 					pos.x,pos.y,depth));
 			}else{
@@ -271,11 +271,11 @@ public class Enemy:Sprite, IEnemy{
 		   enemyName.CompareTo("e040") == 0 ||
 		   enemyName.CompareTo("e050") == 0
 		   ){
-			int num = UnityEngine.Random.Range(0,3);
-			if(num == 0){
+			int variant = UnityEngine.Random.Range(0,3);
+			if(variant == 0){
 				EffectManager.play("FireSAa",new Vector3(
 					pos.x,pos.y,depth));
-			}else if(num == 1){
+			}else if(variant == 1){
 				EffectManager.play("FireSAb",new Vector3(
 					pos.x,pos.y,depth));
 			}else{
@@ -424,11 +424,11 @@ public class Enemy:Sprite, IEnemy{
 			// A dying non-boss sinks along z by the elapsed death time while spinning. With dTimer
 			// 5 and DEATHTIME 20, z moves by 15 that frame.
 			if(healthMode == Condition.Death && !isBoss()){
-				Vector3 tmp = gameObjectTransform.position;
+				Vector3 current = gameObjectTransform.position;
 				Vector4 moved = new Vector4(
-					tmp.x,
-					tmp.y,
-					tmp.z + 1.0f*(DEATHTIME - dTimer),
+					current.x,
+					current.y,
+					current.z + 1.0f*(DEATHTIME - dTimer),
 					1f
 					);
 				gameObjectTransform.position = moved;
@@ -603,13 +603,13 @@ public class Enemy:Sprite, IEnemy{
 			}
 			// The heading follows the direction of a Lissajous-style curve. The result is divided
 			// by 2π to convert it to turns.
-			float tmp = Mathf.Atan2(
+			float heading = Mathf.Atan2(
 				Mathf.Cos(now*Mathf.PI*delta*freq+offset*Mathf.PI*2)*width,
 				Mathf.Cos(now*Mathf.PI*delta+offset*Mathf.PI*2)
 			)/(Mathf.PI*2.0f);
-			float calc = tmp - innerAngle;
-			innerAngle = tmp;
-			self.angle += calc;
+			float turn = heading - innerAngle;
+			innerAngle = heading;
+			self.angle += turn;
 		}
 		
 		public void setLissajousMove(
@@ -681,12 +681,12 @@ public class Enemy:Sprite, IEnemy{
 			if(now < startTime || now > endTime){
 				return;
 			}
-			float tmp = Mathf.Atan(
+			float heading = Mathf.Atan(
 				Mathf.Cos(now*Mathf.PI*delta+offset*Mathf.PI*2)*width
 			)/(Mathf.PI*2.0f);
-			float calc = tmp - innerAngle;
-			innerAngle = tmp;
-			self.angle += calc;
+			float turn = heading - innerAngle;
+			innerAngle = heading;
+			self.angle += turn;
 		}
 		
 		public void setSinMove(
@@ -752,13 +752,13 @@ public class Enemy:Sprite, IEnemy{
 				return;
 			}
 			// The heading follows the tangent of a trochoid-like curve, converted to turns.
-			float tmp = Mathf.Atan2(
+			float heading = Mathf.Atan2(
 				Mathf.Cos(now*Mathf.PI*delta)*width,
 				now*Mathf.PI*delta+offset*Mathf.PI*2-2f*Mathf.Sin(now*Mathf.PI*delta+offset*Mathf.PI*2)
 			)/(Mathf.PI*2.0f);
-			float calc = tmp - innerAngle;
-			innerAngle = tmp;
-			self.angle += calc;
+			float turn = heading - innerAngle;
+			innerAngle = heading;
+			self.angle += turn;
 		}
 		
 		public void setTrochoidMove(
@@ -891,14 +891,14 @@ public class Enemy:Sprite, IEnemy{
 			}
 			self.pathTime = now;
 			
-			float d2 = (Mathf.Atan2(d.y,d.x))/(Mathf.PI*2.0f);
+			float heading = (Mathf.Atan2(d.y,d.x))/(Mathf.PI*2.0f);
 			// Speed is the distance of this step divided by tp, and it is applied as a delta from
 			// the previous sample.
-			float num = d.magnitude/tp;
-			angleRate_ = d2 - innerAngle;
-			speedRate_ = num - innerSpeed;
-			innerAngle = d2;
-			innerSpeed = num;
+			float pathSpeed = d.magnitude/tp;
+			angleRate_ = heading - innerAngle;
+			speedRate_ = pathSpeed - innerSpeed;
+			innerAngle = heading;
+			innerSpeed = pathSpeed;
 			self.angle += angleRate_;
 			self.speed += speedRate_;
 		}
