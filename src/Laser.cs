@@ -373,8 +373,8 @@ public class Laser {
 		} 
 
 
-		float a = pos.x + xOffset; // OI[U[̊yoWe[VFŁ[U[̕oϕێACzICflagłCoORyg[KDI
-		float c = pos.y + yOffset;
+		float x = pos.x + xOffset; // OI[U[̊yoWe[VFŁ[U[̕oϕێACzICflagłCoORyg[KDI
+		float y = pos.y + yOffset;
 
 		bool hit = false;
 
@@ -385,7 +385,7 @@ public class Laser {
 				// Wraps the countdown animation back to the middle of its first frame.
 				now = countDownRatio * 0.5f;
 			}
-			float ol = length;
+			float savedLength = length;
 			length = 2048;
 			xLength = length * rCos;
 			yLength = length * rSin;
@@ -393,10 +393,10 @@ public class Laser {
 			hit = false;
 			
 			if (isPlayer) {
-				hit = enemyHitCheck(new Vector2(a, c), new Vector2(xLength, yLength));
+				hit = enemyHitCheck(new Vector2(x, y), new Vector2(xLength, yLength));
 			}
 			else {
-				hit = playerHitCheck(false, new Vector2(a, c), new Vector2(xLength, yLength));
+				hit = playerHitCheck(false, new Vector2(x, y), new Vector2(xLength, yLength));
 			}
 			
 			gameObjectTransform.localScale = new Vector3(1, length / countDownHeight, 1);
@@ -407,11 +407,11 @@ public class Laser {
 			renderer.sharedMaterial = countDownMaterial;
 			meshFilter.mesh = countDownMeshes[(int)(now / countDownRatio)][0];
 			
-			gameObjectTransform.position = new Vector3(a, c, depth);
+			gameObjectTransform.position = new Vector3(x, y, depth);
 			
 			// The real length is restored after the drawing pass, so the countdown keeps measuring
 			// time.
-			length = ol;
+			length = savedLength;
 			length += tp;
 		}
 		else {
@@ -448,10 +448,10 @@ public class Laser {
 			
 			if (length > 0) {
 				if (isPlayer) {
-					hit = enemyHitCheck(new Vector2(a, c), new Vector2(xLength, yLength));
+					hit = enemyHitCheck(new Vector2(x, y), new Vector2(xLength, yLength));
 				}
 				else {
-					hit = playerHitCheck(true, new Vector2(a, c), new Vector2(xLength, yLength));
+					hit = playerHitCheck(true, new Vector2(x, y), new Vector2(xLength, yLength));
 				}
 			}
 			gameObjectTransform.localScale = new Vector3(1, length / laserHeight, 1);
@@ -466,12 +466,12 @@ public class Laser {
 		
 		now += tp;
 		
-		gameObjectTransform.position = new Vector3(a, c, depth);
+		gameObjectTransform.position = new Vector3(x, y, depth);
 		
-		if (a < ParamState.guardBand.xMin 
-		    || a > ParamState.guardBand.xMax 
-		    || c < ParamState.guardBand.yMin 
-		    || c > ParamState.guardBand.yMax) {
+		if (x < ParamState.guardBand.xMin 
+		    || x > ParamState.guardBand.xMax 
+		    || y < ParamState.guardBand.yMin 
+		    || y > ParamState.guardBand.yMax) {
 			// Disappear when actor out of area
 			off();
 			return;
@@ -484,7 +484,7 @@ public class Laser {
 		
 		switch (behavior) {
 		case Sprite.Behavior.LookForward:
-			gameObjectTransform.LookAt(new Vector3(a+xs, c+ys, -10000), Vector3.forward);
+			gameObjectTransform.LookAt(new Vector3(x+xs, y+ys, -10000), Vector3.forward);
 			break;
 		case Sprite.Behavior.LookPlayer:
 			gameObjectTransform.LookAt(new Vector3(oPlayerPosition.x, oPlayerPosition.y, -10000), Vector3.forward);
