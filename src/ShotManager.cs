@@ -31,7 +31,7 @@ public static class ShotManager {
 
 		// 親のtransform情報取得
 		//----------------------------------------------
-		Transform tp = parent.transform;
+		Transform parentTransform = parent.transform;
 
 		// ショット初期化
 		//-----------------------------------------------
@@ -39,7 +39,7 @@ public static class ShotManager {
 			// Every slot is built up front with the same template object; setSprite picks the look
 			// when it is fired.
 			shots[i] = new Shot(sobj, ParamState.shotDepth);
-			if(tp != null) shots[i].gameObject.transform.parent = tp;		// 親設定
+			if(parentTransform != null) shots[i].gameObject.transform.parent = parentTransform;		// 親設定
 		}
 
 		// レーザー初期化
@@ -47,7 +47,7 @@ public static class ShotManager {
 		for(int i = 0; i < ParamState.lazerMaxNum; i++) {
 			// Lasers sit 1000 depth units nearer than shots so they draw in a separate layer.
 			lazers[i] = new Laser(lobj, ParamState.shotDepth - 1000.0f);
-			if(tp != null) lazers[i].gameObject.transform.parent = tp;		// 親設定
+			if(parentTransform != null) lazers[i].gameObject.transform.parent = parentTransform;		// 親設定
 		}
 
 	}
