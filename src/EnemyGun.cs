@@ -132,9 +132,9 @@ MonoBehaviour, IShooter, IEnemy {
 
 		int len = gameObject.transform.GetChildCount();
 		for (int i = 0; i < len; i++) {
-			Transform tmp = gameObject.transform.GetChild(i);
-			if (tmp.gameObject != null) {
-				Util.setColor(tmp.gameObject, col);
+			Transform child = gameObject.transform.GetChild(i);
+			if (child.gameObject != null) {
+				Util.setColor(child.gameObject, col);
 			}
 		}
 	}
@@ -226,21 +226,21 @@ MonoBehaviour, IShooter, IEnemy {
 
 			//実際の値を描く場合
 			Vector4 p;
-			Vector4 chengeMarix;
+			Vector4 projected;
 
 			p = new Vector4(pos_.x, pos_.y, ParamState.enemyDepth, 1);
 			// Projects the centre and an edge point through g2pMatrix and divides by w, so the
 			// radius can be compared in world space.
-			chengeMarix = GameMain.g2pMatrix * p;
-			chengeMarix *= 1.0f / chengeMarix.w;
+			projected = GameMain.g2pMatrix * p;
+			projected *= 1.0f / projected.w;
 			Vector4 p1 = new Vector4(pos_.x + spCollider_, pos_.y, ParamState.enemyDepth, 1);
-			Vector4 chengeMarix1 = GameMain.g2pMatrix * p1;
-			chengeMarix1 *= 1.0f / chengeMarix1.w;
-			chengeMarix1 = chengeMarix1 - chengeMarix;
-			float i = chengeMarix1.magnitude;
+			Vector4 projectedEdge = GameMain.g2pMatrix * p1;
+			projectedEdge *= 1.0f / projectedEdge.w;
+			projectedEdge = projectedEdge - projected;
+			float radius = projectedEdge.magnitude;
 
 			Gizmos.color = Color.red;
-			Gizmos.DrawWireSphere(gameObject.transform.position, i);
+			Gizmos.DrawWireSphere(gameObject.transform.position, radius);
 		}
 	}
 
@@ -320,9 +320,9 @@ MonoBehaviour, IShooter, IEnemy {
 		Vector3 p3 = gameObjectTransform.position;
 		// pos_ is refreshed after the death motion, so shooters and aiming use this step's
 		// position in game coordinates.
-		Vector4 chengeMarix = GameMain.p2gMatrix * new Vector4( p3.x, p3.y, p3.z, 1);
-		chengeMarix *= 1.0f/chengeMarix.w;
-		pos_ = new Vector2(chengeMarix.x, chengeMarix.y);
+		Vector4 projected = GameMain.p2gMatrix * new Vector4( p3.x, p3.y, p3.z, 1);
+		projected *= 1.0f/projected.w;
+		pos_ = new Vector2(projected.x, projected.y);
 
 		if (eShooter != null) {
 			eShooter.ForEach((o) => {
