@@ -367,13 +367,13 @@ MonoBehaviour, IShooter, IEnemy {
 			return;
 		}
 
-		EShooter EShtemp = new EShooter();
+		EShooter shooter = new EShooter();
 		// Aims at the player (lookForward true) and never repeats cycles, because cycleWait is
 		// infinite.
-		EShtemp.setBullet(bulletName, false, firstPosition, true, 0, 0, angleRange, 0,
+		shooter.setBullet(bulletName, false, firstPosition, true, 0, 0, angleRange, 0,
 			speed, 0, setSpeedVariate, firstWait, float.PositiveInfinity, waveWait, rangeCount,
 			setCount, 1, waveCount);
-		eShooter.Add(EShtemp);
+		eShooter.Add(shooter);
 	}
 
 	public void setRangeBullet(string bulletName, float firstPosition = 20.0f, float angle = 0.75f,
@@ -385,11 +385,11 @@ MonoBehaviour, IShooter, IEnemy {
 			return;
 		}
 
-		EShooter EShtemp = new EShooter();
-		EShtemp.setBullet(bulletName, false, firstPosition, false, 0, angle, angleRange, 0,
+		EShooter shooter = new EShooter();
+		shooter.setBullet(bulletName, false, firstPosition, false, 0, angle, angleRange, 0,
 			speed, 0, setSpeedVariate, firstWait, float.PositiveInfinity, waveWait, rangeCount,
 			setCount, 1, waveCount); 
-		eShooter.Add(EShtemp);
+		eShooter.Add(shooter);
 	}
 	
 	public void setAroundBullet(string bulletName,
@@ -400,13 +400,13 @@ MonoBehaviour, IShooter, IEnemy {
 		if (healthMode == Condition.Death || healthMode == Condition.None) {
 			return;
 		}
-		EShooter EShtemp = new EShooter();
+		EShooter shooter = new EShooter();
 		// Example: the default rangeCount of 4 is passed on as 5; a value of 1 stays 1.
 		if (rangeCount > 1) { rangeCount += 1; }
-		EShtemp.setBullet(bulletName, false, firstPosition, false, 0, angle, 1,
+		shooter.setBullet(bulletName, false, firstPosition, false, 0, angle, 1,
 			angleVariate, speed, 0, 0, firstWait,
 			cycleWait, waveWait, rangeCount, 1, cycleCount, waveCount); 
-		eShooter.Add(EShtemp);
+		eShooter.Add(shooter);
 	}
 
 	public void setBullet(string bulletName, bool boss = false, float firstPosition = 0f, 
@@ -420,10 +420,10 @@ MonoBehaviour, IShooter, IEnemy {
 			return;
 		}
 
-		EShooter EShtemp = new EShooter();
-		EShtemp.setBullet(bulletName, boss, firstPosition, lookForward, periodicAngle, angle, angleRange, angleVariate,
+		EShooter shooter = new EShooter();
+		shooter.setBullet(bulletName, boss, firstPosition, lookForward, periodicAngle, angle, angleRange, angleVariate,
 			speed, speedVariate, setSpeedVariate, firstWait, 
 			cycleWait, waveWait, rangeCount, setCount, cycleCount, waveCount);
-		eShooter.Add(EShtemp);
+		eShooter.Add(shooter);
 	}
 }

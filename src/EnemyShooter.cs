@@ -48,11 +48,11 @@ public class EnemyShooter : Enemy {
 	// BulletPartsの値でEShooterを作る
 	private void addShooter(StageDB.BulletParts parts) {
 		BulletData d = parts.bulletData;
-		EShooter EShtemp = new EShooter();
-		EShtemp.setBullet(parts.bulletInfoName, isBoss(), d.firstPosition, d.lookForward, d.periodicAngle, d.angle,
+		EShooter shooter = new EShooter();
+		shooter.setBullet(parts.bulletInfoName, isBoss(), d.firstPosition, d.lookForward, d.periodicAngle, d.angle,
 			d.angleRange, d.angleVariate, d.speed, d.speedVariate, d.setSpeedVariate, d.firstWait,
 			d.cycleWait, d.waveWait, d.rangeCount, d.setCount, d.cycleCount, d.waveCount);
-		eShooter.Add(EShtemp);
+		eShooter.Add(shooter);
 	}
 
 	public override void removeShooter(EShooter es) {
