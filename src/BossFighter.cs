@@ -9,8 +9,8 @@ public class BossFighter : EnemyFighter {
 	GameObject bp001;//カマくん
 	GameObject bp002;//ハサミ左右
 	private void Start() {
-		var list = gameObject.GetComponentsInChildren<Renderer>();
-		foreach (var child in list) {
+		var renderers = gameObject.GetComponentsInChildren<Renderer>();
+		foreach (var child in renderers) {
 			// Substring(0, 5) throws for material names shorter than five characters.
 			if (child.material!=null && child.material.name.Substring(0, 5).CompareTo("b000c") == 0) {
 				child.material.SetTextureScale("_MainTex", new Vector2(1, 1));
@@ -18,12 +18,12 @@ public class BossFighter : EnemyFighter {
 				healthGauge.Add(child.material);
 			}
 		}
-		var list2 = gameObject.GetComponentsInChildren<Transform>();
-		foreach (var child2 in list2) {
-			if (child2.gameObject.name.CompareTo("bp001") == 0) {
-				bp001 = child2.gameObject;
-			} else if (child2.gameObject.name.CompareTo("bp002") == 0) {
-				bp002 = child2.gameObject;
+		var transforms = gameObject.GetComponentsInChildren<Transform>();
+		foreach (var tf in transforms) {
+			if (tf.gameObject.name.CompareTo("bp001") == 0) {
+				bp001 = tf.gameObject;
+			} else if (tf.gameObject.name.CompareTo("bp002") == 0) {
+				bp002 = tf.gameObject;
 			}
 		}
 	}

@@ -116,7 +116,7 @@ public class EShooter {
 				cnt = (int)((0.997f / angle_variate)) + 1;
 			}
 		}
-		for(int a = 0;a < setCount;a++) {
+		for(int row = 0;row < setCount;row++) {
 			for (int r = 0; r < cnt; r++) {
 				float range_angle = ag + angle_variate * r;
 				float px = parent.pos.x + firstPosition * Mathf.Cos(range_angle * Mathf.PI * 2.0f);

@@ -212,16 +212,16 @@ public class SplineUtil
 				currPt							= (int)pts[pts.Length-1].z;
 			}
 		}
-		float				now2				= now - currTime;
+		float				sectionTime			= now - currTime;
 		int					numSections			= pts.Length - 3;
 		while( currPt < numSections ){
 			// Whole sections already passed are skipped, adding their durations to currTime.
-			if( (now2-pts[currPt+2].z) > 0 ){
-				now2							-= pts[currPt+2].z;
+			if( (sectionTime-pts[currPt+2].z) > 0 ){
+				sectionTime						-= pts[currPt+2].z;
 				currTime+=pts[currPt+2].z;
 			}
 			else{
-				u								=   now2/pts[currPt+2].z;
+				u								=   sectionTime/pts[currPt+2].z;
 				a								=   pts[currPt];
 				b								=   pts[currPt+1];
 				c								=   pts[currPt+2];

@@ -287,7 +287,7 @@ public class SpriteManager : MonoBehaviour {
 	{
 		exSprite[]	sps;
 		Mesh		mes= new Mesh();
-		int			cou= 0;
+		int			spriteIndex= 0;
 	
 		// Names with no prefab are skipped without error. Duplicate values such as honeyChip0 and
 		// dropPartC both equal 800 but still load as separate names.
@@ -349,22 +349,22 @@ public class SpriteManager : MonoBehaviour {
 				ac.animaSpriteLengrh= sps.Length;
 				// One mesh is baked per exSprite component on the prefab; each component is one
 				// animation frame.
-				ac.spriteMeshes= spriteMeshes[cou]= new Mesh[sps.Length];
+				ac.spriteMeshes= spriteMeshes[spriteIndex]= new Mesh[sps.Length];
 				for( int i = sps.Length-1; i >= 0; --i )
 				{
-					ac.spriteMeshes[i]= spriteMeshes[cou][i]= new Mesh();
-					sps[i].ForceUpdateMesh( spriteMeshes[cou][i] );
+					ac.spriteMeshes[i]= spriteMeshes[spriteIndex][i]= new Mesh();
+					sps[i].ForceUpdateMesh( spriteMeshes[spriteIndex][i] );
 				}
 
 				// The dictionaries are static, so a second load of the scene replaces the entries.
 				animaControl[ fn ]= ac;
 				
-				++	cou;
+				++	spriteIndex;
 				go	= null;
 			}
 		}
 		
-		int		cou01= 0;
+		int		laserIndex= 0;
 		
 		foreach( string	fn in laserNames )
 		{
@@ -430,10 +430,10 @@ public class SpriteManager : MonoBehaviour {
 				
 				// Each frame gets lazerLength pre-stretched meshes, e.g. the default 32 gives 32
 				// meshes per frame.
-				lc.spriteMeshes= lazerMeshes[cou01]= new Mesh[sps.Length][];
+				lc.spriteMeshes= lazerMeshes[laserIndex]= new Mesh[sps.Length][];
 				for( int i = sps.Length-1; i >= 0; --i )
 				{
-					lc.spriteMeshes[i]= lazerMeshes[cou01][i]= new Mesh[lc.lazerLength];
+					lc.spriteMeshes[i]= lazerMeshes[laserIndex][i]= new Mesh[lc.lazerLength];
 					
 					Vector2	sc= sps[i].scale;
 
@@ -446,7 +446,7 @@ public class SpriteManager : MonoBehaviour {
 						// 32 at step 31.
 						llsc.y*= j+1;
 						sps[i].scale= llsc;
-						sps[i].ForceUpdateMesh( lazerMeshes[cou01][i][j] );
+						sps[i].ForceUpdateMesh( lazerMeshes[laserIndex][i][j] );
 					}
 					
 					// Restores the prefab sprite's scale after the stretched meshes are baked.
@@ -455,7 +455,7 @@ public class SpriteManager : MonoBehaviour {
 
 				laserControl[ fn ]= lc;
 				
-				++	cou01;
+				++	laserIndex;
 				go	= null;
 			}
 		}
