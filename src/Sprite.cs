@@ -354,8 +354,8 @@ public class Sprite
 		case Behavior.LookPlayerGoAndBack:
 			totalTime += tp;
 			// The sign flips the target between the player and the opposite direction. The +0.2
-			// bias makes the towards-player phases longer than the away phases. Line 332 uses
-			// +0.6, which lengthens them further.
+			// bias makes the towards-player phases longer than the away phases.
+			// LookPlayerGoAndBackSpin uses +0.6, which lengthens them further.
 			float totalTimeSignSin = Mathf.Sign(Mathf.Sin(totalTime / 4) + Mathf.Cos(totalTime / 16) + 0.2f);
 			float ang1 =  Util.calcAngleAndRotSpeed(new Vector2(spd.x, spd.y), new Vector2((oPlayerPosition.x - pos_.x) * totalTimeSignSin, (oPlayerPosition.y - pos_.y) * totalTimeSignSin), rs);
 			angle += ang1 / 360;
