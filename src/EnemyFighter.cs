@@ -42,11 +42,11 @@ public class EnemyFighter : MonoBehaviour
 		if(gO.renderer != null && gO.renderer.material != null){
 			gO.renderer.material.color = col;
 		}
-		int num = gO.transform.GetChildCount();
-		for(int i = 0; i < num; i++){
-			Transform tmp = gO.transform.GetChild(i);
-			if(tmp.gameObject != null){
-				Util.setColor(tmp.gameObject,col);
+		int count = gO.transform.GetChildCount();
+		for(int i = 0; i < count; i++){
+			Transform child = gO.transform.GetChild(i);
+			if(child.gameObject != null){
+				Util.setColor(child.gameObject,col);
 			}
 		}
 	}

@@ -303,17 +303,17 @@ public class Player : MonoBehaviour {
 		// The move is clamped in UI-screen pixels against moveArea, with only one axis clamped per
 		// call because the checks form an else-if chain.
 		Vector3 pos = GameMain.uICamera.WorldToScreenPoint(uPosition);
-		Vector2 tmp = pos;
-		tmp.x += move.x;
-		tmp.y += move.y;
-		if(tmp.x < moveArea.xMin){
-			move.x += moveArea.xMin - tmp.x;
-		}else if(tmp.x > moveArea.xMax){
-			move.x -= tmp.x - moveArea.xMax;
-		}else if(tmp.y < moveArea.yMin){
-			move.y += moveArea.yMin - tmp.y;
+		Vector2 movedPos = pos;
+		movedPos.x += move.x;
+		movedPos.y += move.y;
+		if(movedPos.x < moveArea.xMin){
+			move.x += moveArea.xMin - movedPos.x;
+		}else if(movedPos.x > moveArea.xMax){
+			move.x -= movedPos.x - moveArea.xMax;
+		}else if(movedPos.y < moveArea.yMin){
+			move.y += moveArea.yMin - movedPos.y;
 		}else if(pos.y > moveArea.yMax){
-			move.y -= tmp.y - moveArea.yMax;
+			move.y -= movedPos.y - moveArea.yMax;
 		}
 
 		newPosition = GameMain.gameCameraObject.transform.position;
@@ -404,17 +404,17 @@ public class Player : MonoBehaviour {
 			// lastPosition is updated before clamping, so the part of a drag beyond the area is
 			// dropped rather than saved up.
 			lastPosition = touchPosition;
-			Vector2 tmp = pos;
-			tmp.x += move.x;
-			tmp.y += move.y;
-			if(tmp.x < moveArea.xMin){
-				move.x += moveArea.xMin - tmp.x;
-			}else if(tmp.x > moveArea.xMax){
-				move.x -= tmp.x - moveArea.xMax;
-			}else if(tmp.y < moveArea.yMin){
-				move.y += moveArea.yMin - tmp.y;
-			}else if(tmp.y > moveArea.yMax){
-				move.y -= tmp.y - moveArea.yMax;
+			Vector2 movedPos = pos;
+			movedPos.x += move.x;
+			movedPos.y += move.y;
+			if(movedPos.x < moveArea.xMin){
+				move.x += moveArea.xMin - movedPos.x;
+			}else if(movedPos.x > moveArea.xMax){
+				move.x -= movedPos.x - moveArea.xMax;
+			}else if(movedPos.y < moveArea.yMin){
+				move.y += moveArea.yMin - movedPos.y;
+			}else if(movedPos.y > moveArea.yMax){
+				move.y -= movedPos.y - moveArea.yMax;
 			}
 			
 			newPosition = GameMain.gameCameraObject.transform.position;

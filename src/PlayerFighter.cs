@@ -322,8 +322,8 @@ public class PlayerFighter : MonoBehaviour
 			}
 			if( ((int)pBarrel.playerShots >= 0)&&((int)pBarrel.playerShots < 6) )
 			{
-				string key2 = "c" + pBarrel.playerShots.ToString().Substring(0,1).ToLower() + "000";
-        		prefab = Resources.Load( "Player/" + key2 ) as GameObject;
+				string barrelKey = "c" + pBarrel.playerShots.ToString().Substring(0,1).ToLower() + "000";
+        		prefab = Resources.Load( "Player/" + barrelKey ) as GameObject;
 				pBarrel.obj = UnityEngine.Object.Instantiate(prefab,new Vector3(0,0,0),Quaternion.identity) as GameObject;
 				pBarrel.obj.transform.parent = pBarrel.location.transform;
 				Util.clearTransform(pBarrel.obj);
