@@ -643,7 +643,7 @@ public class Sprite
 	public void setAttribute(float ag, float sp)
 	{
 		angle = localAngle = ag;
-		speed = sp * 1.0f;
+		speed = sp;
 		sometimeLength = (int)Mathf.Max(Mathf.Abs(24.0f / speed), 1);
 		spd.x = speed * Mathf.Cos(angle * Mathf.PI * 2);
 		spd.y = speed * Mathf.Sin(angle * Mathf.PI * 2);
