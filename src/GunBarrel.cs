@@ -90,8 +90,8 @@ public class GunBarrel : MonoBehaviour {
 		if (GameMain.shooting || GameMain.demoMode) {
 			deltaFrame += GameMain.deltaFrameCount;
 
-			Vector3 aTV = transform.position;
-			pGunPosition = new Vector4(aTV.x, aTV.y, aTV.z, 1); // vC[Wn
+			Vector3 barrelPos = transform.position;
+			pGunPosition = new Vector4(barrelPos.x, barrelPos.y, barrelPos.z, 1); // vC[Wn
 			oGunPosition = PlayerFighter.ShotTarnsformMatrix * pGunPosition; // [J_Wn
 			// Divides by w to bring the transformed point back from homogeneous coordinates.
 			oGunPosition *= 1 / oGunPosition.w;

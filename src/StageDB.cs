@@ -524,22 +524,22 @@ public class StageDB
 		this.mapParts.Sort((MapParts x, MapParts y) => 	{return Math.Sign(x.posZ - y.posZ);});
 		// 敵以外（制御系）
 		this.objectParts = new List<ObjectParts>();
-		foreach (GameObject ob2 in GameObject.FindGameObjectsWithTag("MapController"))
+		foreach (GameObject controllerObject in GameObject.FindGameObjectsWithTag("MapController"))
 		{
-			this.CreateController(ob2);
+			this.CreateController(controllerObject);
 		}
 		// 敵
-		foreach (GameObject ob2 in GameObject.FindGameObjectsWithTag("EnemyParts"))
+		foreach (GameObject enemyObject in GameObject.FindGameObjectsWithTag("EnemyParts"))
 		{
 			this.enemyNum++;
-			this.CreateEnemy(ob2);
+			this.CreateEnemy(enemyObject);
 		}
 		// ボス
 		this.bossNum = 0;
-		foreach (GameObject ob2 in GameObject.FindGameObjectsWithTag("BossParts"))
+		foreach (GameObject bossObject in GameObject.FindGameObjectsWithTag("BossParts"))
 		{
 			this.bossNum++;
-			this.CreateBoss(ob2);
+			this.CreateBoss(bossObject);
 		}
 		// zでsort
 		this.objectParts.Sort((ObjectParts x, ObjectParts y) => { return Math.Sign(x.posZ - y.posZ); });
