@@ -339,7 +339,7 @@ public static partial class GUIManager
 				}
 				// This gives the result background plane black at alpha 0.5, so the scene behind
 				// it shows through at half strength.
-				m_GUIResultBG.renderer.material.color = new Color((float)0.0, (float)0.0, (float)0.0, (float)0.5);
+				m_GUIResultBG.renderer.material.color = new Color(0.0f, 0.0f, 0.0f, 0.5f);
 			}
 		}
 		if( !Property.release && m_GUIResult == null )

@@ -110,7 +110,7 @@ public static partial class GUIManager {
 					if( font_tr != null ) {
 						font            = font_tr.GetComponent<exSpriteFont>();
 						if( font != null ) {
-							font.text    = "Lv" + ((int)(i + 1));
+							font.text    = "Lv" + (i + 1);
 						}
 					}
 
@@ -138,8 +138,8 @@ public static partial class GUIManager {
 					exSprite out_sprite = null;
 					BoxCollider in_col	= null;
 					BoxCollider out_col	= null;
-					in_frame			= child.FindChild( "CheckIn"  + (int)(i) );
-					out_frame			= child.FindChild( "CheckOut" + (int)(i) );
+					in_frame			= child.FindChild( "CheckIn"  + i );
+					out_frame			= child.FindChild( "CheckOut" + i );
 					// Both frames are first switched fully on, and the rules below then switch
 					// parts off again; this order means a frame left off by an earlier page is
 					// always reset.

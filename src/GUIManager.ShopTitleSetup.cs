@@ -1089,7 +1089,7 @@ public static partial class GUIManager
         {
             temp = 4;
         }
-        oX = obj.transform.FindChild("shot" + (int) temp);
+        oX = obj.transform.FindChild("shot" + temp);
         if( oX != null ) 
         {
             oX.animation.Play("SetupTypeShotOpen");
@@ -1128,7 +1128,7 @@ public static partial class GUIManager
         {
             temp = 4;
         }
-        oX = obj.transform.FindChild("shot" + (int) temp);
+        oX = obj.transform.FindChild("shot" + temp);
         if( oX != null ) 
         {
             oX.animation.Play("SetupTypeShotClose");

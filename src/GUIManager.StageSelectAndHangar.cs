@@ -21,7 +21,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("BgFont");						// タイトル
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_HEAD");
 				}
@@ -32,21 +32,21 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("DiffFont");						// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_DIFF");
 				}
 			}
 			child = parent.FindChild("StageFont");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_STAGE");
 				}
 			}
 			child = parent.FindChild("BonusFont");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_BONUS");
 				}
@@ -57,7 +57,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("KumaPanel/StockFont");						// クマの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					// Counts are written as plain numbers with no formatting.
 					font.text = ""+stock;
@@ -65,14 +65,14 @@ public static partial class GUIManager
 			}
 			child = parent.FindChild("HoneyPot/HoneyFont");							// ハニーポッドの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = ""+honey;
 				}
 			}
 			child = parent.FindChild("RecoveryPanel/MsgPanel/Font");				// リトライチケットの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = ""+Data.GetRetryTicketCount();
 				}
@@ -118,7 +118,7 @@ public static partial class GUIManager
 					// テキストをカスタム
 					parent = child.FindChild("TextCap");									// 表記文
 					if(parent!=null){
-						font = (exSpriteFont)parent.GetComponent<exSpriteFont>();
+						font = parent.GetComponent<exSpriteFont>();
 						if(font!=null){
 							int score = 0;
 							// The progress on each row counts the opened stages in its layer,
@@ -135,7 +135,7 @@ public static partial class GUIManager
 					}
 					parent = child.FindChild("TextBonus");						// 報酬表記
 					if(parent!=null){
-						font = (exSpriteFont)parent.GetComponent<exSpriteFont>();
+						font = parent.GetComponent<exSpriteFont>();
 						if(font!=null){
 							// The bonus is cut to a whole number before formatting, so a fraction
 							// never reaches the percent string.
@@ -162,7 +162,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("BgFont");						// タイトル
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_HEAD");
 				}
@@ -173,21 +173,21 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("TextDiff");									// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_DIFF");
 				}
 			}
 			child = parent.FindChild("TextCap");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_STAGE");
 				}
 			}
 			child = parent.FindChild("TextBonus");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_BONUS");
 				}
@@ -198,14 +198,14 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("TextDiff");									// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = String.Format(GameStrings.GetString("UI_LISTITEM_DIFF"),stageLevel+1);
 				}
 			}
 			child = parent.FindChild("TextCap");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					// このステージがどのレイヤーに属しているのか？
 					score = 0;
@@ -221,7 +221,7 @@ public static partial class GUIManager
 			}
 			child = parent.FindChild("TextBonus");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					int bonus = (int)GetLayerBonusPersent(stageLevel);
 					font.text = string.Format(GameStrings.GetString("UI_PERSENT"),bonus);
@@ -233,7 +233,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("StartFont");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_START");
 				}
@@ -244,14 +244,14 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("KumaPanel/StockFont");						// クマの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = ""+stock;
 				}
 			}
 			child = parent.FindChild("KumaPanel/TimeFont");							// リトライ時間表示
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					var	timer = DateTime.Now - Data.GetLastTime();
 					// At a continue count of 5 or more the timer reads 00:00 instead of counting
@@ -268,14 +268,14 @@ public static partial class GUIManager
 			}
 			child = parent.FindChild("HoneyPot/HoneyFont");							// ハニーポッドの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = ""+honey;
 				}
 			}
 			child = parent.FindChild("RecoveryPanel/MsgPanel/Font");				// リトライチケットの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = ""+Data.GetRetryTicketCount();
 				}
@@ -312,7 +312,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("BgFont");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_SETUP_HUNGER");
 				}
@@ -365,7 +365,7 @@ public static partial class GUIManager
 		// ヘッド文字列
 		parent	= m_GUIStageSelectCover.transform.FindChild("PlaceFont");					// 背景
 		if(parent!=null){
-			font = (exSpriteFont)parent.GetComponent<exSpriteFont>();
+			font = parent.GetComponent<exSpriteFont>();
 			if(font!=null){
 				font.text = String.Format(GameStrings.GetString("UI_STAGE"),stage);
 			}
@@ -375,14 +375,14 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("ShotDownFont");							// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_SHOTDOWN");
 				}
 			}
 			child = parent.FindChild("PerPanel/ShotPerFont");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = String.Format(GameStrings.GetString("UI_PERSENT"),Data.GetStageShotDown(stage));
 				}
@@ -393,7 +393,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("BonusScoreFont");							// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_ITEMBONUS");
 				}
@@ -468,7 +468,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("BonusDropFont");							// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_ITEMDROP");
 				}
@@ -524,7 +524,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("ScoreFont");							// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_SCORE");
 				}
@@ -534,28 +534,28 @@ public static partial class GUIManager
 			// 説明文
 			child2 = child.FindChild("YouFont");
 			if(child2!=null){
-				font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+				font = child2.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_SCORE_NAME_YOU");
 				}
 			}
 			child2 = child.FindChild("WorldFont");
 			if(child2!=null){
-				font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+				font = child2.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_SCORE_NAME_WORLD");
 				}
 			}
 			child2 = child.FindChild("YouScoreFont");
 			if(child2!=null){
-				font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+				font = child2.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = string.Format("{0}",Data.GetStageScore(stage-1));
 				}
 			}
 			child2 = child.FindChild("WorldScoreFont");
 			if(child2!=null){
-				font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+				font = child2.GetComponent<exSpriteFont>();
 				if(font!=null){
 					// The world score is always written as 0.
 					font.text = string.Format("{0}",0);
@@ -582,7 +582,7 @@ public static partial class GUIManager
 			if(child!=null){
 				child2 = child.FindChild("CostHead");
 				if(child2!=null){
-					font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+					font = child2.GetComponent<exSpriteFont>();
 					if(font!=null){
 						font.text = GameStrings.GetString("UI_HUNGER_COST");
 					}
@@ -617,7 +617,7 @@ public static partial class GUIManager
 				}
 				child2 = child.FindChild("CostFont");
 				if(child2!=null){
-					font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+					font = child2.GetComponent<exSpriteFont>();
 					if(font!=null){
 						font.text = costEquip.ToString() + " / " + costBuy.ToString();
 					}
@@ -627,7 +627,7 @@ public static partial class GUIManager
 			if(child!=null){
 				child2 = child.FindChild("HoneyFont");
 				if(child2!=null){
-					font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+					font = child2.GetComponent<exSpriteFont>();
 					if(font!=null){
 						font.text = ""+honey;
 					}
