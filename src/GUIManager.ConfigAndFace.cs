@@ -567,9 +567,9 @@ public static partial class GUIManager
 		
 		if(m_GUIFaceScore != null) {
 			// The displayed score counts up toward its target, with a step that grows with the
-			// gap: 1 within HelpMax, then 11, 51, or 111 when more than 500 behind. A gap of 300
+			// gap: 1 within 10, then 11, 51, or 111 when more than 500 behind. A gap of 300
 			// advances 51 per call.
-			if(score <= m_FaceNowScore + HelpMax)
+			if(score <= m_FaceNowScore + 10)
 			{
 				m_FaceNowScore ++;
 			}
@@ -636,7 +636,7 @@ public static partial class GUIManager
 
 		if(m_GUIFaceHoney != null) {
 			// Honey uses the same stepped count-up and snap rule as the score above.
-			if(honey <= m_FaceNowHoney + HelpMax)
+			if(honey <= m_FaceNowHoney + 10)
 			{
 				m_FaceNowHoney ++;
 			}

@@ -315,11 +315,11 @@ public static partial class GUIManager {
 			}
 			if(font != null) {
 				int num = 0;
-				// The loops cover 4 × 3 × HelpMax part slots, and the denominator is fixed at 120,
-				// so the shown total only matches when HelpMax is 10.
+				// The loops cover 4 × 3 × PartLevelMax part slots, and the denominator is fixed at 120,
+				// so the shown total only matches when PartLevelMax is 10.
 				for(int i = 0; i < 4; ++i) {
 					for(int j = 0; j < 3; ++j) {
-						for(int k = 0; k < GUIManager.HelpMax; ++k) {
+						for(int k = 0; k < PlayerFighter.PartLevelMax; ++k) {
 							if(Data.GetPlayerPartPossess(i, j, k)) {
 								num++;
 							}
@@ -562,20 +562,20 @@ public static partial class GUIManager {
 		float TOTAL = 0.0f;
 		
 		StageParameter stage_param = ParamManager.GetStageParam();
-		for(int i = 0; i < HelpMax; i++) {
+		for(int i = 0; i < 10; i++) {
 			if(stage_param != null) {
-				// Each stage level owns HelpMax consecutive parameter entries, starting at
-				// stageLevel * HelpMax; with HelpMax 10, level 2 uses 20 to 29.
-				StageParam param = stage_param.GetParam(stageLevel * HelpMax + i);
+				// Each stage level owns 10 consecutive parameter entries, starting at
+				// stageLevel * 10; level 2 uses 20 to 29.
+				StageParam param = stage_param.GetParam(stageLevel * 10 + i);
 				if (param.isScore) {
 					MAX += 1.0f;
 				}
 			}
 		}
-		for(int i = 0; i < HelpMax; i++) {
+		for(int i = 0; i < 10; i++) {
 			// Bonus ids are one-based, so they are offset by +1 from the parameter index above;
-			// with HelpMax 10, level 2 checks bonuses 21 to 30.
-			if(stage_param != null && Data.IsGetBonus(stageLevel * HelpMax + i + 1)) {
+			// level 2 checks bonuses 21 to 30.
+			if(stage_param != null && Data.IsGetBonus(stageLevel * 10 + i + 1)) {
 				TOTAL += 1.0f;
 			}
 		}

@@ -90,11 +90,11 @@ public static partial class GUIManager
 		if(parent!=null){
 			StageListView 		listView = parent.gameObject.GetComponent<StageListView>();
 			
-			// One row per layer. A row's first stage is i*HelpMax+1 and decides whether the lock
+			// One row per layer. A row's first stage is i*10+1 and decides whether the lock
 			// frame and lock icon are shown.
 			for(int i=0;i<listView.p_ScrollElem.y;i++){
 				// このステージがどのレイヤーに属しているのか？
-				bool open = Data.IsStageOpen(i*GUIManager.HelpMax+1);
+				bool open = Data.IsStageOpen(i*10+1);
 				// 最初の一つは強制オープン
 				if(i==0){
 					open = true;
@@ -122,12 +122,12 @@ public static partial class GUIManager
 						if(font!=null){
 							int score = 0;
 							// The progress on each row counts the opened stages in its layer,
-							// starting one past the layer's first stage, and adds HelpMax for each
-							// one. With HelpMax 5, row 1 checks stages 7 to 11, and three open
-							// stages show 15.
-							for(int k=0;k<GUIManager.HelpMax;k++){
-								if(Data.IsStageOpen(i*GUIManager.HelpMax+k+2)){
-									score += GUIManager.HelpMax;
+							// starting one past the layer's first stage, and adds 10 for each
+							// one. Row 1 checks stages 12 to 21, and three open
+							// stages show 30.
+							for(int k=0;k<10;k++){
+								if(Data.IsStageOpen(i*10+k+2)){
+									score += 10;
 								}
 							}
 							font.text = string.Format(GameStrings.GetString("UI_PERSENT"),score);
@@ -209,14 +209,14 @@ public static partial class GUIManager
 				if(font!=null){
 					// このステージがどのレイヤーに属しているのか？
 					score = 0;
-					// The cover counts the same stages as the list row and multiplies by HelpMax
+					// The cover counts the same stages as the list row and multiplies by 10
 					// at the end, so both screens show the same figure for one layer.
-					for(int k=0;k<GUIManager.HelpMax;k++){
-						if(Data.IsStageOpen(stageLevel*GUIManager.HelpMax+k+2)){
+					for(int k=0;k<10;k++){
+						if(Data.IsStageOpen(stageLevel*10+k+2)){
 							score++;
 						}
 					}
-					font.text = string.Format(GameStrings.GetString("UI_PERSENT"),score*GUIManager.HelpMax);
+					font.text = string.Format(GameStrings.GetString("UI_PERSENT"),score*10);
 				}
 			}
 			child = parent.FindChild("TextBonus");
@@ -293,9 +293,9 @@ public static partial class GUIManager
 				for(int i=0;i<mgr.p_CoverFlowLength;i++){
 					child	= target.FindChild("StageCoverFlow"+String.Format("{0:D2}",i)+"/Lock");
 					if(child!=null){
-						// Cover i stands for stage stageLevel*HelpMax+i+1. Scale is set along with
+						// Cover i stands for stage stageLevel*10+i+1. Scale is set along with
 						// the active flag, so a hidden lock also takes up no space.
-						if(Data.IsStageOpen(stageLevel*GUIManager.HelpMax+i+1)){
+						if(Data.IsStageOpen(stageLevel*10+i+1)){
 							child.gameObject.SetActiveRecursively(false);
 							child.localScale = Vector3.zero;
 						}else{
