@@ -385,7 +385,7 @@ public static partial class GUIManager {
 	static public void UpdateResultButton(int stage, int score, int matId) {
 		// The hangar button is deactivated until tutorial step 72 has ended, independently of the
 		// customisation flag.
-		if(!Data.GetTutorialEnd(72)) {
+		if(!Data.GetTutorialEnd((int)TUT_STATE.RESULT_HAND)) {
 				m_GUIResultToHangar.SetActiveRecursively(false);
 		}
        
@@ -615,7 +615,7 @@ public static partial class GUIManager {
 					// level, so each shot type owns five consecutive level entries; e.g. type 2 at
 					// level 3 reads entry 13. Changing the number of levels per type means
 					// changing this stride.
-					CannonParam cParam = param.GetParam((int)obj.gunBarrels[j].playerShots * 5 + obj.gunBarrels[j].level);
+					CannonParam cParam = param.GetParam((int)obj.gunBarrels[j].playerShots * CannonLevelMax + obj.gunBarrels[j].level);
                     if (cParam == null)
                         continue;
 					float random = Random.value;

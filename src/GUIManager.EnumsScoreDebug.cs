@@ -318,7 +318,7 @@ public static partial class GUIManager {
 				// The loops cover 4 × 3 × PartLevelMax part slots, and the denominator is fixed at 120,
 				// so the shown total only matches when PartLevelMax is 10.
 				for(int i = 0; i < 4; ++i) {
-					for(int j = 0; j < 3; ++j) {
+					for(int j = 0; j < PlayerFighter.PartTypeMax; ++j) {
 						for(int k = 0; k < PlayerFighter.PartLevelMax; ++k) {
 							if(Data.GetPlayerPartPossess(i, j, k)) {
 								num++;

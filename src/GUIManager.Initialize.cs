@@ -539,7 +539,7 @@ public static partial class GUIManager
 		}
 
 		// 自機ロケータ
-		m_PlayerLocator = new GameObject[17];
+		m_PlayerLocator = new GameObject[(int)PLAYER_LOCATOR.NUM];
 		
 		// Setup, Hunger, Result and HungerParts are used here without a null check, so this block
 		// needs all four screens to exist even though each lookup above only warns when one is
@@ -547,23 +547,23 @@ public static partial class GUIManager
 		tCache = m_GUISetup.transform.FindChild("PlayerPanel/PlayerLocator");
 		if (tCache != null)
 		{
-			m_PlayerLocator[1] = tCache.gameObject;
+			m_PlayerLocator[(int)PLAYER_LOCATOR.SETUP] = tCache.gameObject;
 		}
 		tCache = m_GUIHunger.transform.FindChild("PlayerLocator");
 		if (tCache != null)
 		{
-			m_PlayerLocator[2] = tCache.gameObject;
+			m_PlayerLocator[(int)PLAYER_LOCATOR.HANGER] = tCache.gameObject;
 		}
 		tCache = m_GUIResult.transform.FindChild("PlayerPanel/PlayerLocator");
 		if (tCache != null)
 		{
-			m_PlayerLocator[3] = tCache.gameObject;
+			m_PlayerLocator[(int)PLAYER_LOCATOR.RESULT] = tCache.gameObject;
 		}
 		//パーツ装着画面
 		tCache = m_GUIHungerParts.transform.FindChild("Window/PartsLocator");
 		if (tCache != null)
 		{
-			m_PlayerLocator[4] = tCache.gameObject;
+			m_PlayerLocator[(int)PLAYER_LOCATOR.PARTS] = tCache.gameObject;
 		}
 		// Slots 5-7 take the head locators, 8-10 the right wing, 11-13 the left wing and 14-16 the
 		// tail; for example, "PartsLocatorTail2" goes to 14+2 = 16, the last index of the 17-slot
@@ -574,22 +574,22 @@ public static partial class GUIManager
 			tCache = m_GUIHungerParts.transform.FindChild("Window/PartsLocatorHead"+i);
 			if (tCache != null)
 			{
-				m_PlayerLocator[5+i] = tCache.gameObject;
+				m_PlayerLocator[(int)PLAYER_LOCATOR.PARTS_HEAD0+i] = tCache.gameObject;
 			}
 			tCache = m_GUIHungerParts.transform.FindChild("Window/PartsLocatorRWing"+i);
 			if (tCache != null)
 			{
-				m_PlayerLocator[8+i] = tCache.gameObject;
+				m_PlayerLocator[(int)PLAYER_LOCATOR.PARTS_RWING0+i] = tCache.gameObject;
 			}
 			tCache = m_GUIHungerParts.transform.FindChild("Window/PartsLocatorLWing"+i);
 			if (tCache != null)
 			{
-				m_PlayerLocator[11+i] = tCache.gameObject;
+				m_PlayerLocator[(int)PLAYER_LOCATOR.PARTS_LWING0+i] = tCache.gameObject;
 			}
 			tCache = m_GUIHungerParts.transform.FindChild("Window/PartsLocatorTail"+i);
 			if (tCache != null)
 			{
-				m_PlayerLocator[14+i] = tCache.gameObject;
+				m_PlayerLocator[(int)PLAYER_LOCATOR.PARTS_TAIL0+i] = tCache.gameObject;
 			}
 		}
 		

@@ -30,7 +30,7 @@ public static partial class GUIManager {
 			PlayerPart playerPart = Player.playerFighterScript.GetPlayerPart( m_EditType );
 			// Tabs are fixed at five, one per cannon type, so tab index i is also the type index
 			// used for names and material counts.
-			for( int i = 0; i < 5; i++ ) {
+			for( int i = 0; i < CannonKindMax; i++ ) {
 				child = m_GUILabTabArea.transform.FindChild( "Tab" + i );
 				if( child != null ) {
 					// タイプ名
@@ -75,7 +75,7 @@ public static partial class GUIManager {
 			}
 
 			// 残りパーツ表示の更新
-			for(int i = 0; i < 5; i++ ) {
+			for(int i = 0; i < CannonLevelMax; i++ ) {
 				// 現在のパーツ所持個数を取得
 				int emptyElement = Data.GetCannonCount( page, i );
 
@@ -202,7 +202,7 @@ public static partial class GUIManager {
 					}
 
 					// タイプ別フレームの表示****************
-					for( int j = 0; j < 5; j++ ) {
+					for( int j = 0; j < CannonKindMax; j++ ) {
 						font_tr = child.FindChild( "Cannon" + j + i );
 						if( font_tr != null ) {
 							if( page == j ) {
@@ -221,7 +221,7 @@ public static partial class GUIManager {
 			int now_mat         = Data.GetMaterialCount( page );
 			int now_price       = Data.GetHoneyCount();
 			int now_cost        = 0;
-			for ( int i = 0; i < 5; i++ ) {
+			for ( int i = 0; i < CannonLevelMax; i++ ) {
 				// 現在ページのパーツデータを取得
 				CannonParam cParam   = cannonParam.GetParam( page, i );
 				if( cParam == null ) {
@@ -278,7 +278,7 @@ public static partial class GUIManager {
 						}
 
 						// Mat表示
-						for( int j = 0; j < 5; j++ ) {
+						for( int j = 0; j < CannonKindMax; j++ ) {
 							font_tr = child.FindChild( "Mat/UIMaterial_" + j );
 							if( font_tr != null ) {
 								// Only the icon of the current type's material is shown.
@@ -345,7 +345,7 @@ public static partial class GUIManager {
 						}
 
 						// Mat表示
-						for( int j = 0; j < 5; j++ ) {
+						for( int j = 0; j < CannonKindMax; j++ ) {
 							font_tr = child.FindChild( "Mat/UIMaterial_" + j );
 							if( font_tr != null ) {
 								font_tr.gameObject.SetActiveRecursively( false );
@@ -376,7 +376,7 @@ public static partial class GUIManager {
 				}
 				for( int i = 0; i < 3; i++ ) {
 					child = nowObj.FindChild( "BuyMatPanel" + i + "/Mat" );
-					for( int j = 0; j < 5; j++ ) {
+					for( int j = 0; j < CannonKindMax; j++ ) {
 						mat_obj = child.FindChild("UIMaterial_" + j).gameObject;
 						if( mat_obj != null ) {
 							mat_obj.SetActiveRecursively( ( page == j ) ? true : false );

@@ -302,7 +302,7 @@ public static partial class GUIManager
 
                 // A continue count of five or more is treated as full, so the countdown is
                 // replaced by a fixed 00:00.
-                if( Data.GetContinueCount() < 5 ) 
+                if( Data.GetContinueCount() < Main.ContinueMax ) 
                 {
                     // Countdown assumes a five-minute recovery cycle: 4-Minutes and 59-Seconds
                     // turn elapsed time into time left. Example: 1 min 20 s since the last time
@@ -650,7 +650,7 @@ public static partial class GUIManager
             {
                 System.TimeSpan span = System.DateTime.Now - Data.GetLastTime();
 
-                if( Data.GetContinueCount() < 5 ) 
+                if( Data.GetContinueCount() < Main.ContinueMax ) 
                 {
                     // Same countdown formula as in UpdateSetup; this method repeats the live
                     // values so the label is correct right after the strings are reapplied.
@@ -1234,7 +1234,7 @@ public static partial class GUIManager
             {
                 System.TimeSpan span = System.DateTime.Now - Data.GetLastTime();
 
-                if( Data.GetContinueCount() < 5 ) 
+                if( Data.GetContinueCount() < Main.ContinueMax ) 
                 {
                     // Same five-minute countdown as in UpdateSetup. Example: 2 min 05 s elapsed
                     // shows 02:54. Keep all three copies of this formula in step, since any of

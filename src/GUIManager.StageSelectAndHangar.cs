@@ -256,7 +256,7 @@ public static partial class GUIManager
 					var	timer = DateTime.Now - Data.GetLastTime();
 					// At a continue count of 5 or more the timer reads 00:00 instead of counting
 					// down.
-					if(Data.GetContinueCount() < 5){
+					if(Data.GetContinueCount() < Main.ContinueMax){
 						// The countdown runs from 04:59 down using only the Minutes and Seconds
 						// parts of the elapsed time. After one minute and 20 seconds it shows
 						// 03:39. Hours are dropped, and past five minutes the minutes go negative.
