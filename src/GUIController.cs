@@ -29,7 +29,7 @@ public class GUIController : MonoBehaviour
 	bool m_Lock = false;
 
 	// Reference on the scroll-list-object.
-	StageListView m_TestListView = null;
+	StageListView m_StageListView = null;
 	/// <summary>
 	/// スワイプの開始時の座標.
 	/// </summary>
@@ -78,7 +78,7 @@ public class GUIController : MonoBehaviour
 		GameObject obj = GUIManager.GetStageListVew();
 		if (obj != null)
 		{
-			m_TestListView = obj.GetComponent<StageListView>();
+			m_StageListView = obj.GetComponent<StageListView>();
 		}
 		else
 		{
@@ -344,7 +344,7 @@ public class GUIController : MonoBehaviour
 
 	public int GetPushIndex()
 	{
-		return m_TestListView.GetPushIndex();
+		return m_StageListView.GetPushIndex();
 	}
 
 	/// <summary>

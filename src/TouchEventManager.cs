@@ -132,19 +132,19 @@ public class TouchEventManager : MonoBehaviour {
 		} else if (touch.phase == TouchPhase.Moved
 				|| touch.phase == TouchPhase.Stationary) {
 
-			// _found stays true when the owner is no longer under the finger; the touch then ends
+			// _lost stays true when the owner is no longer under the finger; the touch then ends
 			// as not completed and the finger is released.
-			bool _found = true;
+			bool _lost = true;
 			foreach( var ss in _selected )
 			{
 			if(ss!=null && _spriteSelected.ContainsKey(touch.fingerId) && _spriteSelected[touch.fingerId] == ss){
 						_spriteSelected[touch.fingerId].generation = _generation;
 						_spriteSelected[touch.fingerId].OnTouchMoved( touch, _mousePos );
-						_found = false;
+						_lost = false;
 						break;
 					}
 			}
-			if(_found && _spriteSelected.ContainsKey(touch.fingerId))
+			if(_lost && _spriteSelected.ContainsKey(touch.fingerId))
 			{
 			_spriteSelected[touch.fingerId].OnTouchEnded( touch, _mousePos, false );
 			_spriteSelected.Remove( touch.fingerId );
@@ -156,17 +156,17 @@ public class TouchEventManager : MonoBehaviour {
 				
 			// Lifting over the owner ends it as completed; lifting anywhere else ends it as not
 			// completed and releases the finger.
-			bool _found = true;
+			bool _lost = true;
 			foreach( var ss in _selected )
 			{
 				if(ss!=null && _spriteSelected.ContainsKey(touch.fingerId) 
 					&& _spriteSelected[touch.fingerId] == ss){
 					_spriteSelected[touch.fingerId].OnTouchEnded( touch, _mousePos, true );
-					_found = false;
+					_lost = false;
 					break;
 				}
 			}
-			if(_found && _spriteSelected.ContainsKey(touch.fingerId))
+			if(_lost && _spriteSelected.ContainsKey(touch.fingerId))
 			{
 			_spriteSelected[touch.fingerId].OnTouchEnded( touch, _mousePos, false );
 			_spriteSelected.Remove( touch.fingerId );
