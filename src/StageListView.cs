@@ -156,10 +156,10 @@ public class StageListView : ListViewBase<StageListObj>
       m_EdPos = posTemp;
     }
 
-    GameObject obj1 = Common.RaycastNearObject( p_UICamera, posTemp, 1000.0f, "ListView", p_ScrollLayer.value );
-    if ( obj1 != null )
+    GameObject hitObj = Common.RaycastNearObject( p_UICamera, posTemp, 1000.0f, "ListView", p_ScrollLayer.value );
+    if ( hitObj != null )
     {
-      obj = obj1.GetComponent< StageListObj >();
+      obj = hitObj.GetComponent< StageListObj >();
       ///タップ取得
       if ( obj != null && ( obj.renderer.enabled ) && phase == TouchPhase.Ended )
       {

@@ -97,10 +97,10 @@ public class TestListView : ListViewBase<TestListObj>
       return;
     }
 
-    GameObject obj1 = Common.RaycastNearObject( p_UICamera, posTemp, 1000.0f, "ListView", p_ScrollLayer.value );
-    if ( obj1 != null )
+    GameObject hitObj = Common.RaycastNearObject( p_UICamera, posTemp, 1000.0f, "ListView", p_ScrollLayer.value );
+    if ( hitObj != null )
     {
-      obj = obj1.GetComponent< TestListObj >();
+      obj = hitObj.GetComponent< TestListObj >();
       if( obj != null )
       {
         m_PushIndex = obj.g_Index;
