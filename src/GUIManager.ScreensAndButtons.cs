@@ -584,63 +584,63 @@ public static partial class GUIManager {
 	public static void UodateInfo() {
 
 		exSpriteFont label;
-		Transform child1;
-		Transform child2;
+		Transform child;
+		Transform grandChild;
 		
 		// With no info screen, nothing is updated, including the group label below.
 		if (! m_GUIInfo) return;
 
 		// This label is looked up under m_GUIGroup, not m_GUIInfo. It still depends on m_GUIInfo
 		// existing because of the return above.
-		child1 = m_GUIGroup.transform.FindChild("BgPanel");
-		if (child1 != null) {
-			child2 = child1.FindChild("BgFont");
-			if (child2 != null) {
-				label = child2.GetComponent<exSpriteFont>();
+		child = m_GUIGroup.transform.FindChild("BgPanel");
+		if (child != null) {
+			grandChild = child.FindChild("BgFont");
+			if (grandChild != null) {
+				label = grandChild.GetComponent<exSpriteFont>();
 				if (label != null) {
 					label.text = GameStrings.GetString("UI_CONFIG_INFO");
 				}
 			}			
 		}
 
-		child1 = m_GUIInfo.transform.FindChild("BackPanel");
-		if (child1 != null) {
-			child2 = child1.FindChild("BgFont");
-			if (child2 != null) {
-				label = child2.GetComponent<exSpriteFont>();
+		child = m_GUIInfo.transform.FindChild("BackPanel");
+		if (child != null) {
+			grandChild = child.FindChild("BgFont");
+			if (grandChild != null) {
+				label = grandChild.GetComponent<exSpriteFont>();
 				if (label != null) {
 					label.text = GameStrings.GetString("BUTTON_BACK");
 				}
 			}			
 		}
 
-		child1 = m_GUIInfo.transform.FindChild("HelpPanel");
-		if (child1 != null) {
-			child2 = child1.FindChild("BgFont");
-			if (child2 != null) {
-				label = child2.GetComponent<exSpriteFont>();
+		child = m_GUIInfo.transform.FindChild("HelpPanel");
+		if (child != null) {
+			grandChild = child.FindChild("BgFont");
+			if (grandChild != null) {
+				label = grandChild.GetComponent<exSpriteFont>();
 				if (label != null) {
 					label.text = GameStrings.GetString("UI_CONFIG_HELP");
 				}
 			}			
 		}
 
-		child1 = m_GUIInfo.transform.FindChild("MoreGamesPanel");
-		if (child1 != null) {
-			child2 = child1.FindChild("BgFont");
-			if (child2 != null) {
-				label = child2.GetComponent<exSpriteFont>();
+		child = m_GUIInfo.transform.FindChild("MoreGamesPanel");
+		if (child != null) {
+			grandChild = child.FindChild("BgFont");
+			if (grandChild != null) {
+				label = grandChild.GetComponent<exSpriteFont>();
 				if (label != null) {
 					label.text = GameStrings.GetString("UI_INFO_MORE_GAMES");
 				}
 			}			
 		}
 
-		child1 = m_GUIInfo.transform.FindChild("ScorePanel");
-		if (child1 != null) {
-			child2 = child1.FindChild("BgFont");
-			if (child2 != null) {
-				label = child2.GetComponent<exSpriteFont>();
+		child = m_GUIInfo.transform.FindChild("ScorePanel");
+		if (child != null) {
+			grandChild = child.FindChild("BgFont");
+			if (grandChild != null) {
+				label = grandChild.GetComponent<exSpriteFont>();
 				if (label != null) {
 					label.text = GameStrings.GetString("UI_CONFIG_SCORE");
 				}

@@ -104,16 +104,16 @@ public static partial class GUIManager
 				child = m_GUIStageSelect.transform.FindChild("StageListViewScroll/clip/list/"+string.Format("obj{0:D2}",i));
 				if(child != null){
 					// 多少めんどくさいが、表示切替時のオブジェクト起動設定
-					Transform	child2 = null;
+					Transform	grandChild = null;
 					// Lock表示部分のみ起動停止
-					child2 = child.FindChild("LockFrame");
-					if(child2!=null){
-						child2.gameObject.SetActiveRecursively(!open);
+					grandChild = child.FindChild("LockFrame");
+					if(grandChild!=null){
+						grandChild.gameObject.SetActiveRecursively(!open);
 					}
 					// Lockアイコンのみ起動停止
-					child2 = child.FindChild("LockIcon");
-					if(child2!=null){
-						child2.gameObject.SetActiveRecursively(!open);
+					grandChild = child.FindChild("LockIcon");
+					if(grandChild!=null){
+						grandChild.gameObject.SetActiveRecursively(!open);
 					}
 					// テキストをカスタム
 					parent = child.FindChild("TextCap");									// 表記文
@@ -333,7 +333,7 @@ public static partial class GUIManager
 	public static void UpdateStageDate(int stage){
 		Transform				parent	= null;
 		Transform				child	= null;
-		Transform				child2	= null;
+		Transform				grandChild	= null;
 		exSpriteFont			font ;
 		Vector2					position = Vector2.zero;
 		StageParam				param;
@@ -440,22 +440,22 @@ public static partial class GUIManager
 						}
 					}
 					PartsParam	param2 = partsParam.GetParam(param.scoreBonus);
-					child2 = child.FindChild("NameFont");
+					grandChild = child.FindChild("NameFont");
 					// The reward name and score threshold are shown only until the bonus has been
 					// collected.
-					child2.gameObject.SetActiveRecursively(!Data.IsGetBonus(stage));
-					font = child2.GetComponent<exSpriteFont>();
+					grandChild.gameObject.SetActiveRecursively(!Data.IsGetBonus(stage));
+					font = grandChild.GetComponent<exSpriteFont>();
 					font.text = param2.viewName +"\nScore : " + param.scoreBoarder;
 				}else{
 					// The Parts group is first switched on so the text can be set, then switched
 					// off with NameFont turned back on, which leaves only the empty-bonus message
 					// showing.
 					child.gameObject.SetActiveRecursively(true);
-					child2 = child.FindChild("NameFont");
-					font = child2.GetComponent<exSpriteFont>();
+					grandChild = child.FindChild("NameFont");
+					font = grandChild.GetComponent<exSpriteFont>();
 					font.text = GameStrings.GetString("UI_HIGHSCORE_BONUS_EMPTY");
 					child.gameObject.SetActiveRecursively(false);
-					child2.gameObject.SetActiveRecursively(true);
+					grandChild.gameObject.SetActiveRecursively(true);
 				}
 			}
 			child = parent.FindChild("NonePanel");
@@ -505,9 +505,9 @@ public static partial class GUIManager
 							n.gameObject.SetActiveRecursively(true);
 						}
 					}
-					child2 = child.FindChild("NameFont");
-					child2.gameObject.SetActiveRecursively(true);
-					font = child2.GetComponent<exSpriteFont>();
+					grandChild = child.FindChild("NameFont");
+					grandChild.gameObject.SetActiveRecursively(true);
+					font = grandChild.GetComponent<exSpriteFont>();
 					font.text = GameStrings.GetString("CANNON_TYPE_"+(int)(param.dropItem));
 				}else{
 					child.gameObject.SetActiveRecursively(false);
@@ -532,30 +532,30 @@ public static partial class GUIManager
 			// No null check is made on ScoreBoard here, unlike the panels above.
 			child = parent.FindChild("ScoreBoard");							// 説明文
 			// 説明文
-			child2 = child.FindChild("YouFont");
-			if(child2!=null){
-				font = child2.GetComponent<exSpriteFont>();
+			grandChild = child.FindChild("YouFont");
+			if(grandChild!=null){
+				font = grandChild.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_SCORE_NAME_YOU");
 				}
 			}
-			child2 = child.FindChild("WorldFont");
-			if(child2!=null){
-				font = child2.GetComponent<exSpriteFont>();
+			grandChild = child.FindChild("WorldFont");
+			if(grandChild!=null){
+				font = grandChild.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_SCORE_NAME_WORLD");
 				}
 			}
-			child2 = child.FindChild("YouScoreFont");
-			if(child2!=null){
-				font = child2.GetComponent<exSpriteFont>();
+			grandChild = child.FindChild("YouScoreFont");
+			if(grandChild!=null){
+				font = grandChild.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = string.Format("{0}",Data.GetStageScore(stage-1));
 				}
 			}
-			child2 = child.FindChild("WorldScoreFont");
-			if(child2!=null){
-				font = child2.GetComponent<exSpriteFont>();
+			grandChild = child.FindChild("WorldScoreFont");
+			if(grandChild!=null){
+				font = grandChild.GetComponent<exSpriteFont>();
 				if(font!=null){
 					// The world score is always written as 0.
 					font.text = string.Format("{0}",0);
@@ -571,7 +571,7 @@ public static partial class GUIManager
 		exSpriteFont			font;
 		Transform				parent	= null;
 		Transform				child	= null;
-		Transform				child2	= null;
+		Transform				grandChild	= null;
 
 		// 格納庫ボタン表記
 		parent	= m_GUIHunger.transform;					// 最上階層
@@ -580,9 +580,9 @@ public static partial class GUIManager
 			int costBuy =0 ;
 			child = parent.FindChild("CostPanel");
 			if(child!=null){
-				child2 = child.FindChild("CostHead");
-				if(child2!=null){
-					font = child2.GetComponent<exSpriteFont>();
+				grandChild = child.FindChild("CostHead");
+				if(grandChild!=null){
+					font = grandChild.GetComponent<exSpriteFont>();
 					if(font!=null){
 						font.text = GameStrings.GetString("UI_HUNGER_COST");
 					}
@@ -615,9 +615,9 @@ public static partial class GUIManager
 						}
 					}
 				}
-				child2 = child.FindChild("CostFont");
-				if(child2!=null){
-					font = child2.GetComponent<exSpriteFont>();
+				grandChild = child.FindChild("CostFont");
+				if(grandChild!=null){
+					font = grandChild.GetComponent<exSpriteFont>();
 					if(font!=null){
 						font.text = costEquip.ToString() + " / " + costBuy.ToString();
 					}
@@ -625,9 +625,9 @@ public static partial class GUIManager
 			}
 			child = parent.FindChild("HoneyPanel/HoneyPot");							// ハニーポッドの数
 			if(child!=null){
-				child2 = child.FindChild("HoneyFont");
-				if(child2!=null){
-					font = child2.GetComponent<exSpriteFont>();
+				grandChild = child.FindChild("HoneyFont");
+				if(grandChild!=null){
+					font = grandChild.GetComponent<exSpriteFont>();
 					if(font!=null){
 						font.text = ""+honey;
 					}
