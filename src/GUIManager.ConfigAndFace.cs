@@ -381,12 +381,12 @@ public static partial class GUIManager
 
 		if(m_GUIFaceTutorial != null)
 		{
-			Transform	nowTrans1 = m_GUIFaceTutorial.transform.FindChild ("msg");
+			Transform	msgTrans = m_GUIFaceTutorial.transform.FindChild ("msg");
 			Transform	tutoMsg = null;
 			
-			if(nowTrans1 != null)
+			if(msgTrans != null)
 			{
-				tutoMsg = nowTrans1.FindChild ("text");
+				tutoMsg = msgTrans.FindChild ("text");
 			}
 			
 			if(tutoMsg != null)

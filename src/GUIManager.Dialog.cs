@@ -12,7 +12,7 @@ public static partial class GUIManager{
   {
     Transform tr = null;
     Transform tr1 = null;
-    Transform tr2 = null;
+    Transform textTr = null;
     exSpriteFont sf = null;
 
     if(!m_GUIDialog){
@@ -69,10 +69,10 @@ public static partial class GUIManager{
 
     // BgFont2 is the default target for the caller's text; each mode below may switch it to
     // BgFont1 or BgFont3, and whatever is left in text at the end is written there.
-    tr2 = m_GUIDialog.transform.FindChild("BgFont2");
+    textTr = m_GUIDialog.transform.FindChild("BgFont2");
 
     if(m_DialogMode == DIALOG_MODE.NON_MEDAL){
-      tr2 = m_GUIDialog.transform.FindChild("BgFont3");
+      textTr = m_GUIDialog.transform.FindChild("BgFont3");
       tr = m_GUIDialog.transform.FindChild("MsgFont1");
       if(tr != null){
         sf = tr.GetComponent<exSpriteFont>();
@@ -83,7 +83,7 @@ public static partial class GUIManager{
     }
 
     if(m_DialogMode == DIALOG_MODE.CHECK){
-      tr2 = m_GUIDialog.transform.FindChild("BgFont1");
+      textTr = m_GUIDialog.transform.FindChild("BgFont1");
       tr = m_GUIDialog.transform.FindChild("LeftSwitch");
       tr.gameObject.SetActiveRecursively(false);
       tr = m_GUIDialog.transform.FindChild("RightSwitch");
@@ -91,7 +91,7 @@ public static partial class GUIManager{
     }
 
     if(m_DialogMode == DIALOG_MODE.EMPTY_MEMORY){
-      tr2 = m_GUIDialog.transform.FindChild("BgFont1");
+      textTr = m_GUIDialog.transform.FindChild("BgFont1");
       tr = m_GUIDialog.transform.FindChild("LeftSwitch");
       tr.gameObject.SetActiveRecursively(false);
       tr = m_GUIDialog.transform.FindChild("RightSwitch");
@@ -101,7 +101,7 @@ public static partial class GUIManager{
     }
 
     if(m_DialogMode == DIALOG_MODE.ITEM){
-      tr2 = m_GUIDialog.transform.FindChild("BgFont2");
+      textTr = m_GUIDialog.transform.FindChild("BgFont2");
       tr = m_GUIDialog.transform.FindChild("LeftSwitch");
       tr.gameObject.SetActiveRecursively(false);
       tr = m_GUIDialog.transform.FindChild("RightSwitch");
@@ -157,7 +157,7 @@ public static partial class GUIManager{
     }
 
     if(m_DialogMode == DIALOG_MODE.CLEAER_BONUS){
-      tr2 = m_GUIDialog.transform.FindChild("BgFont2");
+      textTr = m_GUIDialog.transform.FindChild("BgFont2");
       tr = m_GUIDialog.transform.FindChild("LeftSwitch");
       tr.gameObject.SetActiveRecursively(false);
       tr = m_GUIDialog.transform.FindChild("RightSwitch");
@@ -206,7 +206,7 @@ public static partial class GUIManager{
     }
 
     if(m_DialogMode == DIALOG_MODE.CONTINUE){
-      tr2 = m_GUIDialog.transform.FindChild("BgFont2");
+      textTr = m_GUIDialog.transform.FindChild("BgFont2");
       tr = m_GUIDialog.transform.FindChild("Continue");
       tr.gameObject.SetActiveRecursively(true);
 
@@ -232,7 +232,7 @@ public static partial class GUIManager{
     }
 
     if(m_DialogMode == DIALOG_MODE.RECOVERY){
-      tr2 = m_GUIDialog.transform.FindChild("BgFont2");
+      textTr = m_GUIDialog.transform.FindChild("BgFont2");
       tr = m_GUIDialog.transform.FindChild("Continue");
       tr.gameObject.SetActiveRecursively(true);
 
@@ -255,7 +255,7 @@ public static partial class GUIManager{
     }
 
     if(m_DialogMode == DIALOG_MODE.SCORE_BONUS){
-      tr2 = m_GUIDialog.transform.FindChild("BgFont2");
+      textTr = m_GUIDialog.transform.FindChild("BgFont2");
       tr = m_GUIDialog.transform.FindChild("LeftSwitch");
       tr.gameObject.SetActiveRecursively(false);
       tr = m_GUIDialog.transform.FindChild("RightSwitch");
@@ -327,7 +327,7 @@ public static partial class GUIManager{
     }
 
     if(m_DialogMode == DIALOG_MODE.DROP_BONUS){
-      tr2 = m_GUIDialog.transform.FindChild("BgFont2");
+      textTr = m_GUIDialog.transform.FindChild("BgFont2");
       tr = m_GUIDialog.transform.FindChild("LeftSwitch");
       tr.gameObject.SetActiveRecursively(false);
       tr = m_GUIDialog.transform.FindChild("RightSwitch");
@@ -397,10 +397,10 @@ public static partial class GUIManager{
 
     // Every mode that runs a branch clears text after putting it into its own count label, so the
     // background label then gets an empty string instead of showing the same value twice.
-    tr2.gameObject.SetActiveRecursively(true);
+    textTr.gameObject.SetActiveRecursively(true);
 
-    if(tr2 != null){
-      sf = tr2.GetComponent<exSpriteFont>();
+    if(textTr != null){
+      sf = textTr.GetComponent<exSpriteFont>();
       if(sf != null){
         sf.text = text;
       }
