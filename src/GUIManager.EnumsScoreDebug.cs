@@ -117,18 +117,18 @@ public static partial class GUIManager {
 	// ヘルプページ画像をロードする.
 	public static void LoadHelpTex()
 	{
-		Transform kind = null;
-		Transform kindChild = null;
+		Transform help = null;
+		Transform page = null;
 		Texture2D tex = null;
 		
-		kind = m_GUIHelp.transform;
-		if(kind != null)
+		help = m_GUIHelp.transform;
+		if(help != null)
 		{
 			// The loop bound must match the length of m_HelpTex, or indexing it throws.
 			for(int i = 0; i < GUIManager.HelpMax; ++i)
 			{
-				kindChild = kind.FindChild("Page" + i + "Panel");
-				if(kindChild == null) continue;
+				page = help.FindChild("Page" + i + "Panel");
+				if(page == null) continue;
 				
 				// Page children are numbered from 0 but the texture files from 01, so page i loads
 				// help_(i+1) padded to two digits; page 0 uses help_01.
@@ -138,7 +138,7 @@ public static partial class GUIManager {
 				// The texture is kept so ReleaseHelpTex can unload the same asset later; pages
 				// with no panel or no texture leave their slot untouched.
 				m_HelpTex[i] = tex;
-				kindChild.renderer.material.mainTexture = tex;
+				page.renderer.material.mainTexture = tex;
 			}
 		}
 	}
@@ -146,16 +146,16 @@ public static partial class GUIManager {
 	// ヘルプページ画像をアンロードする.
 	public static void ReleaseHelpTex()
 	{
-		Transform kind = null;
-		Transform kindChild = null;
+		Transform help = null;
+		Transform page = null;
 		
-		kind = m_GUIHelp.transform;
-		if(kind != null)
+		help = m_GUIHelp.transform;
+		if(help != null)
 		{
 			for(int i = 0; i < GUIManager.HelpMax; ++i)
 			{
-				kindChild = kind.FindChild("Page" + i + "Panel");
-				if(kindChild == null) continue;
+				page = help.FindChild("Page" + i + "Panel");
+				if(page == null) continue;
 				
 				// Slots that were never loaded are skipped, so calling this twice, or before
 				// LoadHelpTex, does nothing for them.
@@ -164,26 +164,25 @@ public static partial class GUIManager {
 				m_HelpTex[i] = null;
 				// The material reference is cleared after the unload so the panel does not keep
 				// pointing at an unloaded texture.
-				kindChild.renderer.material.mainTexture = null;
+				page.renderer.material.mainTexture = null;
 			}
 		}
 	}
 
 	// 総合成績更新
 	public static void UpdateScore() {
-		Transform kind = null;
-		Transform kindChild = null;
-		Transform kindChild2 = null;
+		Transform panel = null;
+		Transform child = null;
 		exSpriteFont font = null;
 
 		if(!m_GUIScore) return;
 
 		// タイトル
-		kind = m_GUIScore.transform.FindChild("BgPanel");
-		if(kind != null) {
-			kindChild = kind.FindChild("BgFont");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("BgPanel");
+		if(panel != null) {
+			child = panel.FindChild("BgFont");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = GameStrings.GetString("UI_CONFIG_SCORE");
 				}
@@ -191,11 +190,11 @@ public static partial class GUIManager {
 		}
 
 		// 戻る
-		kind = m_GUIScore.transform.FindChild("BackPanel");
-		if(kind != null) {
-			kindChild = kind.FindChild("BgFont");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("BackPanel");
+		if(panel != null) {
+			child = panel.FindChild("BgFont");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = GameStrings.GetString("BUTTON_BACK");
 				}
@@ -203,17 +202,17 @@ public static partial class GUIManager {
 		}
 
 		// 獲得ボムストック総数
-		kind = m_GUIScore.transform.FindChild("TotalBombFont");
-		if(kind != null) {
-			font = kind.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("TotalBombFont");
+		if(panel != null) {
+			font = panel.GetComponent<exSpriteFont>();
 			if(font != null) {
 				font.text = GameStrings.GetString("UI_SCORE_TOTAL_BOMB");
 			}
 			// The font variable is reused: if the "Font" child is missing, the count below
 			// overwrites the label just set on the parent.
-			kindChild = kind.FindChild("Font");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			child = panel.FindChild("Font");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 			}
 			if(font != null) {
 				font.text = "" + Data.GetTotalBomb();
@@ -221,15 +220,15 @@ public static partial class GUIManager {
 		}
 		
 		// 倒した機数総数
-		kind = m_GUIScore.transform.FindChild("TotalDeadFont");
-		if(kind != null) {
-			font = kind.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("TotalDeadFont");
+		if(panel != null) {
+			font = panel.GetComponent<exSpriteFont>();
 			if(font != null) {
 				font.text = GameStrings.GetString("UI_SCORE_TOTAL_DEAD");
 			}
-			kindChild = kind.FindChild("Font");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			child = panel.FindChild("Font");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 			}
 			if(font != null) {
 				font.text = "" + Data.GetTotalDead();
@@ -237,15 +236,15 @@ public static partial class GUIManager {
 		}
 		
 		// 獲得ハニー総数
-		kind = m_GUIScore.transform.FindChild("TotalHoneyFont");
-		if(kind != null) {
-			font = kind.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("TotalHoneyFont");
+		if(panel != null) {
+			font = panel.GetComponent<exSpriteFont>();
 			if(font != null) {
 				font.text = GameStrings.GetString("UI_SCORE_TOTAL_HONEY");
 			}
-			kindChild = kind.FindChild("Font");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			child = panel.FindChild("Font");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 			}
 			if(font != null) {
 				font.text = "" + Data.GetTotalHoney();
@@ -253,15 +252,15 @@ public static partial class GUIManager {
 		}
 		
 		// 獲得スコア総数
-		kind = m_GUIScore.transform.FindChild("TotalScoreFont");
-		if(kind != null) {
-			font = kind.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("TotalScoreFont");
+		if(panel != null) {
+			font = panel.GetComponent<exSpriteFont>();
 			if(font != null) {
 				font.text = GameStrings.GetString("UI_SCORE_TOTAL_SCORE");
 			}
-			kindChild = kind.FindChild("Font");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			child = panel.FindChild("Font");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 			}
 			if(font != null) {
 				font.text = "" + Data.GetTotalScore();
@@ -269,15 +268,15 @@ public static partial class GUIManager {
 		}
 		
 		// ミッションクリア率
-		kind = m_GUIScore.transform.FindChild("TotalShotDownFont");
-		if(kind != null) {
-			font = kind.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("TotalShotDownFont");
+		if(panel != null) {
+			font = panel.GetComponent<exSpriteFont>();
 			if(font != null) {
 				font.text = GameStrings.GetString("UI_SCORE_TOTAL_SHOTDOWN");
 			}
-			kindChild = kind.FindChild("Font");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			child = panel.FindChild("Font");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 			}
 			if(font != null) {
 				font.text = "" + Data.GetTotalShotDown();
@@ -285,15 +284,15 @@ public static partial class GUIManager {
 		}
 
 		// 発見面数
-		kind = m_GUIScore.transform.FindChild("TotalStageFont");
-		if(kind != null) {
-			font = kind.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("TotalStageFont");
+		if(panel != null) {
+			font = panel.GetComponent<exSpriteFont>();
 			if(font != null) {
 				font.text = GameStrings.GetString("UI_SCORE_TOTAL_STAGE");
 			}
-			kindChild = kind.FindChild("Font");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			child = panel.FindChild("Font");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 			}
 			if(font != null) {
 				// UI_PERSENT is used as a format string, so the localized text must contain a {0}
@@ -303,15 +302,15 @@ public static partial class GUIManager {
 		}
 
 		// ミクスラパーツ収集率
-		kind = m_GUIScore.transform.FindChild("TotalPartsFont");
-		if(kind != null) {
-			font = kind.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("TotalPartsFont");
+		if(panel != null) {
+			font = panel.GetComponent<exSpriteFont>();
 			if(font != null) {
 				font.text = GameStrings.GetString("UI_SCORE_TOTAL_PARTS");
 			}
-			kindChild = kind.FindChild("Font");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			child = panel.FindChild("Font");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 			}
 			if(font != null) {
 				int num = 0;
@@ -331,11 +330,11 @@ public static partial class GUIManager {
 		}
 
 		// FBボタン
-		kind = m_GUIScore.transform.FindChild("FacePanel");
-		if(kind != null) {
-			kindChild = kind.FindChild("BgFont");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("FacePanel");
+		if(panel != null) {
+			child = panel.FindChild("BgFont");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = GameStrings.GetString("POST_PANEL");
 				}
@@ -343,11 +342,11 @@ public static partial class GUIManager {
 		}
 		
 		// TWボタン
-		kind = m_GUIScore.transform.FindChild("TwitterPanel");
-		if(kind != null) {
-			kindChild = kind.FindChild("BgFont");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+		panel = m_GUIScore.transform.FindChild("TwitterPanel");
+		if(panel != null) {
+			child = panel.FindChild("BgFont");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = GameStrings.GetString("POST_PANEL");
 				}
@@ -357,7 +356,7 @@ public static partial class GUIManager {
 
 	// デバッグメニュー片付処理
 	public static void ClearDebugMenu() {
-		Transform kind = null;
+		Transform sleepPlate = null;
 
 		// デバック用
 		if(!Property.release) {
@@ -370,10 +369,10 @@ public static partial class GUIManager {
 			return;
 		}
 
-		kind = m_GUIDebugMenu.transform.FindChild("SleepPlate");
+		sleepPlate = m_GUIDebugMenu.transform.FindChild("SleepPlate");
 		// Stops any tween left running on SleepPlate by UpdateDebugMenu before the menu is put
 		// away.
-		iTween.Stop(kind.gameObject);
+		iTween.Stop(sleepPlate.gameObject);
 	}
 
 	// デバッグメニュー更新
@@ -384,10 +383,10 @@ public static partial class GUIManager {
 		}
 
 		exSpriteFont font = null;
-		Transform kind = null;
-		Transform kindChild = null;
-		Transform kindChildn = null;
-		Transform kindChildf = null;
+		Transform plate = null;
+		Transform child = null;
+		Transform switchOn = null;
+		Transform switchOff = null;
 
 		// デバック用
 		if(!Property.release) {
@@ -399,11 +398,11 @@ public static partial class GUIManager {
 		}
 
 		// タイトル
-		kind = m_GUIDebugMenu.transform.FindChild("BgPanel");
-		if(kind != null) {
-			kindChild = kind.FindChild("BgFont");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+		plate = m_GUIDebugMenu.transform.FindChild("BgPanel");
+		if(plate != null) {
+			child = plate.FindChild("BgFont");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = GameStrings.GetString("UI_CONFIG_TITLE");
 				}
@@ -411,11 +410,11 @@ public static partial class GUIManager {
 		}
 
 		// 戻る
-		kind = m_GUIDebugMenu.transform.FindChild("BackPanel");
-		if(kind != null) {
-			kindChild = kind.FindChild("BgFont");
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+		plate = m_GUIDebugMenu.transform.FindChild("BackPanel");
+		if(plate != null) {
+			child = plate.FindChild("BgFont");
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = GameStrings.GetString("BUTTON_BACK");
 				}
@@ -424,22 +423,22 @@ public static partial class GUIManager {
 
 
 		// BGM
-		kind = m_GUIDebugMenu.transform.FindChild("bgmPlate");
-		if(kind != null) {
-			kindChildn = kind.FindChild("SwitchOn");
-			kindChildf = kind.FindChild("SwitchOff");
-			kindChild = kind.FindChild("BgFont");
+		plate = m_GUIDebugMenu.transform.FindChild("bgmPlate");
+		if(plate != null) {
+			switchOn = plate.FindChild("SwitchOn");
+			switchOff = plate.FindChild("SwitchOff");
+			child = plate.FindChild("BgFont");
 			// The SwitchOn and SwitchOff children are used without null checks, so each plate must
 			// have both.
 			if(Data.GetBgmEnable()) {
-				kindChildn.gameObject.SetActiveRecursively(true);
-				kindChildf.gameObject.SetActiveRecursively(false);
+				switchOn.gameObject.SetActiveRecursively(true);
+				switchOff.gameObject.SetActiveRecursively(false);
 			} else {
-				kindChildn.gameObject.SetActiveRecursively(false);
-				kindChildf.gameObject.SetActiveRecursively(true);
+				switchOn.gameObject.SetActiveRecursively(false);
+				switchOff.gameObject.SetActiveRecursively(true);
 			}
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = GameStrings.GetString("UI_CONFIG_BGM");
 				}
@@ -447,20 +446,20 @@ public static partial class GUIManager {
 		}
 		
 		// SE
-		kind = m_GUIDebugMenu.transform.FindChild("sePlate");
-		if(kind != null) {
-			kindChildn = kind.FindChild("SwitchOn");
-			kindChildf = kind.FindChild("SwitchOff");
-			kindChild = kind.FindChild("BgFont");
+		plate = m_GUIDebugMenu.transform.FindChild("sePlate");
+		if(plate != null) {
+			switchOn = plate.FindChild("SwitchOn");
+			switchOff = plate.FindChild("SwitchOff");
+			child = plate.FindChild("BgFont");
 			if(Data.GetSEEnable()) {
-				kindChildn.gameObject.SetActiveRecursively(true);
-				kindChildf.gameObject.SetActiveRecursively(false);
+				switchOn.gameObject.SetActiveRecursively(true);
+				switchOff.gameObject.SetActiveRecursively(false);
 			} else {
-				kindChildn.gameObject.SetActiveRecursively(false);
-				kindChildf.gameObject.SetActiveRecursively(true);
+				switchOn.gameObject.SetActiveRecursively(false);
+				switchOff.gameObject.SetActiveRecursively(true);
 			}
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = GameStrings.GetString("UI_CONFIG_SE");
 				}
@@ -468,20 +467,20 @@ public static partial class GUIManager {
 		}
 		
 		// VIB
-		kind = m_GUIDebugMenu.transform.FindChild("VibPlate");
-		if(kind != null) {
-			kindChildn = kind.FindChild("SwitchOn");
-			kindChildf = kind.FindChild("SwitchOff");
-			kindChild = kind.FindChild("BgFont");
+		plate = m_GUIDebugMenu.transform.FindChild("VibPlate");
+		if(plate != null) {
+			switchOn = plate.FindChild("SwitchOn");
+			switchOff = plate.FindChild("SwitchOff");
+			child = plate.FindChild("BgFont");
 			if(Data.GetVibrateEnable()) {
-				kindChildn.gameObject.SetActiveRecursively(true);
-				kindChildf.gameObject.SetActiveRecursively(false);
+				switchOn.gameObject.SetActiveRecursively(true);
+				switchOff.gameObject.SetActiveRecursively(false);
 			} else {
-				kindChildn.gameObject.SetActiveRecursively(false);
-				kindChildf.gameObject.SetActiveRecursively(true);
+				switchOn.gameObject.SetActiveRecursively(false);
+				switchOff.gameObject.SetActiveRecursively(true);
 			}
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = GameStrings.GetString("UI_CONFIG_VIB");
 				}
@@ -489,20 +488,20 @@ public static partial class GUIManager {
 		}
 		
 		// SLEEP
-		kind = m_GUIDebugMenu.transform.FindChild("SleepPlate");
-		if(kind != null) {
-			kindChildn = kind.FindChild("SwitchOn");
-			kindChildf = kind.FindChild("SwitchOff");
-			kindChild = kind.FindChild("BgFont");
+		plate = m_GUIDebugMenu.transform.FindChild("SleepPlate");
+		if(plate != null) {
+			switchOn = plate.FindChild("SwitchOn");
+			switchOff = plate.FindChild("SwitchOff");
+			child = plate.FindChild("BgFont");
 			if(Data.GetScreenLockEnable()) {
-				kindChildn.gameObject.SetActiveRecursively(true);
-				kindChildf.gameObject.SetActiveRecursively(false);
+				switchOn.gameObject.SetActiveRecursively(true);
+				switchOff.gameObject.SetActiveRecursively(false);
 			} else {
-				kindChildn.gameObject.SetActiveRecursively(false);
-				kindChildf.gameObject.SetActiveRecursively(true);
+				switchOn.gameObject.SetActiveRecursively(false);
+				switchOff.gameObject.SetActiveRecursively(true);
 			}
-			if(kindChild != null) {
-				font = kindChild.GetComponent<exSpriteFont>();
+			if(child != null) {
+				font = child.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = GameStrings.GetString("UI_CONFIG_SLEEP");
 				}
@@ -510,13 +509,13 @@ public static partial class GUIManager {
 		}
 
 		// アニメーション
-		kind.localPosition = new Vector3(0f, -100f, -2f);
-		kind.localScale    = new Vector3(1f, 1f, 1f);
-		iTween.MoveFrom(kind.gameObject, iTween.Hash("x", -120.4f, "time", 0.6f));
-		iTween.ScaleFrom(kind.gameObject, iTween.Hash("y", 3, "time", 0.4f));
-		iTween.ColorFrom(kind.gameObject, iTween.Hash("includechildren", false, "color", Color.blue, "time", 5f));
-		iTween.MoveTo( kind.gameObject, iTween.Hash("x", 120.5f, "time", 0.6f));
-		iTween.ScaleTo(kind.gameObject, iTween.Hash("y", 4, "time", 0.3f));
+		plate.localPosition = new Vector3(0f, -100f, -2f);
+		plate.localScale    = new Vector3(1f, 1f, 1f);
+		iTween.MoveFrom(plate.gameObject, iTween.Hash("x", -120.4f, "time", 0.6f));
+		iTween.ScaleFrom(plate.gameObject, iTween.Hash("y", 3, "time", 0.4f));
+		iTween.ColorFrom(plate.gameObject, iTween.Hash("includechildren", false, "color", Color.blue, "time", 5f));
+		iTween.MoveTo( plate.gameObject, iTween.Hash("x", 120.5f, "time", 0.6f));
+		iTween.ScaleTo(plate.gameObject, iTween.Hash("y", 4, "time", 0.3f));
 	}
 
 	// プレイヤーギミックロケーター取得
@@ -533,20 +532,20 @@ public static partial class GUIManager {
 
 	// DIALOG_CHECK更新
 	public static void UpdateDialogCheck(string left, string right) {
-		Transform kind = m_GUIDialogCheck.transform;
+		Transform dialog = m_GUIDialogCheck.transform;
 		GameObject ChildObj = null;
 		exSpriteFont font = null;
-		if(kind != null) {
+		if(dialog != null) {
 			// FindChild is dereferenced before the null check, so both LeftPanel/Font and
 			// RightPanel/Font must exist.
-			ChildObj = kind.FindChild("LeftPanel/Font").gameObject;
+			ChildObj = dialog.FindChild("LeftPanel/Font").gameObject;
 			if(ChildObj != null) {
 				font = ChildObj.GetComponent<exSpriteFont>();
 				if(font != null) {
 					font.text = left;
 				}
 			}
-			ChildObj = kind.FindChild("RightPanel/Font").gameObject;
+			ChildObj = dialog.FindChild("RightPanel/Font").gameObject;
 			if(ChildObj != null) {
 				font = ChildObj.GetComponent<exSpriteFont>();
 				if(font != null) {
@@ -589,12 +588,12 @@ public static partial class GUIManager {
 	{
 		Rect settingRect = new Rect(0.0f,0.0f,0.0f,0.0f);
 
-		Transform kindChild = m_GUISetup.transform.FindChild("PlayerPanel");
-		SpriteEvent kindClass = kindChild.GetComponent<SpriteEvent>();
+		Transform playerPanel = m_GUISetup.transform.FindChild("PlayerPanel");
+		SpriteEvent spriteEvent = playerPanel.GetComponent<SpriteEvent>();
 		// touchFrame is read only after transformRect has been called, so the rectangle given to
 		// the shot area matches the panel as it is now.
-		kindClass.transformRect();
-		settingRect = kindClass.touchFrame;
+		spriteEvent.transformRect();
+		settingRect = spriteEvent.touchFrame;
 		
 		GameMain.setPlayerShotRect(settingRect);
 	}
@@ -651,9 +650,9 @@ public static partial class GUIManager {
 	}
 
 	public static void UpdateCoverHunger() {
-		Transform keihatChild = m_GUIStageSelectCover.transform.FindChild("HangarPanel");
-		if(keihatChild != null) {
-			keihatChild.gameObject.SetActiveRecursively(true);
+		Transform hangarPanel = m_GUIStageSelectCover.transform.FindChild("HangarPanel");
+		if(hangarPanel != null) {
+			hangarPanel.gameObject.SetActiveRecursively(true);
 		}
 	}
 
