@@ -169,7 +169,7 @@ public class CoverFlowManager : MonoBehaviour
 		float size = 0;
 		float pos = 0.0f;
 		int currentIndex = 0;
-		Vector3 v0 = Vector3.zero;
+		Vector3 localPos = Vector3.zero;
 		Quaternion get = Quaternion.identity;
 		Quaternion set = Quaternion.identity;
 		
@@ -211,9 +211,9 @@ public class CoverFlowManager : MonoBehaviour
 				if( size > 1.0f ) size = 1.0f;
 				
 				// set local pos
-            	v0.x = i * m_CoverFlowBlank;
+            	localPos.x = i * m_CoverFlowBlank;
 				// Items further from the centre are pushed back by up to p_CoverFlowZ.
-				v0.z = p_CoverFlowZ * ( 1.0f - size );
+				localPos.z = p_CoverFlowZ * ( 1.0f - size );
             	val.transform.LookAt ( transform );
 				// rotate
 				get = Quaternion.Euler(-val.transform.eulerAngles.x, 0, 0);
@@ -227,7 +227,7 @@ public class CoverFlowManager : MonoBehaviour
 				}
 				
 				// position set
-				val.transform.localPosition = v0;
+				val.transform.localPosition = localPos;
 				// rotate
 				val.transform.rotation = Quaternion.Lerp( set, get, size );
 	        }
@@ -488,11 +488,11 @@ public class CoverFlowManager : MonoBehaviour
 	        if( obj != null )
 	        {
 				// Load cover file.
-				Texture2D text = (Texture2D)Resources.Load( p_CoverImgPath + string.Format( "{0:D2}", i + 1 ), typeof( Texture2D ) );
-				if( text != null )
+				Texture2D tex = (Texture2D)Resources.Load( p_CoverImgPath + string.Format( "{0:D2}", i + 1 ), typeof( Texture2D ) );
+				if( tex != null )
 				{	
-					obj.renderer.material.mainTexture = text;
-					text = null;
+					obj.renderer.material.mainTexture = tex;
+					tex = null;
 				}
 	        }
 		}
