@@ -21,7 +21,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("BgFont");						// タイトル
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_HEAD");
 				}
@@ -32,21 +32,21 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("DiffFont");						// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_DIFF");
 				}
 			}
 			child = parent.FindChild("StageFont");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_STAGE");
 				}
 			}
 			child = parent.FindChild("BonusFont");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_BONUS");
 				}
@@ -57,7 +57,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("KumaPanel/StockFont");						// クマの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					// Counts are written as plain numbers with no formatting.
 					font.text = ""+stock;
@@ -65,14 +65,14 @@ public static partial class GUIManager
 			}
 			child = parent.FindChild("HoneyPot/HoneyFont");							// ハニーポッドの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = ""+honey;
 				}
 			}
 			child = parent.FindChild("RecoveryPanel/MsgPanel/Font");				// リトライチケットの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = ""+Data.GetRetryTicketCount();
 				}
@@ -90,11 +90,11 @@ public static partial class GUIManager
 		if(parent!=null){
 			StageListView 		listView = parent.gameObject.GetComponent<StageListView>();
 			
-			// One row per layer. A row's first stage is i*HelpMax+1 and decides whether the lock
+			// One row per layer. A row's first stage is i*10+1 and decides whether the lock
 			// frame and lock icon are shown.
 			for(int i=0;i<listView.p_ScrollElem.y;i++){
 				// このステージがどのレイヤーに属しているのか？
-				bool open = Data.IsStageOpen(i*GUIManager.HelpMax+1);
+				bool open = Data.IsStageOpen(i*10+1);
 				// 最初の一つは強制オープン
 				if(i==0){
 					open = true;
@@ -104,30 +104,30 @@ public static partial class GUIManager
 				child = m_GUIStageSelect.transform.FindChild("StageListViewScroll/clip/list/"+string.Format("obj{0:D2}",i));
 				if(child != null){
 					// 多少めんどくさいが、表示切替時のオブジェクト起動設定
-					Transform	child2 = null;
+					Transform	grandChild = null;
 					// Lock表示部分のみ起動停止
-					child2 = child.FindChild("LockFrame");
-					if(child2!=null){
-						child2.gameObject.SetActiveRecursively(!open);
+					grandChild = child.FindChild("LockFrame");
+					if(grandChild!=null){
+						grandChild.gameObject.SetActiveRecursively(!open);
 					}
 					// Lockアイコンのみ起動停止
-					child2 = child.FindChild("LockIcon");
-					if(child2!=null){
-						child2.gameObject.SetActiveRecursively(!open);
+					grandChild = child.FindChild("LockIcon");
+					if(grandChild!=null){
+						grandChild.gameObject.SetActiveRecursively(!open);
 					}
 					// テキストをカスタム
 					parent = child.FindChild("TextCap");									// 表記文
 					if(parent!=null){
-						font = (exSpriteFont)parent.GetComponent<exSpriteFont>();
+						font = parent.GetComponent<exSpriteFont>();
 						if(font!=null){
 							int score = 0;
 							// The progress on each row counts the opened stages in its layer,
-							// starting one past the layer's first stage, and adds HelpMax for each
-							// one. With HelpMax 5, row 1 checks stages 7 to 11, and three open
-							// stages show 15.
-							for(int k=0;k<GUIManager.HelpMax;k++){
-								if(Data.IsStageOpen(i*GUIManager.HelpMax+k+2)){
-									score += GUIManager.HelpMax;
+							// starting one past the layer's first stage, and adds 10 for each
+							// one. Row 1 checks stages 12 to 21, and three open
+							// stages show 30.
+							for(int k=0;k<10;k++){
+								if(Data.IsStageOpen(i*10+k+2)){
+									score += 10;
 								}
 							}
 							font.text = string.Format(GameStrings.GetString("UI_PERSENT"),score);
@@ -135,7 +135,7 @@ public static partial class GUIManager
 					}
 					parent = child.FindChild("TextBonus");						// 報酬表記
 					if(parent!=null){
-						font = (exSpriteFont)parent.GetComponent<exSpriteFont>();
+						font = parent.GetComponent<exSpriteFont>();
 						if(font!=null){
 							// The bonus is cut to a whole number before formatting, so a fraction
 							// never reaches the percent string.
@@ -162,7 +162,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("BgFont");						// タイトル
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_HEAD");
 				}
@@ -173,21 +173,21 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("TextDiff");									// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_DIFF");
 				}
 			}
 			child = parent.FindChild("TextCap");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_STAGE");
 				}
 			}
 			child = parent.FindChild("TextBonus");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_BONUS");
 				}
@@ -198,30 +198,30 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("TextDiff");									// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = String.Format(GameStrings.GetString("UI_LISTITEM_DIFF"),stageLevel+1);
 				}
 			}
 			child = parent.FindChild("TextCap");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					// このステージがどのレイヤーに属しているのか？
 					score = 0;
-					// The cover counts the same stages as the list row and multiplies by HelpMax
+					// The cover counts the same stages as the list row and multiplies by 10
 					// at the end, so both screens show the same figure for one layer.
-					for(int k=0;k<GUIManager.HelpMax;k++){
-						if(Data.IsStageOpen(stageLevel*GUIManager.HelpMax+k+2)){
+					for(int k=0;k<10;k++){
+						if(Data.IsStageOpen(stageLevel*10+k+2)){
 							score++;
 						}
 					}
-					font.text = string.Format(GameStrings.GetString("UI_PERSENT"),score*GUIManager.HelpMax);
+					font.text = string.Format(GameStrings.GetString("UI_PERSENT"),score*10);
 				}
 			}
 			child = parent.FindChild("TextBonus");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					int bonus = (int)GetLayerBonusPersent(stageLevel);
 					font.text = string.Format(GameStrings.GetString("UI_PERSENT"),bonus);
@@ -233,7 +233,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("StartFont");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_START");
 				}
@@ -244,19 +244,19 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("KumaPanel/StockFont");						// クマの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = ""+stock;
 				}
 			}
 			child = parent.FindChild("KumaPanel/TimeFont");							// リトライ時間表示
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					var	timer = DateTime.Now - Data.GetLastTime();
 					// At a continue count of 5 or more the timer reads 00:00 instead of counting
 					// down.
-					if(Data.GetContinueCount() < 5){
+					if(Data.GetContinueCount() < Main.ContinueMax){
 						// The countdown runs from 04:59 down using only the Minutes and Seconds
 						// parts of the elapsed time. After one minute and 20 seconds it shows
 						// 03:39. Hours are dropped, and past five minutes the minutes go negative.
@@ -268,14 +268,14 @@ public static partial class GUIManager
 			}
 			child = parent.FindChild("HoneyPot/HoneyFont");							// ハニーポッドの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = ""+honey;
 				}
 			}
 			child = parent.FindChild("RecoveryPanel/MsgPanel/Font");				// リトライチケットの数
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = ""+Data.GetRetryTicketCount();
 				}
@@ -293,9 +293,9 @@ public static partial class GUIManager
 				for(int i=0;i<mgr.p_CoverFlowLength;i++){
 					child	= target.FindChild("StageCoverFlow"+String.Format("{0:D2}",i)+"/Lock");
 					if(child!=null){
-						// Cover i stands for stage stageLevel*HelpMax+i+1. Scale is set along with
+						// Cover i stands for stage stageLevel*10+i+1. Scale is set along with
 						// the active flag, so a hidden lock also takes up no space.
-						if(Data.IsStageOpen(stageLevel*GUIManager.HelpMax+i+1)){
+						if(Data.IsStageOpen(stageLevel*10+i+1)){
 							child.gameObject.SetActiveRecursively(false);
 							child.localScale = Vector3.zero;
 						}else{
@@ -312,7 +312,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("BgFont");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_SETUP_HUNGER");
 				}
@@ -333,7 +333,7 @@ public static partial class GUIManager
 	public static void UpdateStageDate(int stage){
 		Transform				parent	= null;
 		Transform				child	= null;
-		Transform				child2	= null;
+		Transform				grandChild	= null;
 		exSpriteFont			font ;
 		Vector2					position = Vector2.zero;
 		StageParam				param;
@@ -365,7 +365,7 @@ public static partial class GUIManager
 		// ヘッド文字列
 		parent	= m_GUIStageSelectCover.transform.FindChild("PlaceFont");					// 背景
 		if(parent!=null){
-			font = (exSpriteFont)parent.GetComponent<exSpriteFont>();
+			font = parent.GetComponent<exSpriteFont>();
 			if(font!=null){
 				font.text = String.Format(GameStrings.GetString("UI_STAGE"),stage);
 			}
@@ -375,14 +375,14 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("ShotDownFont");							// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_SHOTDOWN");
 				}
 			}
 			child = parent.FindChild("PerPanel/ShotPerFont");
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = String.Format(GameStrings.GetString("UI_PERSENT"),Data.GetStageShotDown(stage));
 				}
@@ -393,7 +393,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("BonusScoreFont");							// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_ITEMBONUS");
 				}
@@ -440,22 +440,22 @@ public static partial class GUIManager
 						}
 					}
 					PartsParam	param2 = partsParam.GetParam(param.scoreBonus);
-					child2 = child.FindChild("NameFont");
+					grandChild = child.FindChild("NameFont");
 					// The reward name and score threshold are shown only until the bonus has been
 					// collected.
-					child2.gameObject.SetActiveRecursively(!Data.IsGetBonus(stage));
-					font = child2.GetComponent<exSpriteFont>();
+					grandChild.gameObject.SetActiveRecursively(!Data.IsGetBonus(stage));
+					font = grandChild.GetComponent<exSpriteFont>();
 					font.text = param2.viewName +"\nScore : " + param.scoreBoarder;
 				}else{
 					// The Parts group is first switched on so the text can be set, then switched
 					// off with NameFont turned back on, which leaves only the empty-bonus message
 					// showing.
 					child.gameObject.SetActiveRecursively(true);
-					child2 = child.FindChild("NameFont");
-					font = child2.GetComponent<exSpriteFont>();
+					grandChild = child.FindChild("NameFont");
+					font = grandChild.GetComponent<exSpriteFont>();
 					font.text = GameStrings.GetString("UI_HIGHSCORE_BONUS_EMPTY");
 					child.gameObject.SetActiveRecursively(false);
-					child2.gameObject.SetActiveRecursively(true);
+					grandChild.gameObject.SetActiveRecursively(true);
 				}
 			}
 			child = parent.FindChild("NonePanel");
@@ -468,7 +468,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("BonusDropFont");							// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_ITEMDROP");
 				}
@@ -505,9 +505,9 @@ public static partial class GUIManager
 							n.gameObject.SetActiveRecursively(true);
 						}
 					}
-					child2 = child.FindChild("NameFont");
-					child2.gameObject.SetActiveRecursively(true);
-					font = child2.GetComponent<exSpriteFont>();
+					grandChild = child.FindChild("NameFont");
+					grandChild.gameObject.SetActiveRecursively(true);
+					font = grandChild.GetComponent<exSpriteFont>();
 					font.text = GameStrings.GetString("CANNON_TYPE_"+(int)(param.dropItem));
 				}else{
 					child.gameObject.SetActiveRecursively(false);
@@ -524,7 +524,7 @@ public static partial class GUIManager
 		if(parent!=null){
 			child = parent.FindChild("ScoreFont");							// 説明文
 			if(child!=null){
-				font = (exSpriteFont)child.GetComponent<exSpriteFont>();
+				font = child.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_STGSLCT_SCORE");
 				}
@@ -532,30 +532,30 @@ public static partial class GUIManager
 			// No null check is made on ScoreBoard here, unlike the panels above.
 			child = parent.FindChild("ScoreBoard");							// 説明文
 			// 説明文
-			child2 = child.FindChild("YouFont");
-			if(child2!=null){
-				font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+			grandChild = child.FindChild("YouFont");
+			if(grandChild!=null){
+				font = grandChild.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_SCORE_NAME_YOU");
 				}
 			}
-			child2 = child.FindChild("WorldFont");
-			if(child2!=null){
-				font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+			grandChild = child.FindChild("WorldFont");
+			if(grandChild!=null){
+				font = grandChild.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = GameStrings.GetString("UI_SCORE_NAME_WORLD");
 				}
 			}
-			child2 = child.FindChild("YouScoreFont");
-			if(child2!=null){
-				font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+			grandChild = child.FindChild("YouScoreFont");
+			if(grandChild!=null){
+				font = grandChild.GetComponent<exSpriteFont>();
 				if(font!=null){
 					font.text = string.Format("{0}",Data.GetStageScore(stage-1));
 				}
 			}
-			child2 = child.FindChild("WorldScoreFont");
-			if(child2!=null){
-				font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+			grandChild = child.FindChild("WorldScoreFont");
+			if(grandChild!=null){
+				font = grandChild.GetComponent<exSpriteFont>();
 				if(font!=null){
 					// The world score is always written as 0.
 					font.text = string.Format("{0}",0);
@@ -571,7 +571,7 @@ public static partial class GUIManager
 		exSpriteFont			font;
 		Transform				parent	= null;
 		Transform				child	= null;
-		Transform				child2	= null;
+		Transform				grandChild	= null;
 
 		// 格納庫ボタン表記
 		parent	= m_GUIHunger.transform;					// 最上階層
@@ -580,9 +580,9 @@ public static partial class GUIManager
 			int costBuy =0 ;
 			child = parent.FindChild("CostPanel");
 			if(child!=null){
-				child2 = child.FindChild("CostHead");
-				if(child2!=null){
-					font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+				grandChild = child.FindChild("CostHead");
+				if(grandChild!=null){
+					font = grandChild.GetComponent<exSpriteFont>();
 					if(font!=null){
 						font.text = GameStrings.GetString("UI_HUNGER_COST");
 					}
@@ -615,9 +615,9 @@ public static partial class GUIManager
 						}
 					}
 				}
-				child2 = child.FindChild("CostFont");
-				if(child2!=null){
-					font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+				grandChild = child.FindChild("CostFont");
+				if(grandChild!=null){
+					font = grandChild.GetComponent<exSpriteFont>();
 					if(font!=null){
 						font.text = costEquip.ToString() + " / " + costBuy.ToString();
 					}
@@ -625,9 +625,9 @@ public static partial class GUIManager
 			}
 			child = parent.FindChild("HoneyPanel/HoneyPot");							// ハニーポッドの数
 			if(child!=null){
-				child2 = child.FindChild("HoneyFont");
-				if(child2!=null){
-					font = (exSpriteFont)child2.GetComponent<exSpriteFont>();
+				grandChild = child.FindChild("HoneyFont");
+				if(grandChild!=null){
+					font = grandChild.GetComponent<exSpriteFont>();
 					if(font!=null){
 						font.text = ""+honey;
 					}
