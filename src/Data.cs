@@ -218,9 +218,9 @@ public static class Data
 		{
 			number = 0;
 		}
-		if (number > 240)
+		if (number > MaxStage)
 		{
-			number = 240;
+			number = MaxStage;
 		}
 		UnityEngine.PlayerPrefs.SetInt(Property.SaveVersion() + "STAGE_NUMBER", number);
 	}
@@ -232,9 +232,9 @@ public static class Data
 		{
 			num = 0;
 		}
-		if (num > 240)
+		if (num > MaxStage)
 		{
-			num = 240;
+			num = MaxStage;
 		}
 		UnityEngine.PlayerPrefs.SetInt(Property.SaveVersion() + "STAGE_NUMBER", num);
 	}
@@ -430,9 +430,9 @@ public static class Data
 		{
 			num = 0L;
 		}
-		if (num > 999999999L)
+		if (num > TotalMaxScore)
 		{
-			num = 999999999L;
+			num = TotalMaxScore;
 		}
 		UnityEngine.PlayerPrefs.SetString(Property.SaveVersion() + "TOTAL_SCORE", string.Empty + num);
 	}
@@ -1030,7 +1030,7 @@ public static class Data
 	public static int GetClearStageClearPer()
 	{
 		int num = 0;
-		for (int i = 0; i < 240; i++)
+		for (int i = 0; i < MaxStage; i++)
 		{
 			if (!Data.IsStageOpen(i + 1))
 			{
@@ -1038,7 +1038,7 @@ public static class Data
 			}
 			num++;
 		}
-		return num * 100 / 240;
+		return num * 100 / MaxStage;
 	}
 
 	public static bool IsStageClearBonus(int stage)

@@ -502,11 +502,11 @@ public partial class Main : MonoBehaviour
 	{
         //check tutorial //tutorial_bullet_equip
 		if (m_isEquipCannon == true && !Data.GetTutorialEnd((int)TUT_STATE.CANNON_EQUIP)) {
-			// Ends the cannon-equip tutorial once any barrel holds shot kind 0 at level 1 after an
+			// Ends the cannon-equip tutorial once any barrel holds a Parallel cannon at level 1 after an
 			// equip on this screen.
 			for (int j = 0; j < PlayerFighter.playerParts.Length; j++) {
 				for (int i = 0; i < PlayerFighter.playerParts[j].gunBarrels.Count; i++) {
-					if ((int)PlayerFighter.playerParts[j].gunBarrels[i].playerShots == 0) {
+					if (PlayerFighter.playerParts[j].gunBarrels[i].playerShots == PlayerShots.Parallel) {
 						if (PlayerFighter.playerParts[j].gunBarrels[i].level == 1) {
 							Data.SetTutorialEnd((int)TUT_STATE.CANNON_EQUIP);
 							if (!Property.release) Debug.Log(" --------- Data.SetTutorialEnd( (int)TUT_STATE.CANNON_EQUIP ); --------- ");

@@ -43,7 +43,7 @@ public partial class Main : MonoBehaviour
 			{
 				// Type 6 is passed with level 0 to check the edited slot back in. The no-cannon
 				// start path in ExecLabCannon01 passes the same pair to clear the seat.
-				GUIManager.SetCannonToParts( m_SelectCannonElem, 6, 0 );
+				GUIManager.SetCannonToParts( m_SelectCannonElem, (int)PlayerShots.None, 0 );
 				GUIManager.UpdateLabTab( m_SelectCannonType, m_SelectCannonElem );
 				SoundMan.PlaySE( "brg_se_ok", 0f, 1f, false );
 
@@ -270,7 +270,7 @@ public partial class Main : MonoBehaviour
 				GUIManager.UpdateLabCannon( m_SelectCannonType, m_EditCannonElem, m_SelectCannonElem );	//セットしたかもなので
 
 				//grobal 4/3 ToCustumを押した時にチュートリアルに行かないようにする
-				if( !Data.GetTutorialEnd(82) && Data.GetTutorialEnd(80))
+				if( !Data.GetTutorialEnd((int)TUT_STATE.SET) && Data.GetTutorialEnd((int)TUT_STATE.PURCHASE))
 				{
 					TutorialManager.PlayTutorial( TUT_STATE.SET );
 				}
@@ -282,7 +282,7 @@ public partial class Main : MonoBehaviour
 			else
 			{
 				//キャノン無しでゲーム開始の場合は取り外す
-				GUIManager.SetCannonToParts( m_SelectCannonElem, 6, 0 );
+				GUIManager.SetCannonToParts( m_SelectCannonElem, (int)PlayerShots.None, 0 );
 				GUIManager.UpdateLabTab( m_SelectCannonType, m_SelectCannonElem );	//取り外したやつも含めて
 				GUIManager.UpdateLabCannon( m_SelectCannonType, m_EditCannonElem, m_SelectCannonElem );	//取り外したかもなので
 			}
@@ -374,7 +374,7 @@ public partial class Main : MonoBehaviour
 					GUIManager.UpdateLabCannon( m_SelectCannonType, m_EditCannonElem, m_SelectCannonElem );
 					
 					//UI/CannonCustumizeのpurchaseDialog
-					if( !Data.GetTutorialEnd(80) && Data.GetTutorialEnd(26))
+					if( !Data.GetTutorialEnd((int)TUT_STATE.PURCHASE) && Data.GetTutorialEnd((int)TUT_STATE.CANNON_BYU_MEMORY))
 					{
 						TutorialManager.PlayTutorial( TUT_STATE.PURCHASE );
 					}

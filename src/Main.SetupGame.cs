@@ -215,7 +215,7 @@ public partial class Main : MonoBehaviour
     private void ExecSetup01()
     {
         // Runs every frame, so the continue count is refreshed each frame the menu is shown.
-        Data.UpdateContinueCount(5, 5);
+        Data.UpdateContinueCount(ContinueMinutes, ContinueMax);
         GUIManager.UpdateSetup(Data.GetStageNumber(), Data.GetContinueCount(), Data.GetLastTime(), Data.GetHoneyCount());
         
 		GameMain.UIUpdate();
@@ -406,7 +406,7 @@ public partial class Main : MonoBehaviour
 
     private void ExecSetupSelect02()
     {
-    	Data.UpdateContinueCount(5, 5);
+    	Data.UpdateContinueCount(ContinueMinutes, ContinueMax);
         GUIManager.UpdateSetup(Data.GetStageNumber(), Data.GetContinueCount(), Data.GetLastTime(), Data.GetHoneyCount());
         
 		GameMain.UIUpdate();

@@ -659,8 +659,8 @@ public partial class Main : MonoBehaviour
 		int partsCost = 0;
 		
 		// キャノンLV2導入時
-		if (!Data.GetTutorialEnd( 91 ) && 
-			Data.GetTutorialEnd( 69 ) && (int)LEVEL.L2 == level)
+		if (!Data.GetTutorialEnd( (int)TUT_STATE.CANON_LV2 ) && 
+			Data.GetTutorialEnd( (int)TUT_STATE.LV2 ) && (int)LEVEL.L2 == level)
 		{
 			TutorialManager.PlayTutorial( TUT_STATE.CANON_LV2 );
 		}

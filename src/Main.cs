@@ -785,9 +785,8 @@ public partial class Main : MonoBehaviour {
 	}
 
 	void ExecDemoStart() {
-		// The demo always plays stage 1, the same as DemoStageNumber, and stores it so game setup
-		// loads that stage.
-		m_StageNumber = 1;
+		// The demo stage is stored so game setup loads that stage.
+		m_StageNumber = DemoStageNumber;
 		Data.SetStageNumber(m_StageNumber);
 		
 		GUIManager.SetActive(GUIManager.KIND.CMN_BLACK_PANEL, true);
