@@ -425,7 +425,7 @@ public static class Data
 	/// </summary>
 	public static void AddTotalScore(int score)
 	{
-		long num = Data.GetTotalScore() + (long)score;
+		long num = Data.GetTotalScore() + score;
 		if (num < 0L)
 		{
 			num = 0L;
@@ -451,7 +451,7 @@ public static class Data
 
 	public static void AddTotalHoney(int honey)
 	{
-		long num = Data.GetTotalHoney() + (long)honey;
+		long num = Data.GetTotalHoney() + honey;
 		if (num < 0L)
 		{
 			num = 0L;
@@ -475,7 +475,7 @@ public static class Data
 
 	public static void AddTotalShotDown(int down)
 	{
-		long num = Data.GetTotalShotDown() + (long)down;
+		long num = Data.GetTotalShotDown() + down;
 		if (num < 0L)
 		{
 			num = 0L;
@@ -499,7 +499,7 @@ public static class Data
 
 	public static void AddTotalDead(int dead)
 	{
-		long num = Data.GetTotalDead() + (long)dead;
+		long num = Data.GetTotalDead() + dead;
 		if (num < 0L)
 		{
 			num = 0L;
@@ -523,7 +523,7 @@ public static class Data
 
 	public static void AddTotalBomb(int bomb)
 	{
-		long num = Data.GetTotalBomb() + (long)bomb;
+		long num = Data.GetTotalBomb() + bomb;
 		if (num < 0L)
 		{
 			num = 0L;

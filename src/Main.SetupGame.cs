@@ -616,7 +616,7 @@ public partial class Main : MonoBehaviour
             if (param != null)
             {
                 // dropPer is a percentage, e.g. 25 gives a probability of 0.25.
-                GameMain.dropPartProbability = (float)(param.dropPer) / 100.0f;
+                GameMain.dropPartProbability = param.dropPer / 100.0f;
 
                 // 初回プレイは100%落とす
                 if(m_StageNumber <= 3)

@@ -632,7 +632,7 @@ public partial class Main : MonoBehaviour
 				|| PlayerFighter.playerParts[k].gunBarrels[j].playerShots == PlayerShots.Dirty)
 					continue;
 			
-				if((int)(type) == (int)(PlayerFighter.playerParts[k].gunBarrels[j].playerShots) &&
+				if(type == (int)PlayerFighter.playerParts[k].gunBarrels[j].playerShots &&
 					level == PlayerFighter.playerParts[k].gunBarrels[j].level)
 				{
 					use++;
@@ -679,7 +679,7 @@ public partial class Main : MonoBehaviour
 					 PlayerFighter.playerParts[i].gunBarrels[j].playerShots == PlayerShots.Dirty)
 	                continue;
 				
-				if ((int)m_SelectCannonType == (int)PlayerFighter.playerParts[i].gunBarrels[j].playerShots &&
+				if (m_SelectCannonType == (int)PlayerFighter.playerParts[i].gunBarrels[j].playerShots &&
 	                level == PlayerFighter.playerParts[i].gunBarrels[j].level)
 	                cannonCost++;
 

@@ -116,7 +116,7 @@ public partial class Main : MonoBehaviour {
 		// Packs type and level into one shot index, wrapping every 15. Example: type 2, level 3
 		// gives (2*5+3)%15 = 13; type 3, level 0 gives 15%15 = 0, the same index as type 0, level
 		// 0.
-		GameMain.shotNum = (int)(((int)type * 5 + (int)level) % 15);
+		GameMain.shotNum = ((int)type * 5 + (int)level) % 15;
 	}
 
 	static STATE m_PrevStartState = STATE.NONE;
