@@ -62,9 +62,9 @@ public static class Data
 	/// </summary>
 	public static bool GetGameInitialize()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "GAME_INIT", 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "GAME_INIT", 0);
 		bool result;
-		if (@int == 0)
+		if (value == 0)
 		{
 			result = true;
 		}
@@ -86,9 +86,9 @@ public static class Data
 	/// </summary>
 	public static bool GetTutorial()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "TUTORIAL_INIT", 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "TUTORIAL_INIT", 0);
 		bool result;
-		if (@int == 0)
+		if (value == 0)
 		{
 			result = true;
 		}
@@ -106,9 +106,9 @@ public static class Data
 
 	public static bool GetTutorialEnd(int id)
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "TUTORIAL_" + id, 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "TUTORIAL_" + id, 0);
 		bool result;
-		if (@int == 0)
+		if (value == 0)
 		{
 			result = false;
 		}
@@ -126,9 +126,9 @@ public static class Data
 
 	public static bool GetTutorialGame()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "TUTORIAL_GAME_INIT", 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "TUTORIAL_GAME_INIT", 0);
 		bool result;
-		if (@int == 0)
+		if (value == 0)
 		{
 			result = true;
 		}
@@ -157,8 +157,8 @@ public static class Data
 	{
 		// With no saved value the default is the current time, so the first elapsed-time check
 		// sees about zero minutes.
-		string @string = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "LAST_TIME", DateTime.Now.ToString());
-		return Data.ParseTime(@string);
+		string value = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "LAST_TIME", DateTime.Now.ToString());
+		return Data.ParseTime(value);
 	}
 
 	/// <summary>
@@ -379,8 +379,8 @@ public static class Data
 	{
 		// Returns -1 when no type was ever chosen. Callers must handle a value outside the
 		// Main.TYPE enum.
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "SELECT_TYPE", -1);
-		return (Main.TYPE)@int;
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "SELECT_TYPE", -1);
+		return (Main.TYPE)value;
 	}
 
 	public static void SetSelectType(Main.TYPE type)
@@ -390,9 +390,9 @@ public static class Data
 
 	public static bool CheckUnLockType(Main.TYPE type)
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "UNLOCK_TYPE_" + (int)type, 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "UNLOCK_TYPE_" + (int)type, 0);
 		bool result;
-		if (@int == 0)
+		if (value == 0)
 		{
 			result = false;
 		}
@@ -410,8 +410,8 @@ public static class Data
 
 	public static Main.LEVEL GetTypeLevel(Main.TYPE type)
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "UNLOCK_TYPE_LEVEL_" + (int)type, 0);
-		return (Main.LEVEL)@int;
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "UNLOCK_TYPE_LEVEL_" + (int)type, 0);
+		return (Main.LEVEL)value;
 	}
 
 	public static void SetTypeLevel(Main.TYPE type, Main.LEVEL level)
@@ -441,12 +441,12 @@ public static class Data
 	{
 		// A missing key reads as empty and is treated as "0". Any other text that is not a number
 		// makes long.Parse throw.
-		string @string = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "TOTAL_SCORE");
-		if (@string == string.Empty)
+		string value = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "TOTAL_SCORE");
+		if (value == string.Empty)
 		{
-			@string = "0";
+			value = "0";
 		}
-		return long.Parse(@string);
+		return long.Parse(value);
 	}
 
 	public static void AddTotalHoney(int honey)
@@ -465,12 +465,12 @@ public static class Data
 
 	public static long GetTotalHoney()
 	{
-		string @string = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "TOTAL_HONEY");
-		if (@string == string.Empty)
+		string value = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "TOTAL_HONEY");
+		if (value == string.Empty)
 		{
-			@string = "0";
+			value = "0";
 		}
-		return long.Parse(@string);
+		return long.Parse(value);
 	}
 
 	public static void AddTotalShotDown(int down)
@@ -489,12 +489,12 @@ public static class Data
 
 	public static long GetTotalShotDown()
 	{
-		string @string = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "TOTAL_SHOTDOWN");
-		if (@string == string.Empty)
+		string value = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "TOTAL_SHOTDOWN");
+		if (value == string.Empty)
 		{
-			@string = "0";
+			value = "0";
 		}
-		return long.Parse(@string);
+		return long.Parse(value);
 	}
 
 	public static void AddTotalDead(int dead)
@@ -513,12 +513,12 @@ public static class Data
 
 	public static long GetTotalDead()
 	{
-		string @string = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "TOTAL_DEAD");
-		if (@string == string.Empty)
+		string value = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "TOTAL_DEAD");
+		if (value == string.Empty)
 		{
-			@string = "0";
+			value = "0";
 		}
-		return long.Parse(@string);
+		return long.Parse(value);
 	}
 
 	public static void AddTotalBomb(int bomb)
@@ -537,12 +537,12 @@ public static class Data
 
 	public static long GetTotalBomb()
 	{
-		string @string = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "TOTAL_BOMB");
-		if (@string == string.Empty)
+		string value = UnityEngine.PlayerPrefs.GetString(Property.SaveVersion() + "TOTAL_BOMB");
+		if (value == string.Empty)
 		{
-			@string = "0";
+			value = "0";
 		}
-		return long.Parse(@string);
+		return long.Parse(value);
 	}
 
 	public static void SetReView()
@@ -552,9 +552,9 @@ public static class Data
 
 	public static bool GetReView()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "REVIEW_CHECK", 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "REVIEW_CHECK", 0);
 		bool result;
-		if (@int == 0)
+		if (value == 0)
 		{
 			result = false;
 		}
@@ -631,9 +631,9 @@ public static class Data
 
 	public static bool GetFirstMovie()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "FIRST_MOVIE", 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "FIRST_MOVIE", 0);
 		bool result;
-		if (@int == 1)
+		if (value == 1)
 		{
 			result = true;
 		}
@@ -655,9 +655,9 @@ public static class Data
 	/// </summary>
 	public static bool GetBgmEnable()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "BGM_ENABLE", 1);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "BGM_ENABLE", 1);
 		bool result;
-		if (@int == 1)
+		if (value == 1)
 		{
 			result = true;
 		}
@@ -675,9 +675,9 @@ public static class Data
 
 	public static bool GetEnvEnable()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "ENV_ENABLE", 1);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "ENV_ENABLE", 1);
 		bool result;
-		if (@int == 1)
+		if (value == 1)
 		{
 			result = true;
 		}
@@ -695,9 +695,9 @@ public static class Data
 
 	public static bool GetSEEnable()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "SE_ENABLE", 1);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "SE_ENABLE", 1);
 		bool result;
-		if (@int == 1)
+		if (value == 1)
 		{
 			result = true;
 		}
@@ -715,9 +715,9 @@ public static class Data
 
 	public static bool GetVibrateEnable()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "VIBRATE_ENABLE", 1);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "VIBRATE_ENABLE", 1);
 		bool result;
-		if (@int == 1)
+		if (value == 1)
 		{
 			result = true;
 		}
@@ -735,9 +735,9 @@ public static class Data
 
 	public static bool GetScreenLockEnable()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "SCREEN_LOCK_ENABLE", 1);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "SCREEN_LOCK_ENABLE", 1);
 		bool result;
-		if (@int == 1)
+		if (value == 1)
 		{
 			result = true;
 		}
@@ -755,9 +755,9 @@ public static class Data
 
 	public static bool GetHandedness()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "HANDEDNESS", 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "HANDEDNESS", 0);
 		bool result;
-		if (@int == 1)
+		if (value == 1)
 		{
 			result = true;
 		}
@@ -898,13 +898,13 @@ public static class Data
 		// The key pieces are joined with no separator, so different inputs can share a key. For
 		// example part 1, type 12, level 3 and part 11, type 2, level 3 both give "1123". The
 		// cannon and material keys join their numbers the same way.
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PLAYERPART_POSSESS_" + part + type + level, 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PLAYERPART_POSSESS_" + part + type + level, 0);
 		// debugMax reports every part as owned, whatever is stored.
 		if (Property.debugMax)
 		{
 			return true;
 		}
-		if (@int <= 0)
+		if (value <= 0)
 		{
 			return false;
 		}
@@ -918,8 +918,8 @@ public static class Data
 
 	public static bool GetCannonCreated(int type, int level)
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "CANNON_POSSESS_" + type + level, 0);
-		if (@int <= 0)
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "CANNON_POSSESS_" + type + level, 0);
+		if (value <= 0)
 		{
 			return false;
 		}
@@ -933,8 +933,8 @@ public static class Data
 
 	public static int GetCannonCount(int type, int level)
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "CANNON_COUNT_" + type + level, 0);
-		return @int;
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "CANNON_COUNT_" + type + level, 0);
+		return value;
 	}
 
 	public static void SetCannonCount(int type, int level, int val)
@@ -963,8 +963,8 @@ public static class Data
 	public static int GetPartCannonType(int type, int elem)
 	{
 		// Defaults to -1 when no cannon is assigned to the slot.
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_TYPE_" + type + elem, -1);
-		return @int;
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_TYPE_" + type + elem, -1);
+		return value;
 	}
 
 	public static void SetPartCannonType(int type, int elem, int val)
@@ -974,8 +974,8 @@ public static class Data
 
 	public static int GetPartCannonLevel(int level, int elem)
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_LEVEL_" + level + elem, 0);
-		return @int;
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_LEVEL_" + level + elem, 0);
+		return value;
 	}
 
 	public static void SetPartCannonLevel(int level, int elem, int val)
@@ -1000,21 +1000,21 @@ public static class Data
 
 	public static bool IsStageOpen(int stage)
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "STAGE_OPEN_" + stage, 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "STAGE_OPEN_" + stage, 0);
 		if (Property.debugMax)
 		{
 			return true;
 		}
-		if (@int < 0)
+		if (value < 0)
 		{
-			@int = 0;
+			value = 0;
 		}
 		// In non-release builds, holding Q treats every stage as open.
 		if (!Property.release && UnityEngine.Input.GetKey(UnityEngine.KeyCode.Q))
 		{
-			@int = 1;
+			value = 1;
 		}
-		return @int > 0;
+		return value > 0;
 	}
 
 	public static void SetStageOpen(int stage, int val)
@@ -1043,12 +1043,12 @@ public static class Data
 
 	public static bool IsStageClearBonus(int stage)
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "STAGE_CLEARBONUS_" + stage, 0);
-		if (@int < 0)
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "STAGE_CLEARBONUS_" + stage, 0);
+		if (value < 0)
 		{
-			@int = 0;
+			value = 0;
 		}
-		return @int > 0;
+		return value > 0;
 	}
 
 	public static void SetStageClearBonus(int stage, int val)
@@ -1088,12 +1088,12 @@ public static class Data
 
 	public static bool IsGetBonus(int stage)
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "STAGE_BONUS_" + stage, 0);
-		if (@int < 0)
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "STAGE_BONUS_" + stage, 0);
+		if (value < 0)
 		{
-			@int = 0;
+			value = 0;
 		}
-		return @int > 0;
+		return value > 0;
 	}
 
 	public static void SetGetBonus(int stage, int val)
@@ -1103,12 +1103,12 @@ public static class Data
 
 	public static bool IsCallEnding(int num)
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "ENDING_" + num, 0);
-		if (@int < 0)
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "ENDING_" + num, 0);
+		if (value < 0)
 		{
-			@int = 0;
+			value = 0;
 		}
-		return @int > 0;
+		return value > 0;
 	}
 
 	public static void SetCallEnding(int num, int val)
@@ -1118,16 +1118,16 @@ public static class Data
 
 	public static bool IsFirstDemo()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "FIRST_DEMO", 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "FIRST_DEMO", 0);
 		if (Property.debugMax)
 		{
 			return true;
 		}
-		if (@int < 0)
+		if (value < 0)
 		{
-			@int = 0;
+			value = 0;
 		}
-		return @int > 0;
+		return value > 0;
 	}
 
 	public static void SetFirstDemo()
@@ -1137,16 +1137,16 @@ public static class Data
 
 	public static bool IsCustomizeOpen()
 	{
-		int @int = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "CUSTOM_OPEN", 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "CUSTOM_OPEN", 0);
 		if (Property.debugMax)
 		{
 			return true;
 		}
-		if (@int < 0)
+		if (value < 0)
 		{
-			@int = 0;
+			value = 0;
 		}
-		return @int > 0;
+		return value > 0;
 	}
 
 	public static void SetCustomizeOpen(int val)
