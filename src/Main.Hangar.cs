@@ -214,8 +214,8 @@ public partial class Main : MonoBehaviour
 				CannonParameter cp = ParamManager.GetCannonParam();//大砲パラメータの取得。
 				CannonParam param = null;
 				PartsParameter pp = ParamManager.GetPartsParam();//パーツパラメータの取得。
-				PartsParam param2 = null;
-				param2 = pp.GetParamData(GUIManager.m_EditType, m_SelectPartsType, m_SelectPartsLevel[type]);
+				PartsParam newParam = null;
+				newParam = pp.GetParamData(GUIManager.m_EditType, m_SelectPartsType, m_SelectPartsLevel[type]);
 				int _cost = 0;
 				int _costP = 0;
 				for (int i = 0; i < PlayerFighter.playerParts.Length; i++) {
@@ -228,19 +228,19 @@ public partial class Main : MonoBehaviour
 						}
 					}
 
-					// The part being edited is left out here, and its candidate cost (param2) is
+					// The part being edited is left out here, and its candidate cost (newParam) is
 					// added in the comparison below instead.
 					if (i == (int)GUIManager.m_EditType) continue;
-					PartsParam param3 = pp.GetParamData((PlayerParts)i, PlayerFighter.playerParts[i].type, PlayerFighter.playerParts[i].level);
-					if (param3 != null) {
-						_costP += param3.cost;
+					PartsParam partsParam = pp.GetParamData((PlayerParts)i, PlayerFighter.playerParts[i].type, PlayerFighter.playerParts[i].level);
+					if (partsParam != null) {
+						_costP += partsParam.cost;
 					}
 
 				}
 				// If the mounted cannons would cost more than the part costs allow after this
 				// change, the player is asked to confirm a reset of all cannons first
 				// (SELECT_PARTS03).
-				if (_cost > _costP + param2.cost) {
+				if (_cost > _costP + newParam.cost) {
 					ReqDialog(GUIManager.DIALOG_KIND.CANNON_RESET, "ok?");
 					SoundMan.PlaySE("brg_se_ok");
 					ReqState(STATE.SELECT_PARTS03);
@@ -546,7 +546,7 @@ public partial class Main : MonoBehaviour
 				CannonParameter cp = ParamManager.GetCannonParam();//大砲パラメータの取得。
 				PartsParameter pp = ParamManager.GetPartsParam();//パーツパラメータの取得。
 				CannonParam param = null;
-				PartsParam param2 = null;
+				PartsParam partsParam = null;
 				for (int k = 0; k < PlayerFighter.playerParts.Length; k++) {
 					for (int j = 0; j < PlayerFighter.playerParts[k].gunBarrels.Count; j++) {
 						// Broken, empty and dirty barrels hold no usable cannon, so they count
@@ -576,9 +576,9 @@ public partial class Main : MonoBehaviour
 					}
 					// pp ParamsCheck
 					if (pp != null) {
-						param2 = pp.GetParamData((PlayerParts)k, PlayerFighter.playerParts[k].type, PlayerFighter.playerParts[k].level);
-						if (param2 != null) {
-							_costP += param2.cost;
+						partsParam = pp.GetParamData((PlayerParts)k, PlayerFighter.playerParts[k].type, PlayerFighter.playerParts[k].level);
+						if (partsParam != null) {
+							_costP += partsParam.cost;
 						}
 					}
 				}
