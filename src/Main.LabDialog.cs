@@ -987,8 +987,8 @@ public partial class Main : MonoBehaviour
 		string path = string.Empty;
 		// Index 1 and index 2 both map to "wing". The type must be 0 to 2, or the array access
 		// throws.
-		string[] file = new string[3]{ "a_", "b_", "c_" };
-		string[] file2 = new string[4]{ "head", "wing", "wing", "tail" };
+		string[] typePrefix = new string[3]{ "a_", "b_", "c_" };
+		string[] partName = new string[4]{ "head", "wing", "wing", "tail" };
 		if( m_UIPartsMat != null  && m_UIPartsTex != null)
 		{
 			for( int i = 0; i < m_UIPartsMat.Length; i ++ )
@@ -999,7 +999,7 @@ public partial class Main : MonoBehaviour
 				}
 				// Paths look like "UI/Parts/b_tail03" for type 1, edit type 3 and material index
 				// 3.
-				path = "UI/Parts/" + file[ type ] + file2[ (int)GUIManager.m_EditType ] + string.Format("{0:D2}", i );
+				path = "UI/Parts/" + typePrefix[ type ] + partName[ (int)GUIManager.m_EditType ] + string.Format("{0:D2}", i );
 				if( !Property.release ) Debug.Log( path );
 				m_UIPartsTex[ i ] = (Texture2D)Resources.Load ( path, typeof(Texture2D) );
 				m_UIPartsMat[ i ].mainTexture = m_UIPartsTex[ i ];

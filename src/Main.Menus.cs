@@ -341,10 +341,10 @@ public partial class Main : MonoBehaviour
 		}
 		if(m_Cover == null)
 		{
-			GameObject obj = GUIManager.GetStageCoverFlow();
-			if(obj != null)
+			GameObject coverFlow = GUIManager.GetStageCoverFlow();
+			if(coverFlow != null)
 			{
-				m_Cover = obj.GetComponent<CoverFlowManager>();
+				m_Cover = coverFlow.GetComponent<CoverFlowManager>();
 			}
 		}
 		if(m_Cover != null)

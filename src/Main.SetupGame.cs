@@ -516,11 +516,11 @@ public partial class Main : MonoBehaviour
         }
     }
 
-    private void OpenSetupList( GameObject obj, TYPE type )
+    private void OpenSetupList( GameObject player, TYPE type )
     {
         GUIManager.UpdateSetupType();
-        GUIManager.OpenSetupFighter(obj);
-        GUIManager.OpenSetupStatus(obj);
+        GUIManager.OpenSetupFighter(player);
+        GUIManager.OpenSetupStatus(player);
         if( type == TYPE.A )
         {
             GUIManager.BackSetupTypeA();
