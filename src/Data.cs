@@ -960,37 +960,37 @@ public static class Data
 		UnityEngine.PlayerPrefs.SetInt(Property.SaveVersion() + "CANNON_COUNT_" + type + level, num);
 	}
 
-	public static int GetPartCannonType(int type, int elem)
+	public static int GetPartCannonType(int part, int elem)
 	{
 		// Defaults to -1 when no cannon is assigned to the slot.
-		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_TYPE_" + type + elem, -1);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_TYPE_" + part + elem, -1);
 		return value;
 	}
 
-	public static void SetPartCannonType(int type, int elem, int val)
+	public static void SetPartCannonType(int part, int elem, int val)
 	{
-		UnityEngine.PlayerPrefs.SetInt(Property.SaveVersion() + "PART_CANNON_TYPE_" + type + elem, val);
+		UnityEngine.PlayerPrefs.SetInt(Property.SaveVersion() + "PART_CANNON_TYPE_" + part + elem, val);
 	}
 
-	public static int GetPartCannonLevel(int level, int elem)
+	public static int GetPartCannonLevel(int part, int elem)
 	{
-		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_LEVEL_" + level + elem, 0);
+		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_LEVEL_" + part + elem, 0);
 		return value;
 	}
 
-	public static void SetPartCannonLevel(int level, int elem, int val)
+	public static void SetPartCannonLevel(int part, int elem, int val)
 	{
-		UnityEngine.PlayerPrefs.SetInt(Property.SaveVersion() + "PART_CANNON_LEVEL_" + level + elem, val);
+		UnityEngine.PlayerPrefs.SetInt(Property.SaveVersion() + "PART_CANNON_LEVEL_" + part + elem, val);
 	}
 
 	public static int GetMaterialCount(int type)
 	{
-		int i = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "MATERIAL_COUNT_" + type, 0);
-		if (i < 0)
+		int count = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "MATERIAL_COUNT_" + type, 0);
+		if (count < 0)
 		{
-			i = 0;
+			count = 0;
 		}
-		return i;
+		return count;
 	}
 
 	public static void SetMaterialCount(int type, int val)
