@@ -963,8 +963,7 @@ public static class Data
 	public static int GetPartCannonType(int part, int elem)
 	{
 		// Defaults to -1 when no cannon is assigned to the slot.
-		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_TYPE_" + part + elem, -1);
-		return value;
+		return UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_TYPE_" + part + elem, -1);
 	}
 
 	public static void SetPartCannonType(int part, int elem, int val)
@@ -974,8 +973,7 @@ public static class Data
 
 	public static int GetPartCannonLevel(int part, int elem)
 	{
-		int value = UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_LEVEL_" + part + elem, 0);
-		return value;
+		return UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "PART_CANNON_LEVEL_" + part + elem, 0);
 	}
 
 	public static void SetPartCannonLevel(int part, int elem, int val)

@@ -371,11 +371,7 @@ public partial class Main : MonoBehaviour
 	/// </param>
 	static public void PlayStageBGM( int stageNumber )
 	{
-		string name = string.Empty;
-		
-		name = GetStageBGMName(stageNumber);
-		
-		SoundMan.PlayBGM(name, 1.0f, 1.0f);
+		SoundMan.PlayBGM(GetStageBGMName(stageNumber), 1.0f, 1.0f);
 	}
 	
 	// ================================================================ //
@@ -388,11 +384,7 @@ public partial class Main : MonoBehaviour
 	/// </param>
 	static public void PlayBossBGM( int stageNumber )
 	{
-		string name = string.Empty;
-		
-		name = GetBossBGMName(stageNumber);
-		
-		SoundMan.PlayBGM(name, 1.0f, 1.0f);
+		SoundMan.PlayBGM(GetBossBGMName(stageNumber), 1.0f, 1.0f);
 	}
 	
 	// ================================================================ //
@@ -402,11 +394,7 @@ public partial class Main : MonoBehaviour
 	/// </summary>
 	public void StopStageBGM( int stageNumber )
 	{
-		string name = string.Empty;
-		
-		name = GetStageBGMName(stageNumber);
-		
-		SoundMan.StopBGM(name, 0.0f);
+		SoundMan.StopBGM(GetStageBGMName(stageNumber), 0.0f);
 	}
 	
 	// ================================================================ //
@@ -416,11 +404,7 @@ public partial class Main : MonoBehaviour
 	/// </summary>
 	static public void StopBossBGM( int stageNumber )
 	{
-		string name = string.Empty;
-		
-		name = GetBossBGMName(stageNumber);
-		
-		SoundMan.StopBGM(name, 0.0f);
+		SoundMan.StopBGM(GetBossBGMName(stageNumber), 0.0f);
 	}
 	
 	// ================================================================ //
