@@ -116,7 +116,7 @@ public partial class Main : MonoBehaviour {
 		// Packs type and level into one shot index, wrapping every 15. Example: type 2, level 3
 		// gives (2*5+3)%15 = 13; type 3, level 0 gives 15%15 = 0, the same index as type 0, level
 		// 0.
-		GameMain.shotNum = (int)(((int)type * 5 + (int)level) % 15);
+		GameMain.shotNum = ((int)type * 5 + (int)level) % 15;
 	}
 
 	static STATE m_PrevStartState = STATE.NONE;
@@ -785,9 +785,8 @@ public partial class Main : MonoBehaviour {
 	}
 
 	void ExecDemoStart() {
-		// The demo always plays stage 1, the same as DemoStageNumber, and stores it so game setup
-		// loads that stage.
-		m_StageNumber = 1;
+		// The demo stage is stored so game setup loads that stage.
+		m_StageNumber = DemoStageNumber;
 		Data.SetStageNumber(m_StageNumber);
 		
 		GUIManager.SetActive(GUIManager.KIND.CMN_BLACK_PANEL, true);

@@ -215,7 +215,7 @@ public partial class Main : MonoBehaviour
     private void ExecSetup01()
     {
         // Runs every frame, so the continue count is refreshed each frame the menu is shown.
-        Data.UpdateContinueCount(5, 5);
+        Data.UpdateContinueCount(ContinueMinutes, ContinueMax);
         GUIManager.UpdateSetup(Data.GetStageNumber(), Data.GetContinueCount(), Data.GetLastTime(), Data.GetHoneyCount());
         
 		GameMain.UIUpdate();
@@ -406,7 +406,7 @@ public partial class Main : MonoBehaviour
 
     private void ExecSetupSelect02()
     {
-    	Data.UpdateContinueCount(5, 5);
+    	Data.UpdateContinueCount(ContinueMinutes, ContinueMax);
         GUIManager.UpdateSetup(Data.GetStageNumber(), Data.GetContinueCount(), Data.GetLastTime(), Data.GetHoneyCount());
         
 		GameMain.UIUpdate();
@@ -516,11 +516,11 @@ public partial class Main : MonoBehaviour
         }
     }
 
-    private void OpenSetupList( GameObject obj, TYPE type )
+    private void OpenSetupList( GameObject player, TYPE type )
     {
         GUIManager.UpdateSetupType();
-        GUIManager.OpenSetupFighter(obj);
-        GUIManager.OpenSetupStatus(obj);
+        GUIManager.OpenSetupFighter(player);
+        GUIManager.OpenSetupStatus(player);
         if( type == TYPE.A )
         {
             GUIManager.BackSetupTypeA();
@@ -616,7 +616,7 @@ public partial class Main : MonoBehaviour
             if (param != null)
             {
                 // dropPer is a percentage, e.g. 25 gives a probability of 0.25.
-                GameMain.dropPartProbability = (float)(param.dropPer) / 100.0f;
+                GameMain.dropPartProbability = param.dropPer / 100.0f;
 
                 // 初回プレイは100%落とす
                 if(m_StageNumber <= 3)

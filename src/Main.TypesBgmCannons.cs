@@ -371,11 +371,7 @@ public partial class Main : MonoBehaviour
 	/// </param>
 	static public void PlayStageBGM( int stageNumber )
 	{
-		string name = string.Empty;
-		
-		name = GetStageBGMName(stageNumber);
-		
-		SoundMan.PlayBGM(name, 1.0f, 1.0f);
+		SoundMan.PlayBGM(GetStageBGMName(stageNumber), 1.0f, 1.0f);
 	}
 	
 	// ================================================================ //
@@ -388,11 +384,7 @@ public partial class Main : MonoBehaviour
 	/// </param>
 	static public void PlayBossBGM( int stageNumber )
 	{
-		string name = string.Empty;
-		
-		name = GetBossBGMName(stageNumber);
-		
-		SoundMan.PlayBGM(name, 1.0f, 1.0f);
+		SoundMan.PlayBGM(GetBossBGMName(stageNumber), 1.0f, 1.0f);
 	}
 	
 	// ================================================================ //
@@ -402,11 +394,7 @@ public partial class Main : MonoBehaviour
 	/// </summary>
 	public void StopStageBGM( int stageNumber )
 	{
-		string name = string.Empty;
-		
-		name = GetStageBGMName(stageNumber);
-		
-		SoundMan.StopBGM(name, 0.0f);
+		SoundMan.StopBGM(GetStageBGMName(stageNumber), 0.0f);
 	}
 	
 	// ================================================================ //
@@ -416,11 +404,7 @@ public partial class Main : MonoBehaviour
 	/// </summary>
 	static public void StopBossBGM( int stageNumber )
 	{
-		string name = string.Empty;
-		
-		name = GetBossBGMName(stageNumber);
-		
-		SoundMan.StopBGM(name, 0.0f);
+		SoundMan.StopBGM(GetBossBGMName(stageNumber), 0.0f);
 	}
 	
 	// ================================================================ //
@@ -632,7 +616,7 @@ public partial class Main : MonoBehaviour
 				|| PlayerFighter.playerParts[k].gunBarrels[j].playerShots == PlayerShots.Dirty)
 					continue;
 			
-				if((int)(type) == (int)(PlayerFighter.playerParts[k].gunBarrels[j].playerShots) &&
+				if(type == (int)PlayerFighter.playerParts[k].gunBarrels[j].playerShots &&
 					level == PlayerFighter.playerParts[k].gunBarrels[j].level)
 				{
 					use++;
@@ -659,8 +643,8 @@ public partial class Main : MonoBehaviour
 		int partsCost = 0;
 		
 		// キャノンLV2導入時
-		if (!Data.GetTutorialEnd( 91 ) && 
-			Data.GetTutorialEnd( 69 ) && (int)LEVEL.L2 == level)
+		if (!Data.GetTutorialEnd( (int)TUT_STATE.CANON_LV2 ) && 
+			Data.GetTutorialEnd( (int)TUT_STATE.LV2 ) && (int)LEVEL.L2 == level)
 		{
 			TutorialManager.PlayTutorial( TUT_STATE.CANON_LV2 );
 		}
@@ -679,7 +663,7 @@ public partial class Main : MonoBehaviour
 					 PlayerFighter.playerParts[i].gunBarrels[j].playerShots == PlayerShots.Dirty)
 	                continue;
 				
-				if ((int)m_SelectCannonType == (int)PlayerFighter.playerParts[i].gunBarrels[j].playerShots &&
+				if (m_SelectCannonType == (int)PlayerFighter.playerParts[i].gunBarrels[j].playerShots &&
 	                level == PlayerFighter.playerParts[i].gunBarrels[j].level)
 	                cannonCost++;
 

@@ -43,7 +43,7 @@ public partial class Main : MonoBehaviour
 			{
 				// Type 6 is passed with level 0 to check the edited slot back in. The no-cannon
 				// start path in ExecLabCannon01 passes the same pair to clear the seat.
-				GUIManager.SetCannonToParts( m_SelectCannonElem, 6, 0 );
+				GUIManager.SetCannonToParts( m_SelectCannonElem, (int)PlayerShots.None, 0 );
 				GUIManager.UpdateLabTab( m_SelectCannonType, m_SelectCannonElem );
 				SoundMan.PlaySE( "brg_se_ok", 0f, 1f, false );
 
@@ -270,7 +270,7 @@ public partial class Main : MonoBehaviour
 				GUIManager.UpdateLabCannon( m_SelectCannonType, m_EditCannonElem, m_SelectCannonElem );	//セットしたかもなので
 
 				//grobal 4/3 ToCustumを押した時にチュートリアルに行かないようにする
-				if( !Data.GetTutorialEnd(82) && Data.GetTutorialEnd(80))
+				if( !Data.GetTutorialEnd((int)TUT_STATE.SET) && Data.GetTutorialEnd((int)TUT_STATE.PURCHASE))
 				{
 					TutorialManager.PlayTutorial( TUT_STATE.SET );
 				}
@@ -282,7 +282,7 @@ public partial class Main : MonoBehaviour
 			else
 			{
 				//キャノン無しでゲーム開始の場合は取り外す
-				GUIManager.SetCannonToParts( m_SelectCannonElem, 6, 0 );
+				GUIManager.SetCannonToParts( m_SelectCannonElem, (int)PlayerShots.None, 0 );
 				GUIManager.UpdateLabTab( m_SelectCannonType, m_SelectCannonElem );	//取り外したやつも含めて
 				GUIManager.UpdateLabCannon( m_SelectCannonType, m_EditCannonElem, m_SelectCannonElem );	//取り外したかもなので
 			}
@@ -374,7 +374,7 @@ public partial class Main : MonoBehaviour
 					GUIManager.UpdateLabCannon( m_SelectCannonType, m_EditCannonElem, m_SelectCannonElem );
 					
 					//UI/CannonCustumizeのpurchaseDialog
-					if( !Data.GetTutorialEnd(80) && Data.GetTutorialEnd(26))
+					if( !Data.GetTutorialEnd((int)TUT_STATE.PURCHASE) && Data.GetTutorialEnd((int)TUT_STATE.CANNON_BYU_MEMORY))
 					{
 						TutorialManager.PlayTutorial( TUT_STATE.PURCHASE );
 					}
@@ -987,8 +987,8 @@ public partial class Main : MonoBehaviour
 		string path = string.Empty;
 		// Index 1 and index 2 both map to "wing". The type must be 0 to 2, or the array access
 		// throws.
-		string[] file = new string[3]{ "a_", "b_", "c_" };
-		string[] file2 = new string[4]{ "head", "wing", "wing", "tail" };
+		string[] typePrefix = new string[3]{ "a_", "b_", "c_" };
+		string[] partName = new string[4]{ "head", "wing", "wing", "tail" };
 		if( m_UIPartsMat != null  && m_UIPartsTex != null)
 		{
 			for( int i = 0; i < m_UIPartsMat.Length; i ++ )
@@ -999,7 +999,7 @@ public partial class Main : MonoBehaviour
 				}
 				// Paths look like "UI/Parts/b_tail03" for type 1, edit type 3 and material index
 				// 3.
-				path = "UI/Parts/" + file[ type ] + file2[ (int)GUIManager.m_EditType ] + string.Format("{0:D2}", i );
+				path = "UI/Parts/" + typePrefix[ type ] + partName[ (int)GUIManager.m_EditType ] + string.Format("{0:D2}", i );
 				if( !Property.release ) Debug.Log( path );
 				m_UIPartsTex[ i ] = (Texture2D)Resources.Load ( path, typeof(Texture2D) );
 				m_UIPartsMat[ i ].mainTexture = m_UIPartsTex[ i ];
