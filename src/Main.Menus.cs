@@ -304,7 +304,7 @@ public partial class Main : MonoBehaviour
 		{
 			int layer = index - 1;
 			// The first layer is always open, as UpdateListItem shows it.
-			if(layer == 0 || Data.IsStageOpen(layer * GUIManager.HelpMax + 1))
+			if(layer == 0 || Data.IsStageOpen(layer * 10 + 1))
 			{
 				OpenStageCover(layer);
 				SoundMan.PlaySE("brg_se_ok");
@@ -334,8 +334,8 @@ public partial class Main : MonoBehaviour
 		GUIManager.UpdateStageCover(Data.GetContinueCount(), Data.GetHoneyCount(), m_ListViewIndex);
 
 		// 今のステージがこのレイヤーならそれを、違えば先頭を中央に
-		int index = Data.GetStageNumber() - 1 - m_ListViewIndex * GUIManager.HelpMax;
-		if(index < 0 || index >= GUIManager.HelpMax)
+		int index = Data.GetStageNumber() - 1 - m_ListViewIndex * 10;
+		if(index < 0 || index >= 10)
 		{
 			index = 0;
 		}
@@ -358,7 +358,7 @@ public partial class Main : MonoBehaviour
 	// カバー番号からステージ番号（1から）
 	private int GetCoverStage(int index)
 	{
-		return m_ListViewIndex * GUIManager.HelpMax + index + 1;
+		return m_ListViewIndex * 10 + index + 1;
 	}
 
 	// カバーの移動待ち
