@@ -591,19 +591,15 @@ public class SoundMan : EL_Singleton<SoundMan>
 		if (flg == false)
 		{
 			// On resume, any music or ambient sound that was asked for while disabled is started;
-			// each name is cleared first, so one that is still disabled keeps its name.
-			string name = m_LastBGMName;
-			m_LastBGMName = string.Empty;
-			if (name != string.Empty)
+			// the request clears its name, or keeps it while still disabled.
+			if (m_LastBGMName != string.Empty)
 			{
-				FadeBGM(name, 0, m_VolumeBGM);
+				FadeBGM(m_LastBGMName, 0, m_VolumeBGM);
 			}
 
-			name = m_LastENVName;
-			m_LastENVName = string.Empty;
-			if (name != string.Empty)
+			if (m_LastENVName != string.Empty)
 			{
-				PlayENV(name, 0, m_VolumeENV);
+				PlayENV(m_LastENVName, 0, m_VolumeENV);
 			}
 		}
 	}
